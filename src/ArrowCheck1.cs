@@ -61,7 +61,7 @@ public class ArrowCheck1 : MonoBehaviour {
 
     void ActiveCell2()
     {
-        if (GameManager.instance.listMine[0].listRoom[1].State == RoomState.LOCK)
+        if (GameManager.instance.listMine[0].listRoom[1].State == RoomController.ROOM_STATE.LOCK)
         {
             GameManager.instance.listMine[0].listRoom[1].roomUI.btUnlock.gameObject.SetActive(true);
             GameManager.instance.tutorialView.StartTutorialUnlock();

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// One obstacle in front of a room, paid for with coins and then waited out. Every saved key ends
@@ -63,8 +62,8 @@ public class Barrier : MonoBehaviour
     /// </summary>
     void CheckAds()
     {
-        ADS_TIME_MAX = IGS_BaseGameDataMethodExtension.GetLimitedAdsUse(IGS_BaseGameData.TypeADSPosition.UNLOCK_BARRIER);
-        ADS_TIME_REMAIN = IGS_BaseGameDataMethodExtension.GetTimeReset(IGS_BaseGameData.TypeADSPosition.UNLOCK_BARRIER);
+        ADS_TIME_MAX = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.UNLOCK_BARRIER);
+        ADS_TIME_REMAIN = DALVEREX_BaseGameDataMethodExtension.GetTimeReset(DALVEREX_BaseGameData.TypeADSPosition.UNLOCK_BARRIER);
         adsCount = Constant.GetIntPref("ads_count"+index+"_"+GameManager.CurrentMineIndex, 0);
         if (adsCount >= ADS_TIME_MAX)
         {
@@ -153,7 +152,7 @@ public class Barrier : MonoBehaviour
             unlockView.SetActive(true);
             btOpen.SetActive(false);
             
-            coinPrice = IGS_BaseGameDataMethodExtension.GeneratorUnlockBarrierCost(target.index);
+            coinPrice = DALVEREX_BaseGameDataMethodExtension.GeneratorUnlockBarrierCost(target.index);
 
             float discount = Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.UPGRADE_DISCOUNT);
 
@@ -419,7 +418,7 @@ public class Barrier : MonoBehaviour
         // ensures target and timeUnlock were set first.
         if (isInit && status == 0)
         {
-            coinPrice = IGS_BaseGameDataMethodExtension.GeneratorUnlockBarrierCost(target.index);
+            coinPrice = DALVEREX_BaseGameDataMethodExtension.GeneratorUnlockBarrierCost(target.index);
 
             float discount = Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.UPGRADE_DISCOUNT);
             coinPrice = coinPrice * discount;

@@ -85,7 +85,7 @@ public class Constant
     #region AntiCheatSystem
 
 
-    public static int GetIntPref(string key, int defaultValue)
+    public static int GetIntPref(string key, int defaultValue = 0)
     {
         if (FirstSplash.version != 4)
         {
@@ -124,7 +124,7 @@ public class Constant
             return PlayerPrefs.GetString(key, defaultValue);
         }
     }
-    public static bool GetBoolPref(string key, bool defaultValue)
+    public static bool GetBoolPref(string key, bool defaultValue = false)
     {
         int value = defaultValue ? 1 : 0;
         if (FirstSplash.version != 4)
@@ -596,7 +596,7 @@ public class Constant
         Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName);
     }
 
-    public static void LogFirebaseEvent(string eventName, Firebase.Analytics.Parameter[] _params)
+    public static void LogFirebaseEvent(string eventName, params Firebase.Analytics.Parameter[] _params)
     {
         Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, _params);
     }

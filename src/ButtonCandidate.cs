@@ -22,7 +22,7 @@ public class CandidateData
         {
             maxDay = GameManager.instance.Day;
         }
-        KeyValuePair<ManagerData.TYPE, int> guardian = IGS_BaseGameDataMethodExtension.GuardianApplyRandomGuardian(maxDay);
+        KeyValuePair<ManagerData.TYPE, int> guardian = DALVEREX_BaseGameDataMethodExtension.GuardianApplyRandomGuardian(maxDay);
         a.aManager = new ManagerData(guardian.Key, guardian.Value);
 
         a.startTime = Constant.GetTimeNow().AddSeconds(30 * 60).ToString();

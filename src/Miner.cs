@@ -385,7 +385,7 @@ public class Miner : MonoBehaviour
                 PlayAnimation("attack");
                 Vector3 pos = transform.position + Vector3.right * 1 + Vector3.up * 1;
                 pos = Camera.main.WorldToScreenPoint(pos);
-                GameManager.instance.OnShowText(damage.ToString(), pos, Color.white);
+                GameManager.instance.ShowText(damage.ToString(), pos, Color.white);
                 tmpTime = 1;
             }
             else

@@ -709,17 +709,17 @@ public class Mission : MonoBehaviour
                 VangManager.GetInstance().TotalHuyChuong += medal;
                 break;
             case DALVEREX_BaseGameData.TypeReward.Rate_guardian_2_star:
-                manager = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.RARE, 2));
+                manager = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 2));
                 GameData.GetInstance().AddaManager(manager);
                 GameManager.instance.popupManagerDetail.Init(manager, -1, true, true);
                 break;
             case DALVEREX_BaseGameData.TypeReward.Rate_guardian_3_star:
-                manager = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.RARE, 3));
+                manager = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 3));
                 GameData.GetInstance().AddaManager(manager);
                 GameManager.instance.popupManagerDetail.Init(manager, -1, true, true);
                 break;
             case DALVEREX_BaseGameData.TypeReward.Rate_guardian_4_star:
-                manager = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.RARE, 4));
+                manager = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 4));
                 GameData.GetInstance().AddaManager(manager);
                 GameManager.instance.popupManagerDetail.Init(manager, -1, true, true);
                 break;

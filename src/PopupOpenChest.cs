@@ -198,11 +198,11 @@ public class PopupOpenChest : MonoBehaviour {
         textControl.text = aManager.GetControl().ToString("N0");
         stars.sizeDelta = new Vector2(21 * aManager.manage, stars.sizeDelta.y);
 		textAbility.text = string.Empty;
-        if(aManager.abilityType != ManagerAbilityType.NONE)
+        if(aManager.abilityType != ManagerData.AbilityType.NONE)
         {
 			textAbility.text += aManager.GetAbilityDes(aManager.abilityType, aManager.abilityRate);
         }
-		if (aManager.abilityType1 != ManagerAbilityType.NONE)
+		if (aManager.abilityType1 != ManagerData.AbilityType.NONE)
 		{
 			textAbility.text += "\n" + aManager.GetAbilityDes(aManager.abilityType1, aManager.abilityRate1);
 		}
@@ -386,7 +386,7 @@ public class PopupOpenChest : MonoBehaviour {
         itemSock.SetActive(false);
     }
     bool isDayReward = false;
-    public void InitDayReward(double vang, int gem, List<KeyValuePair<ManagerData.TYPE, int>> managers, double huychuong, bool isBoss, bool doublev = false)
+    public void InitDayReward(double vang, int gem, List<KeyValuePair<ManagerData.TYPE, int>> managers, double huychuong = 0, bool isBoss = false, bool doublev = false)
     {
         isDayReward = true;
         valueVang = vang;

@@ -242,7 +242,7 @@ public class PopupReward : MonoBehaviour
             }
         }
 
-        if(IGS_BaseGameDataMethodExtension.GetConfigForceAds().isForceBird > 0) {
+        if(DALVEREX_BaseGameDataMethodExtension.GetConfigForceAds().isForceBird > 0) {
             AdManager.ShowAdUnit("chicken");
         }
 

@@ -88,7 +88,7 @@ public class PopupTrial : MonoBehaviour
 
 	public void Init(BtBoostTrial.BOOST_TYPE pType)
 	{
-		ADS_TIME_MAX = IGS_BaseGameDataMethodExtension.GetLimitedAdsUse(IGS_BaseGameData.TypeADSPosition.TRY_DOG);
+		ADS_TIME_MAX = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.TRY_DOG);
 		boostType = pType;
 
 		gameObject.SetActive(true);
