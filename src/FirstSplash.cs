@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FirstSplash : MonoBehaviour
+{
+    // Picked 4: saved state stays in plain PlayerPrefs, so the prefs file holds readable keys and values.
+    public static int version = 4;
+}

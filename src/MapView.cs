@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapView : MonoBehaviour
+{
+    public Camera mapCamera;
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Tutorial steps kept in prefs: "tutorial_index" 0-1 upgrade the first cell, 2 unlock the next
+/// cells, 3 done; "reset_tut" is set when the unlock steps end; "monster_tut" after the first win.
+/// </summary>
+public class TutorialView : MonoBehaviour
+{
+    public GameObject hand1;
+    public GameObject handmap;
+
+    public bool isTutMonster
+    {
+        get { return Constant.GetBoolPref("monster_tut", false); }
+        set { Constant.SetBoolPref("monster_tut", value); }
+    }
+
+    public bool isTutReset
+    {
+        get { return Constant.GetBoolPref("reset_tut", false); }
+        set { Constant.SetBoolPref("reset_tut", value); }
+    }
+
+    public int tutIndex
+    {
+        get { return Constant.GetIntPref("tutorial_index", 0); }
+        set { Constant.SetIntPref("tutorial_index", value); }
+    }
+
+    public void StartTutorialUnlock()
+    {
+        if (tutIndex < 2)
+        {
+            tutIndex = 2;
+        }
+        hand1.SetActive(false);
+    }
+
+    public void ActiveMissionUnlockRoom3()
+    {
+        if (tutIndex < 2)
+        {
+            tutIndex = 2;
+        }
+        GameManager.instance.ShowMessage("Unlock cell 3 to get the boost.");
+    }
+
+    public void SetEndUnlockTut()
+    {
+        if (isTutReset)
+        {
+            return;
+        }
+        isTutReset = true;
+        tutIndex = 3;
+        if (AdBoostController.instance != null)
+        {
+            AdBoostController.instance.OnShowBoostFirstTime();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+// Picked set: only Weapon is named by a caller; Cell is the default mode.
+public enum UpgradeType
+{
+    Cell,
+    Weapon
+}

@@ -1,0 +1,22 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredPrefs: the same calls straight through PlayerPrefs, no encryption.
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+    public static class ObscuredPrefs
+    {
+        public static int GetInt(string key, int defaultValue = 0) { return PlayerPrefs.GetInt(key, defaultValue); }
+        public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
+        public static float GetFloat(string key, float defaultValue = 0f) { return PlayerPrefs.GetFloat(key, defaultValue); }
+        public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
+        public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }
+        public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
+        // Bools are kept as 1/0 ints.
+        public static bool GetBool(string key, bool defaultValue = false) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0; }
+        public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
+        public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
+        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
+        public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
+        public static void Save() { PlayerPrefs.Save(); }
+    }
+}

@@ -1,0 +1,60 @@
+// Stand-in for SimpleJSON: JSON.Parse gives a read-only JSONNode over System.Text.Json; a missing key or index reads as empty.
+using System.Globalization;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace SimpleJSON
+{
+    public static class JSON
+    {
+        public static JSONNode Parse(string aJSON) { return new JSONNode(JsonNode.Parse(aJSON)); }
+    }
+
+    public class JSONNode
+    {
+        readonly JsonNode node;   // null for JSON null or a missing entry
+
+        public JSONNode(JsonNode node) { this.node = node; }
+
+        public JSONNode this[string aKey]
+        {
+            get { var o = node as JsonObject; return new JSONNode(o != null && o.TryGetPropertyValue(aKey, out var v) ? v : null); }
+        }
+
+        public JSONNode this[int aIndex]
+        {
+            get { var a = node as JsonArray; return new JSONNode(a != null && aIndex >= 0 && aIndex < a.Count ? a[aIndex] : null); }
+        }
+
+        public int Count { get { return node is JsonArray a ? a.Count : node is JsonObject o ? o.Count : 0; } }
+        public bool IsNull { get { return node == null; } }
+
+        // Strings unquoted, numbers and bools as written; objects, arrays and missing entries "".
+        public string Value
+        {
+            get
+            {
+                if (!(node is JsonValue v)) return "";
+                return v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>() : v.ToJsonString();
+            }
+        }
+
+        public double AsDouble { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0; } }
+        public float AsFloat { get { return (float)AsDouble; } }
+        public int AsInt { get { return (int)AsDouble; } }
+        public long AsLong { get { long l; return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? l : (long)AsDouble; } }
+        public bool AsBool { get { bool b; return bool.TryParse(Value, out b) ? b : !string.IsNullOrEmpty(Value); } }
+
+        public override string ToString() { return node == null ? "null" : node.ToJsonString(); }
+
+        public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
+        public static bool operator ==(JSONNode a, object b)
+        {
+            if (ReferenceEquals(a, null) || a.node == null) return b == null || (b is JSONNode n && n.node == null);
+            return b is JSONNode m ? ReferenceEquals(a.node, m.node) : Equals(a.Value, b);
+        }
+        public static bool operator !=(JSONNode a, object b) { return !(a == b); }
+        public override bool Equals(object obj) { return this == obj; }
+        public override int GetHashCode() { return node == null ? 0 : node.GetHashCode(); }
+    }
+}

@@ -1,0 +1,280 @@
+// Stand-in for the Spine runtime (Spine, Spine.Unity): no meshes; skins, slots, attachments by name, and animations that run for 1 s of game time and raise Complete.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Spine
+{
+    public class Animation
+    {
+        public const float DefaultDuration = 1f;   // the stand-in has no timelines: every animation lasts this long
+        public Animation(string name, float duration = DefaultDuration) { Name = name; Duration = duration; }
+        public string Name { get; }
+        public float Duration { get; set; }
+    }
+
+    public class Attachment
+    {
+        public Attachment(string name) { Name = name; }
+        public string Name { get; }
+        public override string ToString() { return Name; }
+    }
+
+    public class SlotData
+    {
+        public SlotData(int index, string name) { Index = index; Name = name; }
+        public int Index { get; }
+        public string Name { get; }
+    }
+
+    public class Slot
+    {
+        public Slot(SlotData data, Skeleton skeleton) { Data = data; Skeleton = skeleton; }
+        public SlotData Data { get; }
+        public Skeleton Skeleton { get; }
+        public Attachment Attachment { get; set; }
+        public float R = 1, G = 1, B = 1, A = 1;
+    }
+
+    public class Skin
+    {
+        readonly Dictionary<(int, string), Attachment> attachments = new Dictionary<(int, string), Attachment>();
+        public Skin(string name) { Name = name; }
+        public string Name { get; }
+        public void SetAttachment(int slotIndex, string name, Attachment attachment) { attachments[(slotIndex, name)] = attachment; }
+        public void AddAttachment(int slotIndex, string name, Attachment attachment) { SetAttachment(slotIndex, name, attachment); }
+        public Attachment GetAttachment(int slotIndex, string name) { Attachment a; return attachments.TryGetValue((slotIndex, name), out a) ? a : null; }
+    }
+
+    // With no skeleton file, skins, slots and animations come into being when first named.
+    public class SkeletonData
+    {
+        readonly List<Skin> skins = new List<Skin>();
+        readonly List<SlotData> slots = new List<SlotData>();
+        readonly List<Animation> animations = new List<Animation>();
+        public SkeletonData(string name) { Name = name; DefaultSkin = FindSkin("default"); }
+        public string Name { get; }
+        public Skin DefaultSkin { get; }
+        public IList<Skin> Skins { get { return skins; } }
+        public IList<SlotData> Slots { get { return slots; } }
+        public IList<Animation> Animations { get { return animations; } }
+        public Skin FindSkin(string name) { return Find(skins, s => s.Name == name, () => new Skin(name)); }
+        public SlotData FindSlot(string name) { return Find(slots, s => s.Name == name, () => new SlotData(slots.Count, name)); }
+        public Animation FindAnimation(string name) { return Find(animations, a => a.Name == name, () => new Animation(name)); }
+        static T Find<T>(List<T> list, Func<T, bool> match, Func<T> make) { var x = list.FirstOrDefault(match); if (x == null) { x = make(); list.Add(x); } return x; }
+    }
+
+    public class Skeleton
+    {
+        readonly List<Slot> slots = new List<Slot>();
+        public Skeleton(SkeletonData data) { Data = data; }
+        public SkeletonData Data { get; }
+        public Skin Skin { get; private set; }
+        public IList<Slot> Slots { get { return slots; } }
+        public float R = 1, G = 1, B = 1, A = 1, ScaleX = 1, ScaleY = 1;
+
+        public void SetSkin(string skinName) { SetSkin(Data.FindSkin(skinName)); }
+        public void SetSkin(Skin newSkin) { Skin = newSkin; }
+        public Slot FindSlot(string slotName)
+        {
+            var data = Data.FindSlot(slotName);
+            var slot = slots.FirstOrDefault(s => s.Data == data);
+            if (slot == null) slots.Add(slot = new Slot(data, this));
+            return slot;
+        }
+        // The skin's attachment of that name, else the default skin's, else a new one of that name.
+        public Attachment GetAttachment(string slotName, string attachmentName)
+        {
+            int index = Data.FindSlot(slotName).Index;
+            var a = (Skin != null ? Skin.GetAttachment(index, attachmentName) : null) ?? Data.DefaultSkin.GetAttachment(index, attachmentName);
+            if (a == null) Data.DefaultSkin.SetAttachment(index, attachmentName, a = new Attachment(attachmentName));
+            return a;
+        }
+        public void SetAttachment(string slotName, string attachmentName)
+        {
+            FindSlot(slotName).Attachment = attachmentName == null ? null : GetAttachment(slotName, attachmentName);
+        }
+        public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
+        public void SetBonesToSetupPose() { }
+        public void SetSlotsToSetupPose() { foreach (var s in slots) { s.Attachment = null; s.R = s.G = s.B = s.A = 1; } }
+    }
+
+    public class TrackEntry
+    {
+        public int TrackIndex { get; internal set; }
+        public Animation Animation { get; internal set; }
+        public bool Loop { get; set; }
+        public float Delay { get; set; }
+        public float TrackTime { get; set; }
+        public float TimeScale { get; set; } = 1;
+        public float AnimationEnd { get { return Animation.Duration; } }
+        public TrackEntry Next { get; internal set; }
+        public bool IsComplete { get { return TrackTime >= AnimationEnd; } }
+        public event AnimationState.TrackEntryDelegate Start, Interrupt, End, Complete;
+        internal void OnStart() { Start?.Invoke(this); }
+        internal void OnInterrupt() { Interrupt?.Invoke(this); }
+        internal void OnEnd() { End?.Invoke(this); }
+        internal void OnComplete() { Complete?.Invoke(this); }
+        public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
+    }
+
+    public class AnimationState
+    {
+        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+        public event TrackEntryDelegate Start, Interrupt, End, Complete;
+
+        readonly SkeletonData data;
+        readonly List<TrackEntry> tracks = new List<TrackEntry>();
+        public AnimationState(SkeletonData data) { this.data = data; }
+        public float TimeScale { get; set; } = 1;
+        public IList<TrackEntry> Tracks { get { return tracks; } }
+
+        public TrackEntry GetCurrent(int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            var current = GetCurrent(trackIndex);
+            if (current != null) { current.OnInterrupt(); Interrupt?.Invoke(current); EndEntry(current); }
+            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = data.FindAnimation(animationName), Loop = loop };
+            StartEntry(trackIndex, entry);
+            return entry;
+        }
+
+        // Queued after the track's last entry: it starts `delay` s after that one starts, or at its end when delay <= 0.
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            var last = GetCurrent(trackIndex);
+            if (last == null) return SetAnimation(trackIndex, animationName, loop);
+            while (last.Next != null) last = last.Next;
+            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = data.FindAnimation(animationName), Loop = loop };
+            entry.Delay = delay > 0 ? delay : last.AnimationEnd + delay;
+            last.Next = entry;
+            return entry;
+        }
+
+        public void ClearTrack(int trackIndex)
+        {
+            var current = GetCurrent(trackIndex);
+            if (current == null) return;
+            tracks[trackIndex] = null;
+            EndEntry(current);
+        }
+
+        public void ClearTracks() { for (int i = 0; i < tracks.Count; i++) ClearTrack(i); }
+
+        // Moves every track on by delta seconds: Complete at each end of a loop (once for a non-looping one), then the queued entry.
+        public void Update(float delta)
+        {
+            for (int i = 0; i < tracks.Count; i++)
+            {
+                var e = tracks[i];
+                if (e == null) continue;
+                float before = e.TrackTime;
+                e.TrackTime += delta * e.TimeScale * TimeScale;
+                float end = e.AnimationEnd;
+                if (end > 0 && (e.Loop ? Math.Floor(e.TrackTime / end) > Math.Floor(before / end) : before < end && e.TrackTime >= end))
+                {
+                    e.OnComplete();
+                    Complete?.Invoke(e);
+                }
+                if (tracks[i] == e && e.Next != null && e.TrackTime >= e.Next.Delay)
+                {
+                    var next = e.Next;
+                    EndEntry(e);
+                    StartEntry(i, next);
+                }
+            }
+        }
+
+        void StartEntry(int trackIndex, TrackEntry entry)
+        {
+            while (tracks.Count <= trackIndex) tracks.Add(null);
+            tracks[trackIndex] = entry;
+            entry.OnStart();
+            Start?.Invoke(entry);
+        }
+
+        void EndEntry(TrackEntry entry) { entry.OnEnd(); End?.Invoke(entry); }
+    }
+}
+
+namespace Spine.Unity
+{
+    // A blank placeholder asset: its skeleton data holds whatever is asked of it by name.
+    public class SkeletonDataAsset
+    {
+        SkeletonData data;
+        public string name = "SkeletonData";
+        public SkeletonData GetSkeletonData(bool quiet) { return data ?? (data = new SkeletonData(name)); }
+    }
+
+    // Skeleton and animation state of a Spine component, built from its data asset.
+    internal class SkeletonInstance
+    {
+        public Skeleton skeleton;
+        public Spine.AnimationState state;
+
+        // A new skeleton and a new animation state (handlers on the old state are dropped, as in Spine).
+        public void Build(ref SkeletonDataAsset asset, string skin, string animation, bool loop)
+        {
+            if (asset == null) asset = new SkeletonDataAsset();
+            var data = asset.GetSkeletonData(false);
+            skeleton = new Skeleton(data);
+            if (!string.IsNullOrEmpty(skin)) skeleton.SetSkin(skin);
+            state = new Spine.AnimationState(data);
+            if (!string.IsNullOrEmpty(animation)) state.SetAnimation(0, animation, loop);
+        }
+    }
+
+    // SkeletonAnimation and SkeletonAnimator (a mesh skeleton); SkeletonAnimation ticks its animation state with game time.
+    public class SkeletonRenderer : MonoBehaviour
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+        public string initialSkinName;
+        public float timeScale = 1;
+        internal readonly SkeletonInstance instance = new SkeletonInstance();
+
+        public bool valid { get { return instance.skeleton != null; } }
+        public Skeleton Skeleton { get { if (!valid) Initialize(false); return instance.skeleton; } }
+        public virtual void Initialize(bool overwrite) { if (overwrite || !valid) instance.Build(ref skeletonDataAsset, initialSkinName, null, false); }
+        public void SetSkeletonDataAsset(SkeletonDataAsset asset) { skeletonDataAsset = asset; }
+    }
+
+    public class SkeletonAnimator : SkeletonRenderer { }
+
+    public class SkeletonAnimation : SkeletonRenderer
+    {
+        public string startingAnimation;
+        public bool loop;
+        public Spine.AnimationState AnimationState { get { if (!valid) Initialize(false); return instance.state; } }
+        public override void Initialize(bool overwrite) { if (overwrite || !valid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, loop); }
+        public string AnimationName
+        {
+            get { var e = AnimationState.GetCurrent(0); return e == null ? null : e.Animation.Name; }
+            set { AnimationState.SetAnimation(0, value, loop); }
+        }
+        public virtual void Update() { if (valid) instance.state.Update(Time.deltaTime * timeScale); }
+    }
+
+    // The UI skeleton (a Graphic): its animation state ticks with game time while it is active.
+    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+        public string initialSkinName;
+        public string startingAnimation;
+        public bool startingLoop;
+        public float timeScale = 1;
+        public bool freeze;
+        readonly SkeletonInstance instance = new SkeletonInstance();
+
+        public bool IsValid { get { return instance.skeleton != null; } }
+        public Skeleton Skeleton { get { if (!IsValid) Initialize(false); return instance.skeleton; } }
+        public Spine.AnimationState AnimationState { get { if (!IsValid) Initialize(false); return instance.state; } }
+        public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
+        public void Initialize(bool overwrite) { if (overwrite || !IsValid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, startingLoop); }
+        public void SetSkeletonDataAsset(SkeletonDataAsset asset) { skeletonDataAsset = asset; }
+        public void SetMaterialDirty() { }
+        public virtual void Update() { if (IsValid && !freeze) instance.state.Update(Time.deltaTime * timeScale); }
+    }
+}

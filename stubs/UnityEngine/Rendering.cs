@@ -1,0 +1,219 @@
+// Stand-in for Unity's rendering and animation types (Camera, Material, Texture, Sprite, Renderer, Animator), attributes and AndroidJava* (a device with plain answers).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    // Plain perspective (or orthographic) math; the camera looks along its +z.
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public Color backgroundColor { get; set; } = Color.black;
+        public int cullingMask { get; set; } = -1;
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+        float? aspectSet;
+        public float aspect { get { return aspectSet ?? (float)pixelWidth / pixelHeight; } set { aspectSet = value; } }
+
+        public static Camera main
+        {
+            get
+            {
+                var cams = Engine.FindObjects(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToList();
+                return cams.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cams.FirstOrDefault();
+            }
+        }
+
+        float HalfH(float z) => orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = WorldToViewportPoint(p);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+        }
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 c = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            float h = HalfH(c.z), w = h * aspect;
+            return new Vector3(w == 0 ? 0.5f : c.x / w / 2 + 0.5f, h == 0 ? 0.5f : c.y / h / 2 + 0.5f, c.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z));
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            float h = HalfH(v.z), w = h * aspect;
+            Vector3 c = new Vector3((v.x - 0.5f) * 2 * w, (v.y - 0.5f) * 2 * h, v.z);
+            return transform.position + transform.rotation * c;
+        }
+        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
+        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 1;
+        public virtual int height { get; set; } = 1;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name };
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Shader shader { get; set; }
+        public Material() { }
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
+        T Get<T>(string key, T def) => props.TryGetValue(key, out object v) && v is T t ? t : def;
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+        public void SetTextureOffset(string name, Vector2 v) { props[name + "_ST_offset"] = v; }
+        public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
+        public void SetTextureScale(string name, Vector2 v) { props[name + "_ST_scale"] = v; }
+        public Vector2 GetTextureScale(string name) => Get(name + "_ST_scale", Vector2.one);
+        public void SetColor(string name, Color c) { props[name] = c; }
+        public Color GetColor(string name) => Get(name, Color.white);
+        public void SetFloat(string name, float f) { props[name] = f; }
+        public float GetFloat(string name) => Get(name, 0f);
+        public void SetInt(string name, int i) { props[name] = i; }
+        public int GetInt(string name) => Get(name, 0);
+        public void SetTexture(string name, Texture t) { props[name] = t; }
+        public Texture GetTexture(string name) => Get<Texture>(name, null);
+        public bool HasProperty(string name) => props.ContainsKey(name);
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; internal set; }
+        public Rect rect { get; internal set; } = new Rect(0, 0, 100, 100);
+        public Vector2 pivot { get; internal set; } = new Vector2(50, 50);
+        public float pixelsPerUnit { get; internal set; } = 100f;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
+            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+    }
+
+    public class Renderer : Component
+    {
+        Material mat;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        public Material material
+        {
+            get { if (mat == null) mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); return mat; }
+            set { mat = value; sharedMaterial = value; }
+        }
+        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
+        public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.FirstOrDefault(); } }
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingLayerID { get; set; }
+        public int sortingOrder { get; set; }
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public struct AnimatorStateInfo
+    {
+        internal string state;
+        public float normalizedTime { get; internal set; }
+        public float length => 1f;
+        public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
+        public int shortNameHash => Animator.StringToHash(state ?? "");
+    }
+
+    // Records the state played and the parameters set; no clips run.
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1f;
+        public string stateName { get; private set; }
+        public string lastTrigger { get; private set; }
+        public static int StringToHash(string name) => name.GetHashCode();
+        public void Play(string name) { Play(name, -1, 0f); }
+        public void Play(string name, int layer) { Play(name, layer, 0f); }
+        public void Play(string name, int layer, float normalizedTime) { stateName = name; }
+        public void SetTrigger(string name) { parameters[name] = true; lastTrigger = name; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+        public void SetBool(string name, bool v) { parameters[name] = v; }
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetInteger(string name, int v) { parameters[name] = v; }
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
+        public void SetFloat(string name, float v) { parameters[name] = v; }
+        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = stateName };
+        public void Rebind() { stateName = null; parameters.Clear(); }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
+    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+    }
+
+    // Java calls answer the default: false, 0, "" or a new object.
+    public class AndroidJavaObject : IDisposable
+    {
+        public string className { get; }
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        static T Answer<T>() => typeof(T) == typeof(string) ? (T)(object)"" : typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) => Answer<T>();
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
+        public T Get<T>(string fieldName) => Answer<T>();
+        public void Set<T>(string fieldName, T val) { }
+        public T GetStatic<T>(string fieldName) => Answer<T>();
+        public void SetStatic<T>(string fieldName, T val) { }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,251 @@
+// Stand-in for the Unity player itself: the host API (frames, scenes, scene helper, input), Time, Input, KeyCode, Screen, Application, Debug.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class UnityHost
+    {
+        public const float FrameStep = 0.1f;
+        static bool quitDone;
+        public static event Action OnFrame;
+
+        internal static void RaiseFrame()
+        {
+            try { OnFrame?.Invoke(); }
+            catch (Exception ex) { Debug.LogException(ex); }
+        }
+
+        public static void AddScene(string name, Action build) { SceneManagement.SceneManager.scenes[name] = build; }
+        public static void Frame() { Engine.Frame(); }
+
+        // Frames until that much game time passed (frame time while the game is paused by timeScale 0).
+        public static void Run(float seconds)
+        {
+            double end = Time.timeAsDouble + seconds, uend = Time.unscaledTimeAsDouble + seconds;
+            while (Time.timeScale > 0 ? Time.timeAsDouble < end - 1e-6 : Time.unscaledTimeAsDouble < uend - 1e-6) Engine.Frame();
+        }
+
+        // The scene helper: fills unset public and [SerializeField] fields as a saved scene would.
+        public static T Fill<T>(T component) where T : Component
+        {
+            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Engine.Serialized(f)) continue;
+                    object cur = f.GetValue(component);
+                    if (cur != null && !(cur is Object o && o == null)) continue;
+                    object v = Placeholder(component, f.Name, f.FieldType);
+                    if (v != null) f.SetValue(component, v);
+                }
+            return component;
+        }
+
+        static object Placeholder(Component owner, string name, Type ft)
+        {
+            if (ft == typeof(GameObject)) return Child(owner, name);
+            if (typeof(Component).IsAssignableFrom(ft))
+            {
+                if (ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour)) return null;
+                if (ft.Assembly != typeof(Object).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft))
+                {
+                    Object found = Engine.FindObjects(ft, true).FirstOrDefault();
+                    if (found != null) return found;
+                }
+                return ft.IsAbstract ? null : Child(owner, name).AddComponent(ft);
+            }
+            if ((typeof(Object).IsAssignableFrom(ft) || ft.Name == "SkeletonDataAsset") && !ft.IsAbstract)
+            {
+                object o = Engine.NewObject(ft);
+                if (o is Object uo) uo.name = name;
+                return o;
+            }
+            return null;
+        }
+
+        static GameObject Child(Component owner, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(owner.transform, false);
+            return go;
+        }
+
+        public static GameObject Find(string path) => Engine.Tree(null, true).FirstOrDefault(g => Engine.PathMatches(g, path));
+
+        public static List<string> ScreenTexts()
+        {
+            var lines = new List<string>();
+            foreach (GameObject g in Engine.Tree(null, false))
+                foreach (UI.Text t in g.comps.OfType<UI.Text>())
+                    if (t.enabled) lines.Add(PathOf(g) + ": " + t.text);
+            return lines;
+        }
+
+        public static string PathOf(GameObject g) => g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+
+        public static void PressKey(KeyCode key) { Input.pending.Add(key); }
+        public static void PressMouse() { Input.mousePending = true; }
+
+        // OnApplicationQuit on every behaviour, once (Application.Quit calls it too).
+        public static void Quit()
+        {
+            if (quitDone) return;
+            quitDone = true;
+            foreach (MonoBehaviour mb in Engine.behaviours.ToArray()) if (mb.awoken && !mb.destroyed) Engine.Call(mb, "OnApplicationQuit");
+        }
+        public static bool HasQuit => quitDone;
+
+        public static void Reset()
+        {
+            Engine.Reset();
+            SceneManagement.SceneManager.Reset();
+            Time.Reset();
+            Input.EndFrame();
+            Input.pending.Clear();
+            Input.mousePending = false;
+            quitDone = false;
+        }
+    }
+
+    public static class Time
+    {
+        static double t, ut;
+        public static float time => (float)t;
+        public static double timeAsDouble => t;
+        public static float deltaTime { get; private set; } = UnityHost.FrameStep;
+        public static float unscaledTime => (float)ut;
+        public static double unscaledTimeAsDouble => ut;
+        public static float unscaledDeltaTime { get; private set; } = UnityHost.FrameStep;
+        public static float timeScale { get; set; } = 1f;
+        public static float realtimeSinceStartup => (float)ut;
+        public static double realtimeSinceStartupAsDouble => ut;
+        public static int frameCount { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float smoothDeltaTime => deltaTime;
+        internal static double levelLoad;
+        public static float timeSinceLevelLoad => (float)(t - levelLoad);
+
+        internal static void Advance()
+        {
+            frameCount++;
+            unscaledDeltaTime = UnityHost.FrameStep;
+            deltaTime = UnityHost.FrameStep * timeScale;
+            t += deltaTime;
+            ut += UnityHost.FrameStep;
+        }
+
+        internal static void Reset()
+        {
+            t = ut = levelLoad = 0;
+            frameCount = 0;
+            timeScale = 1f;
+            deltaTime = unscaledDeltaTime = UnityHost.FrameStep;
+        }
+    }
+
+    // A press from the host lasts one frame: down, held and up in that frame.
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> now = new HashSet<KeyCode>();
+        internal static bool mousePending;
+        static bool mouseNow;
+        public static Vector3 mousePosition { get; internal set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        public static int touchCount => 0;
+        public static bool multiTouchEnabled { get; set; }
+        public static bool anyKey => now.Count > 0 || mouseNow;
+        public static bool anyKeyDown => anyKey;
+
+        internal static void BeginFrame()
+        {
+            now.UnionWith(pending);
+            pending.Clear();
+            mouseNow = mousePending;
+            mousePending = false;
+            if (mouseNow) now.Add(KeyCode.Mouse0);
+        }
+        internal static void EndFrame() { now.Clear(); mouseNow = false; }
+
+        public static bool GetKey(KeyCode key) => now.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => now.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => now.Contains(key);
+        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && now.Contains(k);
+        public static bool GetKeyDown(string name) => GetKey(name);
+        public static bool GetKeyUp(string name) => GetKey(name);
+        public static bool GetMouseButton(int button) => button == 0 && mouseNow;
+        public static bool GetMouseButtonDown(int button) => button == 0 && mouseNow;
+        public static bool GetMouseButtonUp(int button) => button == 0 && mouseNow;
+        public static bool GetButtonDown(string name) => false;
+        public static float GetAxis(string name) => 0f;
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6, Menu = 319
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1080;
+        public static int height { get; private set; } = 1920;
+        public static float dpi => 420f;
+        public static int sleepTimeout { get; set; }
+        public static bool fullScreen { get; set; } = true;
+        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static string version => "1.0";
+        public static string identifier => "com.idle.miner.inc.tycoon.prison.clicker.lantenia";
+        public static string productName => "Prison Mine";
+        public static string companyName => "DALVEREX";
+        public static bool isEditor => false;
+        public static bool isPlaying => true;
+        public static bool isMobilePlatform => true;
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static string persistentDataPath => Directory.GetCurrentDirectory();
+        public static string dataPath => Directory.GetCurrentDirectory();
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+        public static void Quit() { UnityHost.Quit(); }
+    }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild => false;
+        static string Str(object m) => m == null ? "Null" : m.ToString();
+        public static void Log(object message) { Console.Out.WriteLine(Str(message)); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Str(message)); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
+        public static void LogError(object message) { Console.Out.WriteLine("Error: " + Str(message)); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+        public static void LogException(Exception e) { Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); }
+        public static void LogException(Exception e, Object context) { LogException(e); }
+        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+        public static void DrawRay(Vector3 a, Vector3 d) { }
+    }
+}
