@@ -375,6 +375,7 @@ public class Barrier : MonoBehaviour
     {
         if (coinPrice <= VangManager.GetInstance().GetVang())
         {
+            VangManager.GetInstance().SpendVang(coinPrice);
             SetStatus(1);
             processView.SetActive(true);
             unlockView.SetActive(false);

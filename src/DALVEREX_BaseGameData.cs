@@ -74,8 +74,9 @@ public class DALVEREX_BaseGameData
     /// the mine in require and the day in conditionIndex, FIGHT_MONSTER with the day in
     /// conditionIndex. Only conditions the game raises or Mission.Init reads are used. A main
     /// mission counts its claimed steps (PopupMission.OnRemoveMission), so its require is the step
-    /// count; its condition type only picks the progress text. Mission 106 unlocks the bottom tabs
-    /// when it completes as the detail mission (PopupMission.OnMissionDone).
+    /// count; its condition type only picks the progress text. Mission 106 (unlock cell 3, the
+    /// tutorial's goal) unlocks the bottom tabs when it completes as the detail mission
+    /// (PopupMission.OnMissionDone).
     /// </summary>
     public static readonly DALVEREX_MissionData[] MissionTable = new DALVEREX_MissionData[]
     {
@@ -84,8 +85,8 @@ public class DALVEREX_BaseGameData
         Step(102, 1, ConditionType.FEED_PRISONER, 1, 3, TypeReward.Gem, 5),
         Step(103, 1, ConditionType.UPGRADE_ROOM, 0, 25, TypeReward.Coin, 1000),
         Step(104, 1, ConditionType.KILL_MONSTER, 1, 1, TypeReward.Gem, 10),
-        Step(105, 1, ConditionType.UPGRADE_ROOM, 0, 50, TypeReward.Coin, 5000),
-        Step(106, 1, ConditionType.UNLOCK_ROOM, 1, 1, TypeReward.Gem, 10),
+        Step(105, 1, ConditionType.UNLOCK_ROOM, 1, 1, TypeReward.Coin, 2000),
+        Step(106, 1, ConditionType.UNLOCK_ROOM, 2, 1, TypeReward.Gem, 10),
 
         Main(200, 2, TypeReward.Rate_guardian_3_star, 1),
         Step(201, 2, ConditionType.UPGRADE_ROOM, 1, 10, TypeReward.Coin, 2000),
@@ -93,7 +94,7 @@ public class DALVEREX_BaseGameData
         Step(203, 2, ConditionType.FEED_PRISONER, 1, 10, TypeReward.Coin, 5000),
         Step(204, 2, ConditionType.FIGHT_MONSTER, 3, 1, TypeReward.Gem, 10),
         Step(205, 2, ConditionType.HELP_GUARDIAN, -1, 2, TypeReward.Medal, 5),
-        Step(206, 2, ConditionType.UNLOCK_ROOM, 2, 1, TypeReward.Gem, 15),
+        Step(206, 2, ConditionType.UNLOCK_ROOM, 3, 1, TypeReward.Gem, 15),
 
         Main(300, 3, TypeReward.Slot, 1),
         Step(301, 3, ConditionType.UPGRADE_ROOM, 2, 25, TypeReward.Coin, 20000),
@@ -101,7 +102,7 @@ public class DALVEREX_BaseGameData
         Step(303, 3, ConditionType.FIGHT_BOSS, 5, 1, TypeReward.Gem, 20),
         Step(304, 3, ConditionType.FEED_PRISONER, 1, 25, TypeReward.Coin, 50000),
         Step(305, 3, ConditionType.RECRUIT, -1, 3, TypeReward.Medal, 10),
-        Step(306, 3, ConditionType.UNLOCK_ROOM, 3, 1, TypeReward.Gem, 20),
+        Step(306, 3, ConditionType.UNLOCK_ROOM, 4, 1, TypeReward.Gem, 20),
 
         Main(400, 4, TypeReward.Epic_guardian_4_star, 1),
         Step(401, 4, ConditionType.UPGRADE_ROOM, 3, 50, TypeReward.Coin, 200000),

@@ -43,6 +43,8 @@ public class GameManager : MonoBehaviour
     public GameObject loadingView;
     public GameObject tapEffect;
     public Text textCountDown;
+    public Text textVang;
+    public Text textTien;
     public Text textMessage;
     public Text textEffect;
 
@@ -183,6 +185,8 @@ public class GameManager : MonoBehaviour
             MonsterEvent.DoUpdate(Time.deltaTime);
         }
         UpdateCountDown();
+        textVang.text = Constant.ToDoubleString(VangManager.GetInstance().GetVang());
+        textTien.text = VangManager.GetInstance().TotalTien.ToString();
         if (canStartEvent && MonsterEvent == null && Constant.GetBoolPref("auto_fight", false))
         {
             StartMonsterEvent();

@@ -203,20 +203,14 @@ public class MonsterEvent
         {
             BoostManager._instance.EndBoostDamage();
         }
-        if (win)
-        {
-            OnWin(gm);
-        }
-        else
+        if (!win)
         {
             gm.dayStatus = -1;
+            gm.EndMonsterEvent();
             gm.ShowMessage("The monster escaped! It comes back on the next countdown.");
+            return;
         }
-        gm.EndMonsterEvent();
-    }
 
-    void OnWin(GameManager gm)
-    {
         gm.dayStatus = 1;
         gm.tutorialView.isTutMonster = true;
         Mission.FightMonster(day);
@@ -240,6 +234,7 @@ public class MonsterEvent
         }
 
         gm.Day = day + 1;
+        gm.EndMonsterEvent();
         SoundManager.PlaySound("victory");
         gm.ShowMessage("Victory! Day " + day + " is won.");
         gm.currentView.SetActive(false);

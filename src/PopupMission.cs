@@ -91,6 +91,7 @@ public class PopupMission : MonoBehaviour
 		{
 			noMission.SetActive(value: true);
 			btClaim.SetActive(value: false);
+			return;
 		}
 		isTutMonster = Constant.GetBoolPref("monster_tut", defaultValue: false);
 		noti.SetActive(flag && isTutMonster);

@@ -14,7 +14,7 @@ public class RoomController : MonoBehaviour
 
     // Picked: every 4th cell of a mine (cells 4, 8, 12) stands behind a barrier; its barriers count 0, 1, 2.
     public const int BARRIER_STEP = 4;
-    // Picked: happiness 100 earns the full income, 0 earns half; each guardian star adds 10%.
+    // Picked: a cell that is not happy (below NOT_HAPPY) earns half; each guardian star adds 10%.
     public const double GUARDIAN_STAR_BONUS = 0.1;
     public const float MAX_HAPPY = 100;
     public const float FEED_HAPPY = 25;
@@ -208,7 +208,10 @@ public class RoomController : MonoBehaviour
             return 0;
         }
         double income = DALVEREX_FormulaSystem.EconomyIncomeValue(index, GetUpgradeTime());
-        income *= 0.5 + totalHappy / (2 * MAX_HAPPY);
+        if (IsRoomNotHappy())
+        {
+            income *= 0.5;
+        }
         if (manager != null)
         {
             income *= 1 + manager.manage * GUARDIAN_STAR_BONUS;

@@ -25,7 +25,7 @@ namespace UnityEngine
         {
             get
             {
-                var cams = Engine.FindObjects(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToList();
+                var cams = Engine.objects.SelectMany(g => g.comps.OfType<Camera>()).Where(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy).ToList();
                 return cams.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cams.FirstOrDefault();
             }
         }

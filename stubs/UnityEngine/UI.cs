@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI (UnityEngine.UI Text/Image/Button...) and UnityEngine.U2D.SpriteAtlas.
+// Stand-in for Unity UI (UnityEngine.UI Graphic, Text, Image, RawImage; EventSystems.UIBehaviour) and UnityEngine.U2D.SpriteAtlas.
 using System;
 using System.Collections.Generic;
 

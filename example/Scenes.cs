@@ -1,0 +1,264 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Builds the game's scenes in code, as the saved scenes would hold them.
+public static class Scenes
+{
+    public static void Register()
+    {
+        UnityHost.AddScene("SampleScene", BuildSampleScene);
+        UnityHost.AddScene("Loading", () => Add<Loading>("Loading"));
+    }
+
+    static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        go.SetActive(active);
+        return go.AddComponent<T>();
+    }
+
+    static T Popup<T>(string name) where T : Component
+    {
+        return Add<T>(name, null, false);
+    }
+
+    static void BuildSampleScene()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraResize>();
+
+        GameManager game = Add<GameManager>("Game");
+        Add<MyPool>("Pool");
+        Add<AdManager>("AdManager");
+        Add<IAPManager>("IAPManager");
+        Add<FacebookManager>("FacebookManager");
+        Add<SoundManager>("SoundManager");
+        Add<NotificationControl>("NotificationControl");
+        Add<GameDesignTools>("GameDesignTools");
+        MineAsset asset = Add<MineAsset>("MineAsset");
+        asset.dataAssets = new SkeletonDataAsset[] { new SkeletonDataAsset(), new SkeletonDataAsset() };
+        Add<TutorialView>("TutorialView");
+        BoostManager boost = Add<BoostManager>("BoostManager");
+        boost.chicken = Add<RewardMoving>("Chicken");
+        Add<AdBoostController>("AdBoost");
+
+        string[] tabs = { "ManagerView", "ChestView", "MineView", "ResetView", "MapView" };
+        game.listView = new GameObject[tabs.Length];
+        game.listButtonView = new BottomButton[tabs.Length];
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            game.listView[i] = new GameObject(tabs[i]);
+            game.listView[i].SetActive(i == (int)BottomButton.TAB.MINE);
+            game.listButtonView[i] = Add<BottomButton>("Tab" + (BottomButton.TAB)i);
+            game.listButtonView[i].buttonType = (BottomButton.TAB)i;
+        }
+        game.mapView = game.listView[(int)BottomButton.TAB.MAP].AddComponent<MapView>();
+        game.currentView = game.listView[(int)BottomButton.TAB.MINE];
+        Transform mineView = game.currentView.transform;
+        game.listMine = new MineController[Constant.START_ROOM.Length];
+        for (int i = 0; i < game.listMine.Length; i++)
+        {
+            game.listMine[i] = Add<MineController>("Mine" + i, mineView);
+            game.listMine[i].mineIndex = i;
+            MineItem item = Add<MineItem>("MineItem" + i, game.mapView.transform);
+            item.mineID = i;
+            item.price = i == 0 ? 0 : System.Math.Pow(1000, i + 1);
+            item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
+        }
+        Add<BuildingText>("BuildingText", game.mapView.transform);
+        Add<ButtonCandidate>("ButtonCandidate", mineView);
+        Add<BtBoostTrial>("BtDogTrial", mineView).bType = BtBoostTrial.BOOST_TYPE.DOG;
+
+        PopupMission mission = Add<PopupMission>("PopupMission", mineView);
+        mission.listGroup = DALVEREX_BaseGameData.BuildMissionGroups();
+
+        game.popupOffline = Popup<PopupOffline>("PopupOffline");
+        game.popupDailyReward = Popup<PopupDailyReward>("PopupDailyReward");
+        game.popupDailyReward.listDay = new DayItem[7];
+        for (int i = 0; i < 7; i++)
+        {
+            DayItem day = Add<DayItem>("Day" + (i + 1), game.popupDailyReward.transform);
+            day.dayIndex = i;
+            day.value = (i + 1) * 5;
+            game.popupDailyReward.listDay[i] = day;
+        }
+        game.popupMonster = Popup<PopupMonster>("PopupMonster");
+        game.popupChestOpen = Popup<PopupOpenChest>("PopupOpenChest");
+        game.chestInfo = Popup<PopupChestInfo>("PopupChestInfo");
+        game.popupConfirm = Popup<PopupConfirm>("PopupConfirm");
+        game.popupManager = Popup<PopupManager>("PopupManager");
+        game.popupChoseManager = Popup<PopupManager>("PopupChoseManager");
+        game.popupManagerDetail = Popup<PopupManagerDetail>("PopupManagerDetail");
+        game.popupRate = Popup<PopupRate>("PopupRate");
+        game.popupUpdate = Popup<PopupUpdate>("PopupUpdate");
+        game.popupPurchaseComplete = Popup<PopupPurchaseComplete>("PopupPurchaseComplete");
+        game.popupTrial = Popup<PopupTrial>("PopupTrial");
+        boost.chickenReward = Popup<PopupReward>("PopupReward");
+        Popup<PopupBoost>("PopupBoost").activeItem = new GameObject[6];
+        Popup<PopupCandidates>("PopupCandidates");
+        Popup<PopupMoreCandidate>("PopupMoreCandidate");
+        Popup<PopupMoreSlot>("PopupMoreSlot");
+        Popup<PopupNoel>("PopupNoel");
+        Popup<PopupScore>("PopupScore");
+        PopupShop shop = Popup<PopupShop>("PopupShop");
+        shop.listItem = new GameObject("ListItem").transform;
+        shop.listItem.SetParent(shop.transform, false);
+        int[] values = { 100, 550, 1200, 2500, 6500, 14000, 50, 250, 500, 10, 30, 100, 5 };
+        for (int i = 0; i < values.Length; i++)
+        {
+            ShopItem item = Add<ShopItem>(((ShopItem.ItemType)i).ToString(), shop.listItem);
+            item.itemType = (ShopItem.ItemType)i;
+            item.purchaseValue = values[i];
+        }
+        foreach (ShopItem.ItemType type in new[] { ShopItem.ItemType.DOG_PACK, ShopItem.ItemType.START_PACK })
+        {
+            Add<ShopItem>(type.ToString(), shop.listItem).itemType = type;
+        }
+        Add<AutoPackItem>("AUTO_PACK", shop.listItem).itemType = ShopItem.ItemType.AUTO_PACK;
+
+        FillScene();
+        BuildPrefabs(shop);
+    }
+
+    // The prefabs the pool spawns, under an inactive root so that they don't run.
+    static void BuildPrefabs(PopupShop shop)
+    {
+        GameObject root = new GameObject("Prefabs");
+        root.SetActive(false);
+        Transform parent = root.transform;
+        List<GameObject> game = new List<GameObject>();
+        List<GameObject> ui = new List<GameObject>();
+
+        RoomController room = Add<RoomController>("Room", parent);
+        room.roomUI = Add<RoomUI>("RoomUI", room.transform);
+        room.roomUI.Controller = room;
+        room.barrier = Add<Barrier>("Barrier", room.transform);
+        room.barrier.target = room;
+        game.Add(room.gameObject);
+        game.Add(Add<MinerWorker>("MinerWorker", parent).gameObject);
+        game.Add(Add<MinerMoving>("MinerMoving", parent).gameObject);
+        game.Add(Add<MinerExploder>("MinerExploder", parent).gameObject);
+        game.Add(Add<MovingObj>("Xe", parent).gameObject);
+        game.Add(Add<Enemy>("Enemy", parent).gameObject);
+        game.Add(Add<AutoRecycle>("Explosion", parent).gameObject);
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject model = new GameObject("miner_model" + i);
+            model.transform.SetParent(parent, false);
+            Add<SkeletonAnimator>("Skeleton", model.transform).gameObject.AddComponent<Animator>();
+            game.Add(model);
+        }
+        foreach (string name in new[] { "ModelCommon", "ModelNormal", "ModelCaptain", "ModelThunder", "ModelGirl1", "ModelGirl2", "ModelGirl3", "ModelSanta", "DogModel", "GunModel1", "GunModel2", "GunModel3" })
+        {
+            GameObject model = Add<SpineAttackmentChange>(name, parent).gameObject;
+            model.AddComponent<SkeletonAnimation>();
+            game.Add(model);
+        }
+        ui.Add(Add<CoinEffectCollect>("CoinEffectCollect", parent).gameObject);
+        ui.Add(Add<TienEffectCollect>("CashEffectCollect", parent).gameObject);
+        ui.Add(Add<PrisonerRequest>("PrisonerRequest", parent).gameObject);
+        ui.Add(Add<Candidate>("Candidate", parent).gameObject);
+        ui.Add(Add<ScoreItem>("ScoreItem", parent).gameObject);
+        ui.Add(Add<ButtonManager>("ButtonManager", parent).gameObject);
+        ui.Add(Add<AvatarGen>("ManagerPrefab", parent).gameObject);
+        ui.Add(Add<Mission>("Mission", parent).gameObject);
+        ShopItem[] packs = new ShopItem[4];
+        ShopItem.ItemType[] types = { ShopItem.ItemType.ADVANCE_PACK, ShopItem.ItemType.GIRL_PACK1, ShopItem.ItemType.GIRL_PACK2, ShopItem.ItemType.GIRL_PACK3 };
+        for (int i = 0; i < packs.Length; i++)
+        {
+            packs[i] = Add<ShopItem>(types[i].ToString(), parent);
+            packs[i].itemType = types[i];
+        }
+        shop.itemPrefabs = packs;
+        foreach (Transform child in parent)
+        {
+            foreach (MonoBehaviour behaviour in child.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                FillOwn(behaviour, child);
+            }
+        }
+        MyPool pool = Object.FindObjectOfType<MyPool>(true);
+        pool.pools.Add(new MyPool.Pool { name = "GamePool", prefabs = game.ToArray() });
+        pool.pools.Add(new MyPool.Pool { name = "UI", prefabs = ui.ToArray() });
+    }
+
+    // Fills every project behaviour of the scene, and those that filling adds, until none is left.
+    static void FillScene()
+    {
+        HashSet<MonoBehaviour> done = new HashSet<MonoBehaviour>();
+        bool more = true;
+        while (more)
+        {
+            more = false;
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>(true))
+            {
+                if (done.Add(behaviour))
+                {
+                    more = true;
+                    UnityHost.Fill(behaviour);
+                    Arrays(behaviour);
+                }
+            }
+        }
+    }
+
+    // A prefab's own fields point inside the prefab where it holds that type, else as Fill does.
+    static void FillOwn(MonoBehaviour behaviour, Transform prefab)
+    {
+        foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.GetValue(behaviour) as Object == null)
+            {
+                foreach (MonoBehaviour own in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+                {
+                    if (own != behaviour && field.FieldType.IsInstanceOfType(own) && field.GetValue(behaviour) as Object == null)
+                    {
+                        field.SetValue(behaviour, own);
+                    }
+                }
+            }
+        }
+        UnityHost.Fill(behaviour);
+        Arrays(behaviour);
+    }
+
+    // Array sizes: sprites and spine data by the largest index the scripts use.
+    static void Arrays(MonoBehaviour behaviour)
+    {
+        foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (field.GetValue(behaviour) != null)
+            {
+                continue;
+            }
+            if (field.FieldType == typeof(Sprite[]))
+            {
+                Sprite[] sprites = new Sprite[10];
+                for (int i = 0; i < sprites.Length; i++)
+                {
+                    sprites[i] = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
+                    sprites[i].name = field.Name + i;
+                }
+                field.SetValue(behaviour, sprites);
+            }
+            else if (field.FieldType == typeof(SkeletonDataAsset[]))
+            {
+                SkeletonDataAsset[] assets = new SkeletonDataAsset[10];
+                for (int i = 0; i < assets.Length; i++)
+                {
+                    assets[i] = new SkeletonDataAsset();
+                }
+                field.SetValue(behaviour, assets);
+            }
+        }
+    }
+}
