@@ -74,7 +74,7 @@ public static class Scenes
             item.price = i == 0 ? 0 : System.Math.Pow(1000, i + 1);
             item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
         }
-        Add<BuildingText>("BuildingText", game.mapView.transform);
+        BuildingText label = Add<BuildingText>("BuildingText", game.mapView.transform);
         Add<ButtonCandidate>("ButtonCandidate", mineView);
         Add<BtBoostTrial>("BtDogTrial", mineView).bType = BtBoostTrial.BOOST_TYPE.DOG;
 
@@ -103,7 +103,13 @@ public static class Scenes
         game.popupPurchaseComplete = Popup<PopupPurchaseComplete>("PopupPurchaseComplete");
         game.popupTrial = Popup<PopupTrial>("PopupTrial");
         boost.chickenReward = Popup<PopupReward>("PopupReward");
-        Popup<PopupBoost>("PopupBoost").activeItem = new GameObject[6];
+        PopupBoost popupBoost = Popup<PopupBoost>("PopupBoost");
+        popupBoost.activeItem = new GameObject[6];
+        for (int i = 0; i < popupBoost.activeItem.Length; i++)
+        {
+            popupBoost.activeItem[i] = new GameObject("Marker" + i);
+            popupBoost.activeItem[i].transform.SetParent(popupBoost.transform, false);
+        }
         Popup<PopupCandidates>("PopupCandidates");
         Popup<PopupMoreCandidate>("PopupMoreCandidate");
         Popup<PopupMoreSlot>("PopupMoreSlot");
@@ -126,6 +132,19 @@ public static class Scenes
         Add<AutoPackItem>("AUTO_PACK", shop.listItem).itemType = ShopItem.ItemType.AUTO_PACK;
 
         FillScene();
+        // The chest's reward list: hidden until every card is open, each reward's text in its item.
+        PopupOpenChest chest = game.popupChestOpen;
+        chest.rewardView.SetActive(false);
+        chest.listReward.transform.SetParent(chest.rewardView.transform, false);
+        GameObject[] items = { chest.itemCoin, chest.itemCash, chest.itemHuyChuong, chest.itemSock };
+        Text[] texts = { chest.textCoin, chest.textCash, chest.textHuyChuong, chest.textSock };
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i].transform.SetParent(chest.listReward.transform, false);
+            texts[i].transform.SetParent(items[i].transform, false);
+        }
+        label.Init(game.mapView.transform.Find("MineItem0"), "Gold Mine");
+        game.mapView.mapCamera.transform.position = new Vector3(0, 0, -10);
         BuildPrefabs(shop);
     }
 
@@ -186,6 +205,20 @@ public static class Scenes
                 FillOwn(behaviour, child);
             }
         }
+        // The tutorial arrows, made after filling so that the room's own texts stay its own.
+        ArrowCheck1 arrow1 = Add<ArrowCheck1>("ArrowUpgrade", room.roomUI.transform);
+        Text hand = Add<Text>("hand", arrow1.transform);
+        hand.text = "Tap Upgrade";
+        arrow1.hand = hand.gameObject;
+        ArrowCheck2 arrow2 = Add<ArrowCheck2>("ArrowUnlock", room.roomUI.transform, false);
+        arrow2.thisImage = arrow2.gameObject.AddComponent<Image>();
+        Add<Text>("hand", arrow2.transform).text = "Tap Unlock";
+        arrow1.controller = room.roomUI;
+        arrow1.btUpgrade = room.roomUI.btUpgrade;
+        arrow1.imgSpr = room.roomUI.btUpgrade.sprite;
+        arrow2.clr = room;
+        arrow2.btUnlock = room.roomUI.btUnlock;
+        arrow2.imgButton = room.roomUI.btUnlock.sprite;
         MyPool pool = Object.FindObjectOfType<MyPool>(true);
         pool.pools.Add(new MyPool.Pool { name = "GamePool", prefabs = game.ToArray() });
         pool.pools.Add(new MyPool.Pool { name = "UI", prefabs = ui.ToArray() });

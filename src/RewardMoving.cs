@@ -9,6 +9,7 @@ public class RewardMoving : MonoBehaviour
     public float nextTime = 120f;
 
     bool isTapped;
+    bool shownOnce;
     float movedTime;
 
     void Awake()
@@ -55,7 +56,9 @@ public class RewardMoving : MonoBehaviour
         }
         isTapped = true;
         SoundManager.PlaySound("popup");
-        BoostManager._instance.chickenReward.Init();
+        // The first chicken since start is the "first show": backing out still gives its coins.
+        BoostManager._instance.chickenReward.Init(!shownOnce);
+        shownOnce = true;
     }
 
     public void OnDone()

@@ -13,6 +13,7 @@ public class RoomUI : MonoBehaviour
     public Text textLevel;
     public Text textIncome;
     public Text textGuardian;
+    public Text textMood;
 
     Sprite unlockSprite;
     Sprite upgradeSprite;
@@ -67,6 +68,7 @@ public class RoomUI : MonoBehaviour
         textIncome.gameObject.SetActive(working);
         btGuardian.gameObject.SetActive(working);
         textGuardian.gameObject.SetActive(working);
+        textMood.gameObject.SetActive(working);
         if (working)
         {
             double upgradeCost = Controller.GetUpgradeCost();
@@ -75,6 +77,7 @@ public class RoomUI : MonoBehaviour
             textLevel.text = "Lv." + Controller.GetUpgradeTime();
             textIncome.text = Constant.ToDoubleString(Controller.GetIncome()) + "/s";
             textGuardian.text = Controller.manager != null ? Controller.manager.name : "No guardian";
+            textMood.text = "Mood " + Mathf.RoundToInt(Controller.TotalHappy) + "%";
         }
     }
 

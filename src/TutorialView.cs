@@ -34,6 +34,8 @@ public class TutorialView : MonoBehaviour
             tutIndex = 2;
         }
         hand1.SetActive(false);
+        // The unlock hint of cell 2 (an ArrowCheck2 under its RoomUI) shows until that cell unlocks.
+        GameManager.instance.listMine[0].listRoom[1].roomUI.GetComponentInChildren<ArrowCheck2>(true).gameObject.SetActive(true);
     }
 
     public void ActiveMissionUnlockRoom3()

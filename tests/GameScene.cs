@@ -1,7 +1,10 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// Loads the example's SampleScene on a fresh prefs file, as the start does.
+// Loads the example's SampleScene as a fresh start of the program: static events and
+// singletons are cleared as a new process would have them.
 public static class GameScene
 {
     public static void Load(bool freshPrefs = true)
@@ -11,9 +14,27 @@ public static class GameScene
             TestPrefs.Fresh();
         }
         UnityHost.Reset();
+        ClearStatics(typeof(GameManager).Assembly.GetTypes());
+        ClearStatics(new[] { typeof(IronSourceEvents) });
         Scenes.Register();
         SceneManager.LoadScene("SampleScene");
         UnityHost.Frame();
+    }
+
+    static void ClearStatics(Type[] types)
+    {
+        foreach (Type type in types)
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                bool own = field.FieldType.Assembly == typeof(GameManager).Assembly && field.FieldType.IsClass;
+                if (!field.IsLiteral && !field.IsInitOnly && !type.IsGenericTypeDefinition
+                    && (typeof(Delegate).IsAssignableFrom(field.FieldType) || own))
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
     }
 
     public static string Text(string path)

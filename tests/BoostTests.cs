@@ -1,0 +1,141 @@
+using UnityEngine;
+using Xunit;
+using B = BoostManager.BoostType;
+
+public class BoostTests
+{
+    // Each scene's AdManager listens to the ad stand-in's static event; one process, one listener.
+    static void Load(bool fresh = true)
+    {
+        IronSourceEvents.onRewardedVideoAdRewardedEvent = null;
+        GameScene.Load(fresh);
+    }
+
+    static void Click(string path, string method, object arg = null)
+    {
+        UnityHost.Find(path).SendMessage(method, arg);
+    }
+
+    [Fact]
+    public void FreeBoostThenAdBoostCountDownAndRaiseIncome()
+    {
+        Load();
+        GameObject button = AdBoostController.instance.boostButton;
+        Click("AdBoost", "__OnShowBoost");
+        Assert.False(button.activeSelf);
+        GameManager.instance.tutorialView.SetEndUnlockTut();
+        Assert.True(button.activeSelf);
+        double income = GameManager.instance.GetCurrentIncome();
+        Click("AdBoost", "OnBoostClick");
+        Assert.Equal("Free Boost", GameScene.Text("PopupBoost/textBoost"));
+        Click("AdBoost", "OnWatchAds");
+        UnityHost.Run(1);
+        Assert.StartsWith("0:59:", GameScene.Text("AdBoost/textCountDown"));
+        Assert.True(GameManager.instance.GetCurrentIncome() > income);
+        Click("AdBoost", "OnWatchAds");
+        UnityHost.Run(1);
+        Assert.Equal(1, Constant.GetIntPref("AdsShowCount"));
+        Assert.StartsWith("1:59:", GameScene.Text("AdBoost/textCountDown"));
+        Assert.True(UnityHost.Find("PopupBoost/Marker1").activeSelf);
+    }
+
+    [Fact]
+    public void AdBoostIsCappedAtSixHoursAndEndsAtZero()
+    {
+        Load();
+        for (int i = 0; i < 8; i++)
+        {
+            Click("AdBoost", "OnWatchAds");
+        }
+        UnityHost.Run(1);
+        Assert.StartsWith("5:59:", GameScene.Text("AdBoost/textCountDown"));
+        Constant.SetStringPref("time_adboost", System.DateTime.Now.AddSeconds(-1).ToString());
+        Load(false);
+        UnityHost.Run(1);
+        Assert.Equal("Inactive", GameScene.Text("AdBoost/textCountDown"));
+    }
+
+    [Fact]
+    public void AdsCountAtThirtyAndPay()
+    {
+        Load();
+        Constant.SetIntPref("AdsShowCount", 29);
+        bool paid = false;
+        AdManager.ShowRewardVideo(() => paid = true, null, "test");
+        Assert.True(paid);
+        Assert.Equal(30, Constant.GetIntPref("AdsShowCount"));
+    }
+
+    [Fact]
+    public void ChickenComesItsRewardIsTakenAndItComesBack()
+    {
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("monster_tut", true);
+        Load(false);
+        GameObject chicken = BoostManager._instance.chicken.model;
+        UnityHost.Run(29);
+        Assert.False(chicken.activeSelf);
+        UnityHost.Run(2);
+        Assert.True(chicken.activeSelf);
+        double coins = VangManager.GetInstance().GetVang();
+        Click("Chicken", "OnClick");
+        Assert.True(UnityHost.Find("PopupReward").activeSelf);
+        Click("PopupReward", "Onback");
+        Assert.True(VangManager.GetInstance().GetVang() >= coins + GameManager.instance.GetCurrentIncome() * 600);
+        UnityHost.Run(1);
+        Assert.False(chicken.activeSelf);
+        UnityHost.Run(121);
+        Assert.True(chicken.activeSelf);
+        Click("Chicken", "OnClick");
+        BoostManager._instance.chickenReward.rewardType = B.DOG;
+        Click("PopupReward", "OnWatchVideo");
+        Assert.True(BoostManager.IsBoost(B.DOG));
+        Assert.False(chicken.activeSelf);
+    }
+
+    [Fact]
+    public void EachBoostShowsItsEffectAndResumesAfterRestart()
+    {
+        Load();
+        BoostManager boost = BoostManager._instance;
+        double income = GameManager.instance.GetCurrentIncome();
+        foreach (B type in new[] { B.COIN, B.CASH, B.DAMAGE, B.DOG, B.AUTO_TAP })
+        {
+            boost.AddBoost(type);
+        }
+        Assert.Equal(income * 40, GameManager.instance.GetCurrentIncome());
+        Assert.Equal(15, VangManager.GetInstance().TotalTien);
+        Assert.True(boost.boostDamage.activeSelf);
+        UnityHost.Run(10.05f);
+        Assert.Equal("00:50", boost.textCoinTime.text);
+        Assert.Equal("04:50", boost.textDogTime.text);
+        boost.EndBoostDamage();
+        Assert.False(BoostManager.IsBoost(B.DAMAGE) || BoostManager.IsBoost(B.AUTO_TAP));
+
+        Load(false);
+        UnityHost.Run(1.05f);
+        Assert.Equal("00:49", BoostManager._instance.textCoinTime.text);
+        Assert.Equal("04:49", BoostManager._instance.textDogTime.text);
+        UnityHost.Run(50);
+        Assert.False(BoostManager._instance.boostCoin.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(1, 5, "", B.DAMAGE)]
+    [InlineData(1, 1, "0", B.CASH)]
+    [InlineData(-1, 1, "02", B.CASH)]
+    [InlineData(-1, 1, "01", B.DAMAGE)]
+    public void RewardIsChosenByDayStatusAndDay(int dayStatus, int day, string running, B expected)
+    {
+        Load();
+        GameManager.instance.dayStatus = dayStatus;
+        GameManager.instance.Day = day;
+        foreach (char c in running)
+        {
+            BoostManager._instance._isBoosts[c - '0'] = true;
+        }
+        PopupReward reward = BoostManager._instance.chickenReward;
+        reward.Init();
+        Assert.Equal(expected, reward.rewardType);
+    }
+}

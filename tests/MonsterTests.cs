@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class MonsterTests
+{
+    static GameManager Game { get { return GameManager.instance; } }
+
+    // UnityHost.Reset skips OnDisable: the old scene's mission rows would still hear the events.
+    static void Load(bool fresh = true)
+    {
+        GameManager.OnActionTrigger = null;
+        GameScene.Load(fresh);
+    }
+
+    // Saved day and countdown end, then a restart: the countdown comes from the saved prefs.
+    static void LoadAt(int day, double secondsLeft)
+    {
+        Load();
+        Constant.SetIntPref("EventDay0", day);
+        Constant.SetBoolPref("monster_tut", day > 1);
+        Constant.SetStringPref("event_end_time0", DateTime.Now.AddSeconds(secondsLeft).ToString());
+        Load(false);
+        UnityHost.Run(0.2f);
+    }
+
+    static void Win()
+    {
+        UnityHost.Find("PopupMonster").SendMessage("Fight");
+        for (int i = 0; i < 100000 && Game.MonsterEvent != null; i++)
+        {
+            UnityHost.Find("Room0").SendMessage("RoomClick");
+        }
+    }
+
+    [Fact]
+    public void CountdownFightWinChestDayTwo()
+    {
+        Load();
+        Assert.StartsWith("0:00:1", GameScene.Text("Game/textCountDown"));
+        LoadAt(1, -1);
+        Assert.Equal("Fight!", GameScene.Text("Game/textCountDown"));
+        UnityHost.Find("Game").SendMessage("OnMonsterClick");
+        Assert.Equal("Mummy - Level 01", GameScene.Text("PopupMonster/textTitle"));
+        Win();
+        PopupOpenChest chest = Game.popupChestOpen;
+        Assert.True(chest.gameObject.activeSelf);
+        Assert.False(chest.rewardView.activeSelf);
+        for (int i = 0; i < 5 && !chest.rewardView.activeSelf; i++)
+        {
+            chest.SendMessage("OnClick");
+            UnityHost.Run(2);
+        }
+        Assert.True(chest.rewardView.activeInHierarchy);
+        Assert.Equal("+1", GameScene.Text("itemCash/textCash"));
+        Assert.Equal(1, VangManager.GetInstance().TotalTien);
+        Assert.Equal(2, Game.Day);
+        Assert.Equal("Day 2", GameScene.Text("AdBoost/textDay"));
+        Assert.True(Game.tutorialView.isTutMonster);
+        chest.SendMessage("OnClose");
+        Assert.True(Constant.GetBoolPref("manager_tut", false));
+        Assert.False(Game.canStartEvent);
+    }
+
+    [Fact]
+    public void SkipPaysOneCashForEachStartedTenMinutes()
+    {
+        LoadAt(2, 1500);
+        VangManager.GetInstance().TotalTien = 4;
+        UnityHost.Find("Game").SendMessage("OnMonsterClick");
+        Assert.Equal("3", GameScene.Text("PopupMonster/textSkipCash"));
+        UnityHost.Find("PopupMonster").SendMessage("SkipMonster");
+        UnityHost.Run(0.2f);
+        Assert.Equal(1, VangManager.GetInstance().TotalTien);
+        Assert.True(Game.canStartEvent);
+    }
+
+    [Fact]
+    public void BossDayGivesAGuardianAndDaySixAsksForARate()
+    {
+        LoadAt(5, -1);
+        int guardians = GameData.GetInstance().listManagerData.listManager.Count;
+        Win();
+        Assert.Equal(guardians + 1, GameData.GetInstance().listManagerData.listManager.Count);
+        Assert.Equal(5, VangManager.GetInstance().TotalTien);
+        Assert.Equal(6, Game.Day);
+        Game.popupChestOpen.SendMessage("OnClose");
+        Assert.True(Game.popupRate.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AutoFightLostByWaiting()
+    {
+        LoadAt(3, 1);
+        UnityHost.Find("Game").SendMessage("OnMonsterClick");
+        UnityHost.Find("PopupMonster").SendMessage("OnClickCheckBox");
+        UnityHost.Find("PopupMonster").SendMessage("Deactive");
+        System.Threading.Thread.Sleep(1100);
+        UnityHost.Run(0.2f);
+        Assert.NotNull(Game.MonsterEvent);
+        UnityHost.Run(MonsterEvent.TIME_LIMIT + 1);
+        Assert.Null(Game.MonsterEvent);
+        Assert.Equal(-1, Game.dayStatus);
+        Assert.Equal(3, Game.Day);
+        Assert.False(Game.canStartEvent);
+    }
+}
