@@ -44,6 +44,10 @@ public static class Scenes
         Add<SoundManager>("SoundManager");
         Add<NotificationControl>("NotificationControl");
         Add<GameDesignTools>("GameDesignTools");
+        Add<PlaySound>("PlaySound");
+        Text intro = Add<Text>("IntroText");
+        intro.text = "Welcome, warden!";
+        intro.gameObject.AddComponent<AutoPlayText>();
         MineAsset asset = Add<MineAsset>("MineAsset");
         asset.dataAssets = new SkeletonDataAsset[] { new SkeletonDataAsset(), new SkeletonDataAsset() };
         Add<TutorialView>("TutorialView");
@@ -75,7 +79,13 @@ public static class Scenes
             item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
         }
         BuildingText label = Add<BuildingText>("BuildingText", game.mapView.transform);
-        Add<ButtonCandidate>("ButtonCandidate", mineView);
+        ButtonCandidate btCandidate = Add<ButtonCandidate>("ButtonCandidate", mineView);
+        btCandidate.listRecuirt = new GameObject("listRecuirt").transform;
+        btCandidate.listRecuirt.SetParent(btCandidate.transform, false);
+        for (int i = 0; i < 3; i++)
+        {
+            new GameObject("Recruit" + i).transform.SetParent(btCandidate.listRecuirt, false);
+        }
         Add<BtBoostTrial>("BtDogTrial", mineView).bType = BtBoostTrial.BOOST_TYPE.DOG;
 
         PopupMission mission = Add<PopupMission>("PopupMission", mineView);
@@ -100,8 +110,15 @@ public static class Scenes
         game.popupManagerDetail = Popup<PopupManagerDetail>("PopupManagerDetail");
         game.popupRate = Popup<PopupRate>("PopupRate");
         game.popupUpdate = Popup<PopupUpdate>("PopupUpdate");
+        Add<Text>("textUpdate", game.popupUpdate.transform).text = "A new version is available!";
         game.popupPurchaseComplete = Popup<PopupPurchaseComplete>("PopupPurchaseComplete");
         game.popupTrial = Popup<PopupTrial>("PopupTrial");
+        game.popupTrial.starterView = Add<ShopItem>("starterView", game.popupTrial.transform).gameObject;
+        game.popupTrial.starterView.GetComponent<ShopItem>().itemType = ShopItem.ItemType.START_PACK;
+        game.popupTrial.dogView = Add<ShopItem>("dogView", game.popupTrial.transform).gameObject;
+        game.popupTrial.dogView.GetComponent<ShopItem>().itemType = ShopItem.ItemType.DOG_PACK;
+        game.popupTrial.gunView = Add<AutoPackItem>("gunView", game.popupTrial.transform).gameObject;
+        game.popupTrial.gunView.GetComponent<ShopItem>().itemType = ShopItem.ItemType.AUTO_PACK;
         boost.chickenReward = Popup<PopupReward>("PopupReward");
         PopupBoost popupBoost = Popup<PopupBoost>("PopupBoost");
         popupBoost.activeItem = new GameObject[6];
@@ -180,16 +197,24 @@ public static class Scenes
         {
             GameObject model = Add<SpineAttackmentChange>(name, parent).gameObject;
             model.AddComponent<SkeletonAnimation>();
+            model.AddComponent<MeshRenderer>();
             game.Add(model);
         }
         ui.Add(Add<CoinEffectCollect>("CoinEffectCollect", parent).gameObject);
         ui.Add(Add<TienEffectCollect>("CashEffectCollect", parent).gameObject);
         ui.Add(Add<PrisonerRequest>("PrisonerRequest", parent).gameObject);
-        ui.Add(Add<Candidate>("Candidate", parent).gameObject);
+        Candidate candidate = Add<Candidate>("Candidate", parent);
+        Add<AvatarGen>("avatar", Add<ButtonManager>("managerCard", candidate.transform).transform);
+        ui.Add(candidate.gameObject);
         ui.Add(Add<ScoreItem>("ScoreItem", parent).gameObject);
-        ui.Add(Add<ButtonManager>("ButtonManager", parent).gameObject);
-        ui.Add(Add<AvatarGen>("ManagerPrefab", parent).gameObject);
-        ui.Add(Add<Mission>("Mission", parent).gameObject);
+        foreach (string name in new[] { "ButtonManager", "ManagerPrefab" })
+        {
+            ButtonManager card = Add<ButtonManager>(name, parent);
+            Add<AvatarGen>("avatar", card.transform);
+            ui.Add(card.gameObject);
+        }
+        Mission row = Add<Mission>("Mission", parent);
+        ui.Add(row.gameObject);
         ShopItem[] packs = new ShopItem[4];
         ShopItem.ItemType[] types = { ShopItem.ItemType.ADVANCE_PACK, ShopItem.ItemType.GIRL_PACK1, ShopItem.ItemType.GIRL_PACK2, ShopItem.ItemType.GIRL_PACK3 };
         for (int i = 0; i < packs.Length; i++)
@@ -204,6 +229,22 @@ public static class Scenes
             {
                 FillOwn(behaviour, child);
             }
+        }
+        // A mission row's progress shows only while the row is not done.
+        row.textProcess.transform.SetParent(row.normalView.transform, false);
+        // The barrier's texts in their views, all under uiView.
+        Barrier barrier = room.barrier;
+        foreach (Component c in new Component[] { barrier.textCoin, barrier.textTime, barrier.textGem, barrier.unlockImg, barrier.unlockImg1 })
+        {
+            c.transform.SetParent(barrier.unlockView.transform, false);
+        }
+        foreach (Component c in new Component[] { barrier.process, barrier.textProcess, barrier.textAdsSkip, barrier.textGemSkip, barrier.textAdsCount })
+        {
+            c.transform.SetParent(barrier.processView.transform, false);
+        }
+        foreach (GameObject view in new[] { barrier.unlockView, barrier.processView, barrier.btOpen })
+        {
+            view.transform.SetParent(barrier.uiView.transform, false);
         }
         // The tutorial arrows, made after filling so that the room's own texts stay its own.
         ArrowCheck1 arrow1 = Add<ArrowCheck1>("ArrowUpgrade", room.roomUI.transform);
@@ -244,12 +285,12 @@ public static class Scenes
         }
     }
 
-    // A prefab's own fields point inside the prefab where it holds that type, else as Fill does.
+    // A prefab's own fields of project types point inside the prefab where it holds that type, else as Fill does.
     static void FillOwn(MonoBehaviour behaviour, Transform prefab)
     {
         foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
-            if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.GetValue(behaviour) as Object == null)
+            if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly == typeof(GameManager).Assembly && field.GetValue(behaviour) as Object == null)
             {
                 foreach (MonoBehaviour own in prefab.GetComponentsInChildren<MonoBehaviour>(true))
                 {

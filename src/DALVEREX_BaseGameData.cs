@@ -85,11 +85,11 @@ public class DALVEREX_BaseGameData
         Step(102, 1, ConditionType.FEED_PRISONER, 1, 3, TypeReward.Gem, 5),
         Step(103, 1, ConditionType.UPGRADE_ROOM, 0, 25, TypeReward.Coin, 1000),
         Step(104, 1, ConditionType.KILL_MONSTER, 1, 1, TypeReward.Gem, 10),
-        Step(105, 1, ConditionType.UNLOCK_ROOM, 1, 1, TypeReward.Coin, 2000),
+        Step(105, 1, ConditionType.UPGRADE_ROOM, 1, 10, TypeReward.Coin, 2000),
         Step(106, 1, ConditionType.UNLOCK_ROOM, 2, 1, TypeReward.Gem, 10),
 
         Main(200, 2, TypeReward.Rate_guardian_3_star, 1),
-        Step(201, 2, ConditionType.UPGRADE_ROOM, 1, 10, TypeReward.Coin, 2000),
+        Step(201, 2, ConditionType.UPGRADE_ROOM, 1, 25, TypeReward.Coin, 2000),
         Step(202, 2, ConditionType.RECRUIT, -1, 1, TypeReward.Gem, 10),
         Step(203, 2, ConditionType.FEED_PRISONER, 1, 10, TypeReward.Coin, 5000),
         Step(204, 2, ConditionType.FIGHT_MONSTER, 3, 1, TypeReward.Gem, 10),

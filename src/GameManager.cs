@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour
         isGirlPack2 = Constant.GetBoolPref("girl_pack2", false);
         isGirlPack3 = Constant.GetBoolPref("girl_pack3", false);
         isSantaPack = Constant.GetBoolPref("santa", false);
-        gunPackLevel = Constant.GetIntPref("gun_pack_level", 0);
+        gunPackLevel = Constant.GetIntPref("gun_pack_level", 1);
         textMessage.gameObject.SetActive(false);
         textEffect.gameObject.SetActive(false);
     }
@@ -202,6 +202,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
+            NotificationControl.GetInstance().CancelNoti();
             CheckOffline();
         }
     }
@@ -211,9 +212,12 @@ public class GameManager : MonoBehaviour
         SaveQuitTime();
     }
 
+    // Offline coins fill up to the TIME_OFFLINE hours: a notification says so then; return cancels it.
     void SaveQuitTime()
     {
         Constant.SetStringPref("offline_time", Constant.GetTimeNow().ToString());
+        int seconds = (int)(Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.TIME_OFFLINE) * 3600);
+        NotificationControl.GetInstance().SendNoti("Prison Mine", "Your prisoners have filled the offline coins!", seconds, "offline");
     }
 
     /// <summary>

@@ -516,8 +516,8 @@ public class Mission : MonoBehaviour
                 break;
             case DALVEREX_BaseGameData.ConditionType.FEED_PRISONER:
                 instance = "FEED_PRISONER";
-                // Matches on the 1-based mine value only, without checking the key.
-                if (value == data.conditionIndex)
+                // Matches the key and the 1-based mine value.
+                if (tmp.Contains(instance) && value == data.conditionIndex)
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }

@@ -238,7 +238,8 @@ public class MonsterEvent
         SoundManager.PlaySound("victory");
         gm.ShowMessage("Victory! Day " + day + " is won.");
         gm.currentView.SetActive(false);
-        gm.popupChestOpen.InitDayReward(coins, gems, cards, 0, isBoss);
+        // Picked: a boss gives as many medals as its day.
+        gm.popupChestOpen.InitDayReward(coins, gems, cards, isBoss ? day : 0, isBoss);
     }
 
     void AddGuardianExp(int exp)

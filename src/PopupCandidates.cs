@@ -166,6 +166,7 @@ public class PopupCandidates : MonoBehaviour
         // Keeps the new-recruit entry after the candidate entries.
         newRecruit.SetSiblingIndex(listCan.Count);
 
+        adsCount = GetAdsCount();
         CheckAds();
     }
 
@@ -254,6 +255,7 @@ public class PopupCandidates : MonoBehaviour
                 Constant.SetStringPref("Slot" + i, string.Empty);
             }
         }
+        ResetSlot();
     }
 
     // Update is called once per frame
@@ -357,6 +359,7 @@ public class PopupCandidates : MonoBehaviour
 
         listData.Clear();
         listCan.Clear();
+        Save();
     }
 
     public void OnRemoveCandidate(Candidate aCan)

@@ -89,6 +89,8 @@ public class PopupTrial : MonoBehaviour
 	public void Init(BtBoostTrial.BOOST_TYPE pType)
 	{
 		ADS_TIME_MAX = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.TRY_DOG);
+		CheckDay(pType);
+		GetBoostTime(pType);
 		boostType = pType;
 
 		gameObject.SetActive(true);

@@ -45,6 +45,7 @@ public class TutorialView : MonoBehaviour
             tutIndex = 2;
         }
         GameManager.instance.ShowMessage("Unlock cell 3 to get the boost.");
+        FindObjectOfType<PopupMission>().SetDetailMission(DALVEREX_BaseGameData.ConditionType.UNLOCK_ROOM);
     }
 
     public void SetEndUnlockTut()

@@ -1,0 +1,139 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class GuardianTests
+{
+    static void Load(bool fresh = true)
+    {
+        if (fresh)
+        {
+            TestPrefs.Fresh();
+            Constant.SetBoolPref("manager_tut", true);
+        }
+        typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameScene.Load(false);
+    }
+
+    static void Click(string path, string method) => UnityHost.Find(path).SendMessage(method);
+
+    static int Guardians() => GameData.GetInstance().listManagerData.listManager.Count;
+
+    [Fact]
+    public void CandidateIsHiredRejectedAndKeptAcrossRestarts()
+    {
+        Load();
+        Constant.SetStringPref("timeNew", DateTime.Now.AddHours(-7).ToString());
+        GameObject popup = UnityHost.Find("PopupCandidates");
+        popup.SendMessage("OnActive");
+        UnityHost.Run(1);
+        Assert.Equal(3, popup.GetComponent<PopupCandidates>().grid.childCount);
+        Click("PopupCandidates/grid/Candidate", "OnHire");
+        Assert.Equal(1, Guardians());
+        popup.SendMessage("OnBack");
+        CandidateData expired = CandidateData.FromJson(Constant.GetStringPref("Slot0", ""));
+        expired.startTime = DateTime.Now.AddMinutes(-1).ToString();
+        Constant.SetStringPref("Slot0", expired.ToJson());
+        Load(false);
+        UnityHost.Run(3);
+        Transform icons = UnityHost.Find("ButtonCandidate/listRecuirt").transform;
+        Assert.True(icons.GetChild(2).gameObject.activeSelf && !icons.GetChild(1).gameObject.activeSelf);
+        popup = UnityHost.Find("PopupCandidates");
+        popup.SendMessage("OnActive");
+        UnityHost.Run(1);
+        Assert.Equal(1, popup.GetComponent<PopupCandidates>().grid.childCount);
+        popup.SendMessage("OnRejectAllClick");
+        Assert.Equal("", Constant.GetStringPref("Slot0", ""));
+        Assert.Equal(1, Guardians());
+    }
+
+    [Fact]
+    public void GuardianIsAssignedRemovedAndFired()
+    {
+        Load();
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 3));
+        RoomController room = GameManager.instance.listMine[0].listRoom[0];
+        PopupManagerDetail detail = GameManager.instance.popupManagerDetail;
+        room.roomUI.OnGuardianClick();
+        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
+        detail.Assign();
+        ManagerData data = room.manager;
+        Assert.Equal(0, data.roomIndex);
+        Assert.Contains("\"roomIndex\":0", Constant.GetStringPref("list_manager", ""));
+        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
+        detail.Assign();
+        Assert.Null(room.manager);
+        Assert.Equal(-1, data.roomIndex);
+        GameManager.instance.popupManager.Active(-1);
+        Click("PopupManager/grid/ButtonManager", "OnClickDetail");
+        detail.OnFired();
+        Assert.Equal(1, Guardians());
+        GameManager.instance.popupConfirm.OnYes();
+        Assert.Equal(0, Guardians());
+    }
+
+    [Fact]
+    public void SlotsCountAndCostCash()
+    {
+        Load();
+        Constant.SetIntPref("free_slot", 2);
+        Constant.SetIntPref("bonus_slot", 1);
+        Click("PopupMoreSlot", "OnActive");
+        Click("PopupMoreSlot", "OnBuyClick");
+        Click("PopupMoreCandidate", "Active");
+        Click("PopupMoreCandidate", "OnBuyClick");
+        Assert.Equal("Not enough cash", GameScene.Text("Game/textMessage"));
+        Assert.Equal(0, Constant.GetIntPref("recuirt_slot", 0));
+        VangManager.GetInstance().TotalTien = 150;
+        Click("PopupMoreSlot", "OnBuyClick");
+        Assert.Equal(Constant.MAX_MANAGER + 4, PopupManager.GetMaxManagerSlot());
+        for (int i = 0; i < PopupManager.GetMaxManagerSlot(); i++)
+        {
+            GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.COMMON, 1));
+        }
+        Click("PopupCandidates", "OnActive");
+        UnityHost.Run(1);
+        Click("PopupCandidates/grid/Candidate", "OnHire");
+        Assert.NotEqual("", Constant.GetStringPref("Slot0", ""));
+        Assert.Equal(PopupManager.GetMaxManagerSlot(), Guardians());
+    }
+
+    [Theory]
+    [InlineData(ManagerData.TYPE.COMMON, 1, 2, 0)]
+    [InlineData(ManagerData.TYPE.RARE, 2, 4, 1)]
+    [InlineData(ManagerData.TYPE.EPIC, 4, 5, 2)]
+    public void StarsAndSkillsByType(ManagerData.TYPE type, int minStars, int maxStars, int skills)
+    {
+        TestPrefs.Fresh();
+        for (int i = 0; i < 30; i++)
+        {
+            ManagerData data = new ManagerData(type);
+            Assert.InRange(data.manage, minStars, maxStars);
+            Assert.InRange(data.GetControl() - 5 * data.manage - 2 * (int)type, 0, 4);
+            Assert.Equal(skills > 0, data.abilityType > 0);
+            Assert.Equal(skills > 1, data.abilityType1 > 0);
+        }
+    }
+
+    [Theory]
+    [InlineData(ManagerData.TYPE.COMMON, 1, 10)]
+    [InlineData(ManagerData.TYPE.RARE, 3, 30)]
+    [InlineData(ManagerData.TYPE.EPIC, 5, 50)]
+    public void MaxLevelByTypeAndStars(ManagerData.TYPE type, int stars, int maxLevel)
+    {
+        ManagerData data = new ManagerData(type, stars);
+        Assert.Equal(maxLevel, data.GetMaxLevel());
+    }
+
+    [Theory]
+    [InlineData(-1, -1)]
+    [InlineData(16, 1)]
+    [InlineData(70, 4)]
+    public void MineOfARoom(int roomIndex, int mine)
+    {
+        ManagerData data = new ManagerData(ManagerData.TYPE.COMMON, 1);
+        data.roomIndex = roomIndex;
+        Assert.Equal(mine, data.CurrentMine());
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using Assets.SimpleAndroidNotifications;
+using UnityEngine;
+using Xunit;
+
+public class ServicesTests
+{
+    static string Output(Action action)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter output = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void SoundOffSilencesSoundsAndSurvivesARestart()
+    {
+        GameScene.Load();
+        Assert.Contains("Sound: victory", Output(() => UnityHost.Find("PlaySound").SendMessage("Play", "victory")));
+        UnityHost.Find("SoundManager").SendMessage("SwitchSound");
+        GameScene.Load(false);
+        Assert.DoesNotContain("Sound:", Output(() => UnityHost.Find("PlaySound").SendMessage("Play", "victory")));
+        SoundManager.SwitchMusic();
+        Assert.Contains("Sound: Bg", Output(() => SoundManager.SwitchMusic()));
+    }
+
+    [Fact]
+    public void PauseSchedulesTheOfflineNotificationAndReturnCancelsIt()
+    {
+        GameScene.Load();
+        NotificationManager.Scheduled.Clear();
+        UnityHost.Find("Game").SendMessage("OnApplicationPause", true);
+        Assert.Single(NotificationManager.Scheduled);
+        Assert.Equal("offline", NotificationManager.Scheduled[0].CallbackData);
+        UnityHost.Find("Game").SendMessage("OnApplicationPause", false);
+        Assert.Empty(NotificationManager.Scheduled);
+        NotificationManager.OpenedFrom = new Assets.SimpleAndroidNotifications.Data.NotificationCallback { Data = "offline" };
+        Assert.Contains("push_notification", Output(() => UnityHost.Find("NotificationControl").SendMessage("OnApplicationPause", false)));
+    }
+
+    [Fact]
+    public void RatePromptStopsAfterThreeNotGoodOrFiveStars()
+    {
+        GameScene.Load();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.False(PopupRate.IsRate());
+            GameManager.instance.popupRate.Active();
+            GameManager.instance.popupRate.NotGood();
+        }
+        Assert.True(PopupRate.IsRate());
+        GameScene.Load();
+        GameManager.instance.popupRate.Active();
+        Assert.Contains("OpenURL: market://", Output(() => GameManager.instance.popupRate.FiveStars()));
+        Assert.True(PopupRate.IsRate());
+    }
+
+    [Fact]
+    public void AutoPlayTextTypesOutAndATapShowsAll()
+    {
+        GameScene.Load();
+        UnityHost.Run(0.3f);
+        string typed = GameScene.Text("IntroText");
+        Assert.True(typed.Length > 0 && typed.Length < 8 && "Welcome, warden!".StartsWith(typed));
+        UnityHost.PressMouse();
+        UnityHost.Frame();
+        Assert.Equal("Welcome, warden!", GameScene.Text("IntroText"));
+    }
+
+    [Fact]
+    public void MaxUpgradeIsTheLastLevelTheCoinsPayFor()
+    {
+        TestPrefs.Fresh();
+        float discount = Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.UPGRADE_DISCOUNT);
+        VangManager.GetInstance().AddVang(DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(0, 3, 16) * discount * 0.999);
+        Assert.Equal(12, Constant.GetMaxUpgradeTime(0, 3));
+    }
+}

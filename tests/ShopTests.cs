@@ -1,0 +1,152 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests
+{
+    static GameManager Game { get { return GameManager.instance; } }
+    static VangManager Wallet { get { return VangManager.GetInstance(); } }
+    static int Guardians { get { return GameData.GetInstance().listManagerData.listManager.Count; } }
+
+    static void Click(string path, string method)
+    {
+        UnityHost.Find(path).SendMessage(method);
+        UnityHost.Frame();
+    }
+
+    static void OpenShop(int cash)
+    {
+        GameScene.Load();
+        Wallet.TotalTien = cash;
+        Click("PopupShop", "Active");
+    }
+
+    [Fact]
+    public void CoinPackIsBoughtWithCash()
+    {
+        OpenShop(600);
+        Click("COIN_PACK1", "OnClick");
+        Click("PopupConfirm", "OnYes");
+        Assert.Equal(550, Wallet.TotalTien);
+        Assert.True(Wallet.GetVang() >= 9000 * Game.GetCurrentIncome());
+    }
+
+    [Fact]
+    public void ChestIsBoughtAndOpenedToTheEnd()
+    {
+        OpenShop(15);
+        int before = Guardians;
+        Click("CHEST_PACK1", "OnClick");
+        Click("PopupChestInfo", "OnBuy");
+        Assert.Equal(5, Wallet.TotalTien);
+        Assert.Equal(before + 5, Guardians);
+        GameObject rewards = UnityHost.Find("PopupOpenChest/rewardView");
+        for (int i = 0; i < 10 && !rewards.activeInHierarchy; i++)
+        {
+            Click("PopupOpenChest", "OnClick");
+            UnityHost.Run(2);
+        }
+        Assert.True(rewards.activeInHierarchy);
+        Click("PopupChestInfo", "OnBuy");
+        Assert.Equal(before + 5, Guardians);
+        Assert.Equal("Not enough cash!", Game.textMessage.text);
+    }
+
+    [Fact]
+    public void ChestOddsGiveTheirCardsByKind()
+    {
+        GameScene.Load();
+        for (int seed = 0; seed < 40; seed++)
+        {
+            Random.InitState(seed);
+            Game.popupChestOpen.Init(ShopItem.ItemType.CHEST_PACK1, 0);
+            Assert.Equal(5, Game.popupChestOpen.listManager.Count);
+            Assert.Contains(Game.popupChestOpen.listManager, m => m.type == ManagerData.TYPE.RARE);
+            Game.popupChestOpen.Init(ShopItem.ItemType.CHEST_PACK2, 0);
+            Assert.Equal(10, Game.popupChestOpen.listManager.Count);
+            Assert.Contains(Game.popupChestOpen.listManager, m => m.type == ManagerData.TYPE.EPIC);
+            Game.popupChestOpen.Init(ShopItem.ItemType.CHEST_PACK3, 0);
+            Assert.Equal(10, Game.popupChestOpen.listManager.Count);
+            Assert.True(Game.popupChestOpen.listManager.Count(m => m.type == ManagerData.TYPE.EPIC) >= 5);
+            Assert.DoesNotContain(Game.popupChestOpen.listManager, m => m.type == ManagerData.TYPE.COMMON);
+        }
+    }
+
+    [Fact]
+    public void PackRefusedByStoreThenGotByItsAds()
+    {
+        OpenShop(0);
+        int before = Guardians;
+        Click("START_PACK", "OnClick");
+        Assert.False(Game.isStartPack);
+        Assert.Equal(before, Guardians);
+        Assert.StartsWith("Purchase failed", Game.textMessage.text);
+        for (int i = 0; i < 3; i++)
+        {
+            Click("START_PACK", "OnWatchAds");
+        }
+        Click("PopupShop", "Deactive");
+        Click("PopupShop", "Active");
+        Assert.Equal("12", GameScene.Text("START_PACK/textAdsValue"));
+        for (int i = 0; i < 13; i++)
+        {
+            Click("START_PACK", "OnWatchAds");
+        }
+        Assert.True(Game.isStartPack);
+        Assert.Equal(150, Wallet.TotalTien);
+        Assert.Equal(before + 1, Guardians);
+        Assert.True(Game.popupPurchaseComplete.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PaidPurchaseGrantsThePack()
+    {
+        OpenShop(0);
+        IAPManager.Instance.ProcessPurchase(new PurchaseEventArgs(new Product("dog_pack")));
+        Assert.True(Game.isDogPack);
+        Assert.Equal(1, Constant.GetIntPref("iap_score", 0));
+    }
+
+    [Fact]
+    public void TrialGivesDogBoostFreeThenByAdsUpToTheLimit()
+    {
+        GameScene.Load();
+        Click("PopupTrial", "OnDogClick");
+        Click("PopupTrial", "OnFreeClick");
+        Assert.True(BoostManager.IsBoost(BoostManager.BoostType.DOG));
+        int limit = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.TRY_DOG);
+        Constant.SetIntPref("BoostTimeDog", limit - 1);
+        Click("PopupTrial", "OnDogClick");
+        Assert.True(Game.popupTrial.btTrial.activeSelf);
+        Click("PopupTrial", "OnTrialClick");
+        Click("PopupTrial", "OnDogClick");
+        Assert.False(Game.popupTrial.btTrial.activeSelf);
+    }
+
+    [Fact]
+    public void ChristmasEventHasEnded()
+    {
+        GameScene.Load();
+        Click("PopupNoel", "OnActive");
+        Assert.False(UnityHost.Find("PopupNoel").activeSelf);
+        Assert.Equal("Event ended!", Game.textMessage.text);
+    }
+
+    [Fact]
+    public void UpdatePromptShowsAfterOfflineWhenRemoteVersionIsNewer()
+    {
+        foreach (int version in new[] { 55, 56 })
+        {
+            TestPrefs.Fresh();
+            UnityHost.Reset();
+            Constant.SetStringPref("offline_time", System.DateTime.Now.AddMinutes(-10).ToString());
+            Constant.SetStringPref("vang_per_s_raw0", "1");
+            GameScene.Load(false);
+            RemoteConfigController.GetInstance()._VersionCode = version;
+            Assert.True(Game.popupOffline.gameObject.activeSelf);
+            Click("PopupOffline", "OnBack");
+            Assert.Equal(version > 55, UnityHost.Find("PopupUpdate").activeSelf);
+        }
+    }
+}
