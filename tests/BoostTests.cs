@@ -4,13 +4,6 @@ using B = BoostManager.BoostType;
 
 public class BoostTests
 {
-    // Each scene's AdManager listens to the ad stand-in's static event; one process, one listener.
-    static void Load(bool fresh = true)
-    {
-        IronSourceEvents.onRewardedVideoAdRewardedEvent = null;
-        GameScene.Load(fresh);
-    }
-
     static void Click(string path, string method, object arg = null)
     {
         UnityHost.Find(path).SendMessage(method, arg);
@@ -19,7 +12,7 @@ public class BoostTests
     [Fact]
     public void FreeBoostThenAdBoostCountDownAndRaiseIncome()
     {
-        Load();
+        GameScene.Load();
         GameObject button = AdBoostController.instance.boostButton;
         Click("AdBoost", "__OnShowBoost");
         Assert.False(button.activeSelf);
@@ -42,7 +35,7 @@ public class BoostTests
     [Fact]
     public void AdBoostIsCappedAtSixHoursAndEndsAtZero()
     {
-        Load();
+        GameScene.Load();
         for (int i = 0; i < 8; i++)
         {
             Click("AdBoost", "OnWatchAds");
@@ -50,7 +43,7 @@ public class BoostTests
         UnityHost.Run(1);
         Assert.StartsWith("5:59:", GameScene.Text("AdBoost/textCountDown"));
         Constant.SetStringPref("time_adboost", System.DateTime.Now.AddSeconds(-1).ToString());
-        Load(false);
+        GameScene.Load(false);
         UnityHost.Run(1);
         Assert.Equal("Inactive", GameScene.Text("AdBoost/textCountDown"));
     }
@@ -58,7 +51,7 @@ public class BoostTests
     [Fact]
     public void AdsCountAtThirtyAndPay()
     {
-        Load();
+        GameScene.Load();
         Constant.SetIntPref("AdsShowCount", 29);
         bool paid = false;
         AdManager.ShowRewardVideo(() => paid = true, null, "test");
@@ -71,7 +64,7 @@ public class BoostTests
     {
         TestPrefs.Fresh();
         Constant.SetBoolPref("monster_tut", true);
-        Load(false);
+        GameScene.Load(false);
         GameObject chicken = BoostManager._instance.chicken.model;
         UnityHost.Run(29);
         Assert.False(chicken.activeSelf);
@@ -96,7 +89,7 @@ public class BoostTests
     [Fact]
     public void EachBoostShowsItsEffectAndResumesAfterRestart()
     {
-        Load();
+        GameScene.Load();
         BoostManager boost = BoostManager._instance;
         double income = GameManager.instance.GetCurrentIncome();
         foreach (B type in new[] { B.COIN, B.CASH, B.DAMAGE, B.DOG, B.AUTO_TAP })
@@ -112,7 +105,7 @@ public class BoostTests
         boost.EndBoostDamage();
         Assert.False(BoostManager.IsBoost(B.DAMAGE) || BoostManager.IsBoost(B.AUTO_TAP));
 
-        Load(false);
+        GameScene.Load(false);
         UnityHost.Run(1.05f);
         Assert.Equal("00:49", BoostManager._instance.textCoinTime.text);
         Assert.Equal("04:49", BoostManager._instance.textDogTime.text);
@@ -127,7 +120,7 @@ public class BoostTests
     [InlineData(-1, 1, "01", B.DAMAGE)]
     public void RewardIsChosenByDayStatusAndDay(int dayStatus, int day, string running, B expected)
     {
-        Load();
+        GameScene.Load();
         GameManager.instance.dayStatus = dayStatus;
         GameManager.instance.Day = day;
         foreach (char c in running)

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +11,6 @@ public class GuardianTests
             TestPrefs.Fresh();
             Constant.SetBoolPref("manager_tut", true);
         }
-        typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameScene.Load(false);
     }
 

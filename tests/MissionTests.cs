@@ -8,10 +8,8 @@ public class MissionTests
 {
     static PopupMission Popup { get { return UnityHost.Find("PopupMission").GetComponent<PopupMission>(); } }
 
-    // UnityHost.Reset skips OnDisable: old rows would still listen.
     static void Load(bool fresh = true)
     {
-        GameManager.OnActionTrigger = null;
         GameScene.Load(fresh);
         UnityHost.Run(0.2f);
     }

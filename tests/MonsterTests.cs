@@ -6,21 +6,14 @@ public class MonsterTests
 {
     static GameManager Game { get { return GameManager.instance; } }
 
-    // UnityHost.Reset skips OnDisable: the old scene's mission rows would still hear the events.
-    static void Load(bool fresh = true)
-    {
-        GameManager.OnActionTrigger = null;
-        GameScene.Load(fresh);
-    }
-
     // Saved day and countdown end, then a restart: the countdown comes from the saved prefs.
     static void LoadAt(int day, double secondsLeft)
     {
-        Load();
+        GameScene.Load();
         Constant.SetIntPref("EventDay0", day);
         Constant.SetBoolPref("monster_tut", day > 1);
         Constant.SetStringPref("event_end_time0", DateTime.Now.AddSeconds(secondsLeft).ToString());
-        Load(false);
+        GameScene.Load(false);
         UnityHost.Run(0.2f);
     }
 
@@ -36,7 +29,7 @@ public class MonsterTests
     [Fact]
     public void CountdownFightWinChestDayTwo()
     {
-        Load();
+        GameScene.Load();
         Assert.StartsWith("0:00:1", GameScene.Text("Game/textCountDown"));
         LoadAt(1, -1);
         Assert.Equal("Fight!", GameScene.Text("Game/textCountDown"));
