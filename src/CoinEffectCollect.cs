@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 public class CoinEffectCollect : MonoBehaviour
@@ -10,19 +9,11 @@ public class CoinEffectCollect : MonoBehaviour
     public void Init(Vector3 target, double value = 0)
     {
         this.value = value;
-        StartCoroutine(Fly(target));
+        LeanTween.move(gameObject, target, flyTime).setOnComplete(OnArrive);
     }
 
-    IEnumerator Fly(Vector3 target)
+    void OnArrive()
     {
-        Vector3 start = transform.position;
-        float time = 0;
-        while (time < flyTime)
-        {
-            time += Time.deltaTime;
-            transform.position = Vector3.Lerp(start, target, Mathf.Clamp(time / flyTime, 0, 1));
-            yield return null;
-        }
         if (value > 0)
         {
             VangManager.GetInstance().AddVang(value);
