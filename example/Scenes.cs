@@ -48,6 +48,8 @@ public static class Scenes
         Text intro = Add<Text>("IntroText");
         intro.text = "Welcome, warden!";
         intro.gameObject.AddComponent<AutoPlayText>();
+        Add<Image>("Sky").gameObject.AddComponent<AnimatedOffset>();
+        Add<Image>("Ground").gameObject.AddComponent<OffsetScroller>().scrollSpeed = 0.05f;
         MineAsset asset = Add<MineAsset>("MineAsset");
         asset.dataAssets = new SkeletonDataAsset[] { new SkeletonDataAsset(), new SkeletonDataAsset() };
         Add<TutorialView>("TutorialView");

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ServicesTests
@@ -75,6 +76,19 @@ public class ServicesTests
         UnityHost.PressMouse();
         UnityHost.Frame();
         Assert.Equal("Welcome, warden!", GameScene.Text("IntroText"));
+    }
+
+    [Fact]
+    public void BackgroundOffsetsMoveAndArePutBack()
+    {
+        GameScene.Load();
+        Material sky = UnityHost.Find("Sky").GetComponent<Image>().material;
+        Material ground = UnityHost.Find("Ground").GetComponent<Image>().material;
+        UnityHost.Run(2);
+        Assert.NotEqual(Vector2.zero, sky.mainTextureOffset);
+        Assert.NotEqual(Vector2.zero, ground.GetTextureOffset("_MainTex"));
+        UnityHost.Find("Ground").SetActive(false);
+        Assert.Equal(Vector2.zero, ground.GetTextureOffset("_MainTex"));
     }
 
     [Fact]
