@@ -129,11 +129,6 @@ public class IAPManager : MonoBehaviour, IStoreListener
         Debug.Log("IAP: initialization failed, " + error);
     }
 
-    public void OnInitializeFailed(InitializationFailureReason error, string message)
-    {
-        Debug.Log("IAP: initialization failed, " + error + " " + message);
-    }
-
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
         Debug.Log("IAP: purchased " + args.purchasedProduct.definition.id);

@@ -79,14 +79,6 @@ public class RoomController : MonoBehaviour
         }
     }
 
-    public int MineIndex
-    {
-        get
-        {
-            return mineIndex;
-        }
-    }
-
     public static int GetRoomState(int roomIndex)
     {
         if (roomIndex < 0)

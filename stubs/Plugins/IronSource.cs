@@ -47,7 +47,6 @@ public static class IronSourceEvents
     public static Action onRewardedVideoAdStartedEvent;
     public static Action onRewardedVideoAdEndedEvent;
     public static Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
-    public static Action<IronSourcePlacement> onRewardedVideoAdClickedEvent;
     public static Action<IronSourceError> onRewardedVideoAdShowFailedEvent;
     public static Action onInterstitialAdReadyEvent;
     public static Action<IronSourceError> onInterstitialAdLoadFailedEvent;
@@ -62,8 +61,6 @@ public static class IronSourceAdUnits
 {
     public const string REWARDED_VIDEO = "rewardedvideo";
     public const string INTERSTITIAL = "interstitial";
-    public const string OFFERWALL = "offerwall";
-    public const string BANNER = "banner";
 }
 
 public class IronSourceError
@@ -72,9 +69,6 @@ public class IronSourceError
     readonly string description;
 
     public IronSourceError(int errorCode, string errorDescription) { code = errorCode; description = errorDescription; }
-    public int getCode() { return code; }
-    public int getErrorCode() { return code; }
-    public string getDescription() { return description; }
     public override string ToString() { return code + " : " + description; }
 }
 
@@ -90,8 +84,5 @@ public class IronSourcePlacement
         this.rewardName = rewardName;
         this.rewardAmount = rewardAmount;
     }
-    public string getPlacementName() { return placementName; }
-    public string getRewardName() { return rewardName; }
-    public int getRewardAmount() { return rewardAmount; }
     public override string ToString() { return placementName + " : " + rewardName + " : " + rewardAmount; }
 }

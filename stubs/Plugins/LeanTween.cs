@@ -39,10 +39,8 @@ public class LTDescr
     public LTDescr setOnUpdate(Action<float> onUpdate) { onUpdateFloat = onUpdate; return this; }
     public LTDescr setOnUpdate(Action<Vector3> onUpdate) { onUpdateVector3 = onUpdate; return this; }
     public LTDescr setEase(LeanTweenType easeType) { tweenType = easeType; return this; }
-    public LTDescr setDelay(float delay) { this.delay = delay; return this; }
     public LTDescr setFrom(Vector3 from) { this.from = from; hasFrom = true; return this; }
     public LTDescr setFrom(float from) { return setFrom(new Vector3(from, 0, 0)); }
-    public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { useEstimatedTime = useUnScaledTime; return this; }
     public LTDescr setLoopPingPong() { return setLoopPingPong(-1); }
     // n round trips: out and back n times.
     public LTDescr setLoopPingPong(int loops) { loopType = LeanTweenType.pingPong; loopCount = loops < 0 ? -1 : Math.Max(loops * 2 - 1, 1); return this; }
@@ -122,10 +120,8 @@ public static class LeanTween
     public static LTDescr move(GameObject gameObject, Vector3 to, float time) { var t = gameObject.transform; return Tween(gameObject, time, () => t.position, v => t.position = v, to); }
     public static LTDescr move(GameObject gameObject, Vector2 to, float time) { return move(gameObject, new Vector3(to.x, to.y, gameObject.transform.position.z), time); }
     public static LTDescr move(RectTransform rectTrans, Vector3 to, float time) { return Tween(rectTrans.gameObject, time, () => (Vector3)rectTrans.anchoredPosition, v => rectTrans.anchoredPosition = v, to); }
-    public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time) { var t = gameObject.transform; return Tween(gameObject, time, () => t.localPosition, v => t.localPosition = v, to); }
     public static LTDescr moveX(GameObject gameObject, float to, float time) { var t = gameObject.transform; return Axis(gameObject, time, () => t.position, v => t.position = v, 0, to); }
     public static LTDescr moveY(GameObject gameObject, float to, float time) { var t = gameObject.transform; return Axis(gameObject, time, () => t.position, v => t.position = v, 1, to); }
-    public static LTDescr moveLocalX(GameObject gameObject, float to, float time) { var t = gameObject.transform; return Axis(gameObject, time, () => t.localPosition, v => t.localPosition = v, 0, to); }
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { var t = gameObject.transform; return Axis(gameObject, time, () => t.localPosition, v => t.localPosition = v, 1, to); }
     // RectTransform overloads move the anchored position, as LeanTween does.
     public static LTDescr moveX(RectTransform rectTrans, float to, float time) { return Axis(rectTrans.gameObject, time, () => (Vector3)rectTrans.anchoredPosition, v => rectTrans.anchoredPosition = v, 0, to); }
@@ -134,8 +130,6 @@ public static class LeanTween
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { var t = gameObject.transform; return Tween(gameObject, time, () => t.localScale, v => t.localScale = v, to); }
     public static LTDescr scale(RectTransform rectTrans, Vector3 to, float time) { return scale(rectTrans.gameObject, to, time); }
 
-    public static LTDescr rotate(GameObject gameObject, Vector3 to, float time) { var t = gameObject.transform; return Tween(gameObject, time, () => t.eulerAngles, v => t.eulerAngles = v, to); }
-    public static LTDescr rotateZ(GameObject gameObject, float to, float time) { var t = gameObject.transform; return Axis(gameObject, time, () => t.localEulerAngles, v => t.localEulerAngles = v, 2, to); }
 
     public static LTDescr alpha(GameObject gameObject, float to, float time) { return Tween(gameObject, time, () => new Vector3(GetAlpha(gameObject), 0, 0), v => SetAlpha(gameObject, v.x), new Vector3(to, 0, 0)); }
     public static LTDescr alpha(RectTransform rectTrans, float to, float time) { return alpha(rectTrans.gameObject, to, time); }
@@ -168,7 +162,6 @@ public static class LeanTween
     }
     public static void cancel(RectTransform rectTrans) { cancel(rectTrans.gameObject); }
     public static void cancel(int uniqueId) { tweens.RemoveAll(d => d.id == uniqueId); }
-    public static void cancelAll() { tweens.Clear(); }
     public static bool isTweening(GameObject gameObject) { return tweens.Any(d => d.gameObject == gameObject && !ReferenceEquals(gameObject, null)); }
     public static bool isTweening(RectTransform rectTrans) { return isTweening(rectTrans.gameObject); }
     public static bool isTweening(int uniqueId) { return tweens.Any(d => d.id == uniqueId); }

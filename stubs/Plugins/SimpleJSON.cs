@@ -27,7 +27,6 @@ namespace SimpleJSON
         }
 
         public int Count { get { return node is JsonArray a ? a.Count : node is JsonObject o ? o.Count : 0; } }
-        public bool IsNull { get { return node == null; } }
 
         // Strings unquoted, numbers and bools as written; objects, arrays and missing entries "".
         public string Value
@@ -40,10 +39,7 @@ namespace SimpleJSON
         }
 
         public double AsDouble { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0; } }
-        public float AsFloat { get { return (float)AsDouble; } }
         public int AsInt { get { return (int)AsDouble; } }
-        public long AsLong { get { long l; return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? l : (long)AsDouble; } }
-        public bool AsBool { get { bool b; return bool.TryParse(Value, out b) ? b : !string.IsNullOrEmpty(Value); } }
 
         public override string ToString() { return node == null ? "null" : node.ToJsonString(); }
 

@@ -43,7 +43,6 @@ namespace Spine
         public Skin(string name) { Name = name; }
         public string Name { get; }
         public void SetAttachment(int slotIndex, string name, Attachment attachment) { attachments[(slotIndex, name)] = attachment; }
-        public void AddAttachment(int slotIndex, string name, Attachment attachment) { SetAttachment(slotIndex, name, attachment); }
         public Attachment GetAttachment(int slotIndex, string name) { Attachment a; return attachments.TryGetValue((slotIndex, name), out a) ? a : null; }
     }
 
@@ -56,9 +55,7 @@ namespace Spine
         public SkeletonData(string name) { Name = name; DefaultSkin = FindSkin("default"); }
         public string Name { get; }
         public Skin DefaultSkin { get; }
-        public IList<Skin> Skins { get { return skins; } }
         public IList<SlotData> Slots { get { return slots; } }
-        public IList<Animation> Animations { get { return animations; } }
         public Skin FindSkin(string name) { return Find(skins, s => s.Name == name, () => new Skin(name)); }
         public SlotData FindSlot(string name) { return Find(slots, s => s.Name == name, () => new SlotData(slots.Count, name)); }
         public Animation FindAnimation(string name) { return Find(animations, a => a.Name == name, () => new Animation(name)); }
@@ -105,11 +102,9 @@ namespace Spine
         public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
         public bool Loop { get; set; }
-        public float Delay { get; set; }
         public float TrackTime { get; set; }
         public float TimeScale { get; set; } = 1;
         public float AnimationEnd { get { return Animation.Duration; } }
-        public TrackEntry Next { get; internal set; }
         public bool IsComplete { get { return TrackTime >= AnimationEnd; } }
         public event AnimationState.TrackEntryDelegate Start, Interrupt, End, Complete;
         internal void OnStart() { Start?.Invoke(this); }
@@ -128,7 +123,6 @@ namespace Spine
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
         public AnimationState(SkeletonData data) { this.data = data; }
         public float TimeScale { get; set; } = 1;
-        public IList<TrackEntry> Tracks { get { return tracks; } }
 
         public TrackEntry GetCurrent(int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
 
@@ -141,29 +135,7 @@ namespace Spine
             return entry;
         }
 
-        // Queued after the track's last entry: it starts `delay` s after that one starts, or at its end when delay <= 0.
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-        {
-            var last = GetCurrent(trackIndex);
-            if (last == null) return SetAnimation(trackIndex, animationName, loop);
-            while (last.Next != null) last = last.Next;
-            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = data.FindAnimation(animationName), Loop = loop };
-            entry.Delay = delay > 0 ? delay : last.AnimationEnd + delay;
-            last.Next = entry;
-            return entry;
-        }
-
-        public void ClearTrack(int trackIndex)
-        {
-            var current = GetCurrent(trackIndex);
-            if (current == null) return;
-            tracks[trackIndex] = null;
-            EndEntry(current);
-        }
-
-        public void ClearTracks() { for (int i = 0; i < tracks.Count; i++) ClearTrack(i); }
-
-        // Moves every track on by delta seconds: Complete at each end of a loop (once for a non-looping one), then the queued entry.
+        // Moves every track on by delta seconds: Complete at each end of a loop (once for a non-looping one).
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
@@ -177,12 +149,6 @@ namespace Spine
                 {
                     e.OnComplete();
                     Complete?.Invoke(e);
-                }
-                if (tracks[i] == e && e.Next != null && e.TrackTime >= e.Next.Delay)
-                {
-                    var next = e.Next;
-                    EndEntry(e);
-                    StartEntry(i, next);
                 }
             }
         }
@@ -249,11 +215,6 @@ namespace Spine.Unity
         public bool loop;
         public Spine.AnimationState AnimationState { get { if (!valid) Initialize(false); return instance.state; } }
         public override void Initialize(bool overwrite) { if (overwrite || !valid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, loop); }
-        public string AnimationName
-        {
-            get { var e = AnimationState.GetCurrent(0); return e == null ? null : e.Animation.Name; }
-            set { AnimationState.SetAnimation(0, value, loop); }
-        }
         public virtual void Update() { if (valid) instance.state.Update(Time.deltaTime * timeScale); }
     }
 
@@ -274,7 +235,6 @@ namespace Spine.Unity
         public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
         public void Initialize(bool overwrite) { if (overwrite || !IsValid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, startingLoop); }
         public void SetSkeletonDataAsset(SkeletonDataAsset asset) { skeletonDataAsset = asset; }
-        public void SetMaterialDirty() { }
         public virtual void Update() { if (IsValid && !freeze) instance.state.Update(Time.deltaTime * timeScale); }
     }
 }

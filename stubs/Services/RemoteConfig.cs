@@ -20,7 +20,6 @@ namespace Firebase.RemoteConfig
         public ValueSource Source { get; }
         public string StringValue { get { return value ?? ""; } }
         public long LongValue { get { double d; return long.TryParse(StringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var l) ? l : double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (long)d : 0L; } }
-        public double DoubleValue { get { double d; return double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0; } }
         public bool BooleanValue
         {
             get { switch (StringValue.ToLowerInvariant()) { case "1": case "true": case "t": case "yes": case "y": case "on": return true; default: return false; } }

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     internal static class Engine
     {
-        internal class Invocation { public MonoBehaviour owner; public string method; public double at; public float repeat; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public double at; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -363,7 +363,7 @@ namespace UnityEngine
             foreach (Invocation inv in invokes.ToArray())
             {
                 if (!invokes.Contains(inv) || inv.at > Time.timeAsDouble + 1e-6) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Invoke(inv.owner, m, new object[0]);

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!Dead(obj)) Engine.DestroyLater(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -143,9 +142,6 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.Tree(null, false).FirstOrDefault(g => Engine.PathMatches(g, name));
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.Tree(null, false).FirstOrDefault(g => g.tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Tree(null, false).Where(g => g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -180,6 +176,5 @@ namespace UnityEngine
             get { return on; }
             set { if (on == value) return; on = value; if (this is MonoBehaviour mb && gameObject != null) Engine.Apply(mb); }
         }
-        public bool isActiveAndEnabled => on && gameObject != null && gameObject.activeInHierarchy;
     }
 }

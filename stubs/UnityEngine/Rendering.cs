@@ -11,11 +11,7 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public Color backgroundColor { get; set; } = Color.black;
-        public int cullingMask { get; set; } = -1;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         float? aspectSet;
@@ -50,8 +46,6 @@ namespace UnityEngine
             Vector3 c = new Vector3((v.x - 0.5f) * 2 * w, (v.y - 0.5f) * 2 * h, v.z);
             return transform.position + transform.rotation * c;
         }
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
     }
 
     public class Texture : Object
@@ -80,22 +74,15 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
         T Get<T>(string key, T def) => props.TryGetValue(key, out object v) && v is T t ? t : def;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
         public void SetTextureOffset(string name, Vector2 v) { props[name + "_ST_offset"] = v; }
         public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
-        public void SetTextureScale(string name, Vector2 v) { props[name + "_ST_scale"] = v; }
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST_scale", Vector2.one);
         public void SetColor(string name, Color c) { props[name] = c; }
         public Color GetColor(string name) => Get(name, Color.white);
         public void SetFloat(string name, float f) { props[name] = f; }
         public float GetFloat(string name) => Get(name, 0f);
         public void SetInt(string name, int i) { props[name] = i; }
         public int GetInt(string name) => Get(name, 0);
-        public void SetTexture(string name, Texture t) { props[name] = t; }
-        public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public bool HasProperty(string name) => props.ContainsKey(name);
     }
 
     public class Sprite : Object
@@ -119,12 +106,8 @@ namespace UnityEngine
             get { if (mat == null) mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); return mat; }
             set { mat = value; sharedMaterial = value; }
         }
-        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-        public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.FirstOrDefault(); } }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
@@ -133,11 +116,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public struct AnimatorStateInfo
     {
@@ -145,46 +124,30 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length => 1f;
         public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
-        public int shortNameHash => Animator.StringToHash(state ?? "");
     }
 
     // Records the state played and the parameters set; no clips run.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
         public string stateName { get; private set; }
-        public string lastTrigger { get; private set; }
-        public static int StringToHash(string name) => name.GetHashCode();
         public void Play(string name) { Play(name, -1, 0f); }
         public void Play(string name, int layer) { Play(name, layer, 0f); }
         public void Play(string name, int layer, float normalizedTime) { stateName = name; }
-        public void SetTrigger(string name) { parameters[name] = true; lastTrigger = name; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool v) { parameters[name] = v; }
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetInteger(string name, int v) { parameters[name] = v; }
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void SetFloat(string name, float v) { parameters[name] = v; }
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = stateName };
-        public void Rebind() { stateName = null; parameters.Clear(); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
-    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -208,7 +171,6 @@ namespace UnityEngine
         public T Get<T>(string fieldName) => Answer<T>();
         public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) => Answer<T>();
-        public void SetStatic<T>(string fieldName, T val) { }
         public void Dispose() { }
     }
 

@@ -10,11 +10,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex => SceneManager.scenes.Keys.ToList().IndexOf(name);
-        public bool isLoaded => name != null;
         public bool IsValid() => name != null;
-        public int rootCount => Engine.Roots().Count;
-        public GameObject[] GetRootGameObjects() => Engine.Roots().ToArray();
     }
 
     public static class SceneManager
@@ -25,8 +21,6 @@ namespace UnityEngine.SceneManagement
         static LoadSceneMode pendingMode;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount => active == null ? 0 : 1;
-        public static int sceneCountInBuildSettings => scenes.Count;
         public static Scene GetActiveScene() => new Scene { name = active };
 
         // Loaded now outside a frame; from inside a frame at its end (as Unity loads on the next frame).
@@ -78,7 +72,6 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
                 foreach (GameObject g in Engine.Roots()) if (!g.keep) Engine.DestroyNow(g);
             active = sceneName;
-            Time.levelLoad = Time.timeAsDouble;
             Engine.suspend++;
             try { build(); }
             finally { Engine.suspend--; }

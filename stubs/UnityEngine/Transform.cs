@@ -44,8 +44,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -67,9 +65,6 @@ namespace UnityEngine
             }
             if (gameObject != null) Engine.Refresh(gameObject);
         }
-        public void SetPositionAndRotation(Vector3 pos, Quaternion rot) { position = pos; rotation = rot; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
         public Transform Find(string path)
         {
@@ -81,15 +76,12 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
 
-        public int GetSiblingIndex() => parentT == null ? Engine.Roots().IndexOf(gameObject) : parentT.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentT != null) Move(parentT.children, this, index);
             else { Engine.objects.Remove(gameObject); Engine.objects.Insert(Math.Max(0, Math.Min(index, Engine.objects.Count)), gameObject); }
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(parentT == null ? Engine.objects.Count : parentT.children.Count); }
         static void Move(List<Transform> list, Transform t, int index)
         {
@@ -130,9 +122,7 @@ namespace UnityEngine
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size); }
         public enum Axis { Horizontal, Vertical }
         internal override void CopyFrom(Transform o)
         {

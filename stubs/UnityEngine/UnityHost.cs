@@ -1,7 +1,6 @@
 // Stand-in for the Unity player itself: the host API (frames, scenes, scene helper, input), Time, Input, KeyCode, Screen, Application, Debug.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -116,17 +115,12 @@ namespace UnityEngine
         public static float time => (float)t;
         public static double timeAsDouble => t;
         public static float deltaTime { get; private set; } = UnityHost.FrameStep;
-        public static float unscaledTime => (float)ut;
         public static double unscaledTimeAsDouble => ut;
         public static float unscaledDeltaTime { get; private set; } = UnityHost.FrameStep;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup => (float)ut;
         public static double realtimeSinceStartupAsDouble => ut;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
-        internal static double levelLoad;
-        public static float timeSinceLevelLoad => (float)(t - levelLoad);
 
         internal static void Advance()
         {
@@ -139,7 +133,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            t = ut = levelLoad = 0;
+            t = ut = 0;
             frameCount = 0;
             timeScale = 1f;
             deltaTime = unscaledDeltaTime = UnityHost.FrameStep;
@@ -154,10 +148,6 @@ namespace UnityEngine
         internal static bool mousePending;
         static bool mouseNow;
         public static Vector3 mousePosition { get; internal set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        public static int touchCount => 0;
-        public static bool multiTouchEnabled { get; set; }
-        public static bool anyKey => now.Count > 0 || mouseNow;
-        public static bool anyKeyDown => anyKey;
 
         internal static void BeginFrame()
         {
@@ -175,11 +165,7 @@ namespace UnityEngine
         public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && now.Contains(k);
         public static bool GetKeyDown(string name) => GetKey(name);
         public static bool GetKeyUp(string name) => GetKey(name);
-        public static bool GetMouseButton(int button) => button == 0 && mouseNow;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseNow;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseNow;
-        public static bool GetButtonDown(string name) => false;
-        public static float GetAxis(string name) => 0f;
     }
 
     public enum KeyCode
@@ -196,56 +182,35 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
-        public static float dpi => 420f;
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string version => "1.0";
         public static string identifier => "com.idle.miner.inc.tycoon.prison.clicker.lantenia";
-        public static string productName => "Prison Mine";
-        public static string companyName => "DALVEREX";
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => true;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
-        public static string dataPath => Directory.GetCurrentDirectory();
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
         public static void Quit() { UnityHost.Quit(); }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild => false;
         static string Str(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) { Console.Out.WriteLine(Str(message)); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Str(message)); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + Str(message)); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); }
         public static void LogException(Exception e, Object context) { LogException(e); }
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
     }
 }
