@@ -47,13 +47,17 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                GameObject target = words.Length > 2 ? UnityHost.Find(words[1]) : null;
-                if (target == null)
+                int n = 1;
+                if (words.Length < 2 || (words.Length > 2 && !int.TryParse(words[2], out n)) || !UnityHost.Press(words[1], n))
                 {
-                    Console.WriteLine("No object " + (words.Length > 1 ? words[1] : ""));
+                    Console.WriteLine("No button " + (words.Length > 1 ? words[1] : "") + " on screen");
                     return;
                 }
-                target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                UnityHost.Frame();
+                break;
+            case "pause":
+            case "resume":
+                UnityHost.Pause(words[0] == "pause");
                 UnityHost.Frame();
                 break;
             case "wait":
@@ -77,7 +81,7 @@ public static class Program
                 UnityHost.Quit();
                 break;
             default:
-                Console.WriteLine("Commands: click PATH METHOD [ARG], wait SECONDS, key KEYCODE, tap, screen, quit");
+                Console.WriteLine("Commands: click PATH [N], pause, resume, wait SECONDS, key KEYCODE, tap, screen, quit");
                 break;
         }
     }

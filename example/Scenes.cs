@@ -77,7 +77,6 @@ public static class Scenes
             game.listMine[i].mineIndex = i;
             MineItem item = Add<MineItem>("MineItem" + i, game.mapView.transform);
             item.mineID = i;
-            item.price = i == 0 ? 0 : System.Math.Pow(1000, i + 1);
             item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
         }
         BuildingText label = Add<BuildingText>("BuildingText", game.mapView.transform);
@@ -88,7 +87,12 @@ public static class Scenes
         {
             new GameObject("Recruit" + i).transform.SetParent(btCandidate.listRecuirt, false);
         }
-        Add<BtBoostTrial>("BtDogTrial", mineView).bType = BtBoostTrial.BOOST_TYPE.DOG;
+        Add<BtBoostTrial>("BtStarterTrial", mineView).bType = BtBoostTrial.BOOST_TYPE.STARTER;
+        boost.btDogTrial = Add<BtBoostTrial>("BtDogTrial", mineView);
+        boost.btDogTrial.bType = BtBoostTrial.BOOST_TYPE.DOG;
+        boost.btGunTrial = Add<BtBoostTrial>("BtGunTrial", mineView);
+        boost.btGunTrial.bType = BtBoostTrial.BOOST_TYPE.TAP_DAMAGE;
+        Add<NotiShop>("ShopButton", mineView);
 
         PopupMission mission = Add<PopupMission>("PopupMission", mineView);
         mission.listGroup = DALVEREX_BaseGameData.BuildMissionGroups();
@@ -132,12 +136,14 @@ public static class Scenes
         Popup<PopupCandidates>("PopupCandidates");
         Popup<PopupMoreCandidate>("PopupMoreCandidate");
         Popup<PopupMoreSlot>("PopupMoreSlot");
-        Popup<PopupNoel>("PopupNoel");
+        Popup<PopupNoel>("PopupNoel").iconEvent = new GameObject("NoelIcon");
+        Object.FindObjectOfType<PopupNoel>(true).iconEvent.transform.SetParent(mineView, false);
         Popup<PopupScore>("PopupScore");
         PopupShop shop = Popup<PopupShop>("PopupShop");
+        shop.gameObject.AddComponent<PopopShop>();
         shop.listItem = new GameObject("ListItem").transform;
         shop.listItem.SetParent(shop.transform, false);
-        int[] values = { 100, 550, 1200, 2500, 6500, 14000, 50, 250, 500, 10, 30, 100, 5 };
+        int[] values = { 100, 550, 1200, 2500, 6500, 14000, 50, 250, 500, 10, 30, 100 };
         for (int i = 0; i < values.Length; i++)
         {
             ShopItem item = Add<ShopItem>(((ShopItem.ItemType)i).ToString(), shop.listItem);
@@ -162,9 +168,121 @@ public static class Scenes
             items[i].transform.SetParent(chest.listReward.transform, false);
             texts[i].transform.SetParent(items[i].transform, false);
         }
+        boost.textCoinTime.transform.SetParent(boost.boostCoin.transform, false);
         label.Init(game.mapView.transform.Find("MineItem0"), "Gold Mine");
         game.mapView.mapCamera.transform.position = new Vector3(0, 0, -10);
+        BuildButtons(game, boost, shop);
         BuildPrefabs(shop);
+    }
+
+    // The scene's buttons, each with its OnClick: the target and the public method it calls.
+    static void BuildButtons(GameManager game, BoostManager boost, PopupShop shop)
+    {
+        foreach (BottomButton tab in game.listButtonView)
+        {
+            OnClick(tab, tab, "OnClick");
+        }
+        foreach (MineItem item in Object.FindObjectsOfType<MineItem>(true))
+        {
+            OnClick(item.btBuy, item, "Unlock");
+            OnClick(item.btEnter, item, "EnterMine");
+        }
+        OnClick(game.textCountDown, game, "OnMonsterClick");
+        PopupMonster monster = game.popupMonster;
+        OnClick(monster.btFight, monster, "Fight");
+        OnClick(monster.btkip, monster, "SkipMonster");
+        NewButton(monster, "btAutoFight", monster, "OnClickCheckBox");
+        NewButton(monster, "btClose", monster, "Deactive");
+        NewButton(game.popupOffline, "btCollect", game.popupOffline, "OnBack");
+        NewButton(game.popupOffline, "btX3", game.popupOffline, "OnX3Reward");
+        OnClick(game.popupDailyReward.btClaim, game.popupDailyReward, "OnClaim");
+        NewButton(game.popupDailyReward, "btClose", game.popupDailyReward, "Deactive");
+        OnClick(game.popupChestOpen, game.popupChestOpen, "OnClick");
+        NewButton(game.popupChestOpen.rewardView.transform, "btClose", game.popupChestOpen, "OnClose");
+        NewButton(game.popupRate, "btFiveStars", game.popupRate, "FiveStars");
+        NewButton(game.popupRate, "btNotGood", game.popupRate, "NotGood");
+        NewButton(game.popupRate, "btClose", game.popupRate, "OnBack");
+        NewButton(game.popupUpdate, "btUpdate", game.popupUpdate, "OnUpdate");
+        NewButton(game.popupUpdate, "btClose", game.popupUpdate, "OnBack");
+        NewButton(game.popupPurchaseComplete, "btClose", game.popupPurchaseComplete, "OnClose");
+        NewButton(game.popupConfirm, "btYes", game.popupConfirm, "OnYes");
+        NewButton(game.popupConfirm, "btNo", game.popupConfirm, "OnNo");
+        PopupManagerDetail detail = game.popupManagerDetail;
+        OnClick(detail.btAssign, detail, "Assign");
+        OnClick(detail.btRemove, detail, "Assign");
+        OnClick(detail.btFire, detail, "OnFired");
+        OnClick(detail.btBack, detail, "Deactive");
+        NewButton(game.popupManager, "btClose", game.popupManager, "OnBack");
+        NewButton(game.popupChoseManager, "btClose", game.popupChoseManager, "OnBack");
+        PopupMoreSlot moreSlot = Object.FindObjectOfType<PopupMoreSlot>(true);
+        NewButton(game.popupManager, "btMoreSlot", moreSlot, "OnActive");
+        OnClick(moreSlot.btCash, moreSlot, "OnBuyClick");
+        OnClick(moreSlot.btVideo, moreSlot, "OnVideoClick");
+        NewButton(moreSlot, "btClose", moreSlot, "Deactive");
+        PopupCandidates candidates = Object.FindObjectOfType<PopupCandidates>(true);
+        OnClick(candidates.btCandidate, candidates, "OnActive");
+        NewButton(candidates, "btRejectAll", candidates, "OnRejectAllClick");
+        OnClick(candidates.btAds, candidates, "OnWatchAds");
+        OnClick(candidates.newRecruit, candidates, "OnMoreSlotClick");
+        OnClick(candidates.btBack, candidates, "OnBack");
+        NewButton(candidates.popupMore, "btBuy", candidates.popupMore, "OnBuyClick");
+        NewButton(candidates.popupMore, "btClose", candidates.popupMore, "Deactive");
+        OnClick(shop.notiShop, shop, "Active", "0");
+        NewButton(shop, "btClose", shop.GetComponent<PopopShop>(), "Deactive");
+        foreach (ShopItem item in shop.listItem.GetComponentsInChildren<ShopItem>(true))
+        {
+            OnClick(item, item, "OnClick");
+            OnClick(item.btAds, item, "OnWatchAds");
+        }
+        PopupChestInfo chestInfo = game.chestInfo;
+        OnClick(chestInfo.buttonBuy, chestInfo, "OnBuy");
+        OnClick(chestInfo.btBuyIap, chestInfo, "OnBuy");
+        NewButton(chestInfo, "btClose", chestInfo, "OnBack");
+        PopupTrial trial = game.popupTrial;
+        OnClick(trial.btBuy, trial, "OnBuyClick");
+        OnClick(trial.btTrial, trial, "OnTrialClick");
+        OnClick(trial.btFree, trial, "OnFreeClick");
+        NewButton(trial, "btClose", trial, "OnBack");
+        OnClick(UnityHost.Find("BtStarterTrial"), trial, "OnStarterClick");
+        OnClick(boost.btDogTrial, trial, "OnDogClick");
+        OnClick(boost.btGunTrial, trial, "OnGunClick");
+        PopupNoel noel = Object.FindObjectOfType<PopupNoel>(true);
+        OnClick(noel.iconEvent, noel, "OnActive");
+        NewButton(noel, "btClaim", noel, "OnClaim");
+        NewButton(noel, "btBuyNow", noel, "OnBuyNow");
+        NewButton(noel, "btInfo", noel, "OnClickInfo");
+        NewButton(noel, "btClose", noel, "OnBack");
+        AdBoostController adBoost = Object.FindObjectOfType<AdBoostController>(true);
+        OnClick(adBoost.boostButton, adBoost, "OnBoostClick");
+        OnClick(adBoost.popupBoost.btVideo, adBoost, "OnWatchAds");
+        NewButton(adBoost.popupBoost, "btClose", adBoost.popupBoost, "OnBack");
+        OnClick(boost.chicken.model, boost.chicken, "OnClick");
+        NewButton(boost.chickenReward, "btWatch", boost.chickenReward, "OnWatchVideo");
+        NewButton(boost.chickenReward, "btClose", boost.chickenReward, "Onback");
+        PopupMission mission = Object.FindObjectOfType<PopupMission>(true);
+        NewButton(game.currentView.transform, "btMission", mission, "OnActive");
+        OnClick(mission.btClaim, mission, "OnClaim");
+        NewButton(mission, "btClose", mission, "OnBack");
+        PopupScore score = Object.FindObjectOfType<PopupScore>(true);
+        NewButton(game.currentView.transform, "btScore", score, "Active");
+        OnClick(score.loginView, score, "OnClickLogin");
+        NewButton(score, "btClose", score, "OnBack");
+        SoundManager sound = Object.FindObjectOfType<SoundManager>(true);
+        NewButton(sound, "btSound", sound, "SwitchSound");
+        NewButton(sound, "btMusic", sound, "SwitchMusic");
+    }
+
+    static void OnClick(Object at, Object target, string method, string argument = null)
+    {
+        Button button = (at as GameObject ?? ((Component)at).gameObject).AddComponent<Button>();
+        button.target = target;
+        button.method = method;
+        button.argument = argument;
+    }
+
+    static void NewButton(Component parent, string name, Object target, string method)
+    {
+        OnClick(Add<Transform>(name, parent.transform), target, method);
     }
 
     // The prefabs the pool spawns, under an inactive root so that they don't run.
@@ -204,7 +322,8 @@ public static class Scenes
         }
         ui.Add(Add<CoinEffectCollect>("CoinEffectCollect", parent).gameObject);
         ui.Add(Add<TienEffectCollect>("CashEffectCollect", parent).gameObject);
-        ui.Add(Add<PrisonerRequest>("PrisonerRequest", parent).gameObject);
+        PrisonerRequest request = Add<PrisonerRequest>("PrisonerRequest", parent);
+        ui.Add(request.gameObject);
         Candidate candidate = Add<Candidate>("Candidate", parent);
         Add<AvatarGen>("avatar", Add<ButtonManager>("managerCard", candidate.transform).transform);
         ui.Add(candidate.gameObject);
@@ -232,8 +351,27 @@ public static class Scenes
                 FillOwn(behaviour, child);
             }
         }
-        // A mission row's progress shows only while the row is not done.
+        // A mission row's progress shows only while the row is not done; its claim button only when it is.
         row.textProcess.transform.SetParent(row.normalView.transform, false);
+        OnClick(row.completeView, row, "OnClaim");
+        OnClick(room, room, "RoomClick");
+        OnClick(room.roomUI.btUnlock, room.roomUI, "OnUnlockClick");
+        OnClick(room.roomUI.btUpgrade, room.roomUI, "OnUpgradeClick");
+        OnClick(room.roomUI.btGuardian, room.roomUI, "OnGuardianClick");
+        OnClick(request, request, "OnClick");
+        NewButton(candidate, "btHire", candidate, "OnHire");
+        foreach (GameObject card in ui)
+        {
+            if (card.name == "ButtonManager" || card.name == "ManagerPrefab")
+            {
+                OnClick(card, card.GetComponent<ButtonManager>(), "OnClickDetail");
+            }
+        }
+        foreach (ShopItem pack in packs)
+        {
+            OnClick(pack, pack, "OnClick");
+            OnClick(pack.btAds, pack, "OnWatchAds");
+        }
         // The barrier's texts in their views, all under uiView.
         Barrier barrier = room.barrier;
         foreach (Component c in new Component[] { barrier.textCoin, barrier.textTime, barrier.textGem, barrier.unlockImg, barrier.unlockImg1 })
@@ -248,6 +386,10 @@ public static class Scenes
         {
             view.transform.SetParent(barrier.uiView.transform, false);
         }
+        NewButton(barrier.unlockView.transform, "btUnlock", barrier, "OnUnlockClick");
+        NewButton(barrier.processView.transform, "btAds", barrier, "OnAdsClick");
+        NewButton(barrier.processView.transform, "btGem", barrier, "OnGemClick");
+        OnClick(barrier.btOpen, barrier, "OnOpenClick");
         // The tutorial arrows, made after filling so that the room's own texts stay its own.
         ArrowCheck1 arrow1 = Add<ArrowCheck1>("ArrowUpgrade", room.roomUI.transform);
         Text hand = Add<Text>("hand", arrow1.transform);

@@ -4,28 +4,23 @@ using B = BoostManager.BoostType;
 
 public class BoostTests
 {
-    static void Click(string path, string method, object arg = null)
-    {
-        UnityHost.Find(path).SendMessage(method, arg);
-    }
-
     [Fact]
     public void FreeBoostThenAdBoostCountDownAndRaiseIncome()
     {
         GameScene.Load();
         GameObject button = AdBoostController.instance.boostButton;
-        Click("AdBoost", "__OnShowBoost");
+        AdBoostController.instance.__OnShowBoost();
         Assert.False(button.activeSelf);
         GameManager.instance.tutorialView.SetEndUnlockTut();
         Assert.True(button.activeSelf);
         double income = GameManager.instance.GetCurrentIncome();
-        Click("AdBoost", "OnBoostClick");
+        GameScene.Click("AdBoost/boostButton");
         Assert.Equal("Free Boost", GameScene.Text("PopupBoost/textBoost"));
-        Click("AdBoost", "OnWatchAds");
+        GameScene.Click("PopupBoost/btVideo");
         UnityHost.Run(1);
         Assert.StartsWith("0:59:", GameScene.Text("AdBoost/textCountDown"));
         Assert.True(GameManager.instance.GetCurrentIncome() > income);
-        Click("AdBoost", "OnWatchAds");
+        GameScene.Click("PopupBoost/btVideo");
         UnityHost.Run(1);
         Assert.Equal(1, Constant.GetIntPref("AdsShowCount"));
         Assert.StartsWith("1:59:", GameScene.Text("AdBoost/textCountDown"));
@@ -36,9 +31,11 @@ public class BoostTests
     public void AdBoostIsCappedAtSixHoursAndEndsAtZero()
     {
         GameScene.Load();
+        GameManager.instance.tutorialView.SetEndUnlockTut();
+        GameScene.Click("AdBoost/boostButton");
         for (int i = 0; i < 8; i++)
         {
-            Click("AdBoost", "OnWatchAds");
+            GameScene.Click("PopupBoost/btVideo");
         }
         UnityHost.Run(1);
         Assert.StartsWith("5:59:", GameScene.Text("AdBoost/textCountDown"));
@@ -71,17 +68,17 @@ public class BoostTests
         UnityHost.Run(2);
         Assert.True(chicken.activeSelf);
         double coins = VangManager.GetInstance().GetVang();
-        Click("Chicken", "OnClick");
+        GameScene.Click("Chicken/model");
         Assert.True(UnityHost.Find("PopupReward").activeSelf);
-        Click("PopupReward", "Onback");
+        GameScene.Click("PopupReward/btClose");
         Assert.True(VangManager.GetInstance().GetVang() >= coins + GameManager.instance.GetCurrentIncome() * 600);
         UnityHost.Run(1);
         Assert.False(chicken.activeSelf);
         UnityHost.Run(121);
         Assert.True(chicken.activeSelf);
-        Click("Chicken", "OnClick");
+        GameScene.Click("Chicken/model");
         BoostManager._instance.chickenReward.rewardType = B.DOG;
-        Click("PopupReward", "OnWatchVideo");
+        GameScene.Click("PopupReward/btWatch");
         Assert.True(BoostManager.IsBoost(B.DOG));
         Assert.False(chicken.activeSelf);
     }

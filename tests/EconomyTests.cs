@@ -37,13 +37,13 @@ public class EconomyTests
         int unlocked = -1;
         GameManager.OnUnlockRoom += i => unlocked = i;
         Wallet.AddVang(room.GetUnlockCost() + Constant.GetRoomCurrentUpgradeCost(1, 1) * discount + 0.5);
-        UnityHost.Find("Mine0/Room1/RoomUI").SendMessage("OnUnlockClick");
-        UnityHost.Find("Mine0/Room1/RoomUI").SendMessage("OnUpgradeClick");
+        GameScene.Click("Mine0/Room1/RoomUI/btUnlock");
+        GameScene.Click("Mine0/Room1/RoomUI/btUpgrade");
         Assert.Equal(1, unlocked);
         Assert.True(RoomController.IsUnlock(1) && RoomController.GetRoomState(1) > 2);
         Assert.Equal(2, room.GetUpgradeTime());
         Assert.True(Wallet.GetVang() < 1);
-        UnityHost.Find("Mine0/Room1/RoomUI").SendMessage("OnUpgradeClick");
+        GameScene.Click("Mine0/Room1/RoomUI/btUpgrade");
         Assert.Equal(2, room.GetUpgradeTime());
         Assert.Equal("Not enough coins!", GameScene.Text("Game/textMessage"));
     }
@@ -60,21 +60,20 @@ public class EconomyTests
         {
             Room(0, i).Unlock();
         }
-        GameObject barrier = UnityHost.Find("Mine0/Room8/Barrier");
-        barrier.SendMessage("OnUnlockClick");
+        GameScene.Click("Mine0/Room8/Barrier/uiView/unlockView/btUnlock");
         UnityHost.Run(0.2f);
         Assert.StartsWith("0:44:", GameScene.Text("Mine0/Room8/Barrier/uiView/processView/textProcess"));
-        barrier.SendMessage("OnAdsClick");
+        GameScene.Click("Mine0/Room8/Barrier/uiView/processView/btAds");
         UnityHost.Run(0.2f);
         Assert.StartsWith("0:14:", GameScene.Text("Mine0/Room8/Barrier/uiView/processView/textProcess"));
         Assert.False(Barrier.GetStatus(0, 1));
         GameScene.Load(false);
         UnityHost.Run(0.2f);
         Assert.StartsWith("0:14:", GameScene.Text("Mine0/Room8/Barrier/uiView/processView/textProcess"));
-        UnityHost.Find("Mine0/Room8/Barrier").SendMessage("OnGemClick");
+        GameScene.Click("Mine0/Room8/Barrier/uiView/processView/btGem");
         Assert.Equal(86, Wallet.TotalTien);
         Assert.True(Barrier.GetStatus(0, 1));
-        UnityHost.Find("Mine0/Room8/Barrier").SendMessage("OnOpenClick");
+        GameScene.Click("Mine0/Room8/Barrier/uiView/btOpen");
         Assert.Equal(RoomController.ROOM_STATE.LOCK, Room(0, 8).State);
         Assert.True(Room(0, 8).CanUnlock());
         GameScene.Load(false);
@@ -84,10 +83,13 @@ public class EconomyTests
     [Fact]
     public void MineIsUnlockedAndEntered()
     {
-        GameScene.Load();
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("manager_tut", true);
+        GameScene.Load(false);
         Wallet.AddVang(1e10);
-        UnityHost.Find("MineItem1").SendMessage("Unlock");
-        UnityHost.Find("MineItem1").SendMessage("EnterMine");
+        GameScene.Click("TabMAP");
+        GameScene.Click("MineItem1/btBuy");
+        GameScene.Click("MineItem1/btEnter");
         UnityHost.Run(1);
         Assert.Equal(1, GameManager.CurrentMineIndex);
         Assert.Equal(Constant.START_ROOM[1], Room(1, 0).index);
@@ -107,12 +109,12 @@ public class EconomyTests
         Assert.True(UnityHost.Find("PopupOffline").activeSelf);
         Assert.Equal(Constant.ToDoubleString(value), GameScene.Text("PopupOffline/textValue"));
         double before = Wallet.GetVang();
-        UnityHost.Find("PopupOffline").SendMessage("OnX3Reward");
+        GameScene.Click("PopupOffline/btX3");
         UnityHost.Run(1);
         Assert.InRange(Wallet.GetVang() - before, 3 * value, 3 * value + 10);
         Assert.True(UnityHost.Find("PopupDailyReward").activeSelf);
-        UnityHost.Find("PopupDailyReward").SendMessage("OnClaim");
-        UnityHost.Find("PopupDailyReward").SendMessage("OnClaim");
+        GameScene.Click("PopupDailyReward/btClaim");
+        Assert.False(UnityHost.Press("PopupDailyReward/btClaim"));
         Assert.Equal(5, Wallet.TotalTien);
     }
 }

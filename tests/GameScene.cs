@@ -37,6 +37,13 @@ public static class GameScene
         }
     }
 
+    // A press on a button the scene shows, as the example's click does it.
+    public static void Click(string path, int n = 1)
+    {
+        Xunit.Assert.True(UnityHost.Press(path, n), "No button " + path);
+        UnityHost.Frame();
+    }
+
     public static string Text(string path)
     {
         return UnityHost.Find(path).GetComponent<UnityEngine.UI.Text>().text;

@@ -14,8 +14,6 @@ public class GuardianTests
         GameScene.Load(false);
     }
 
-    static void Click(string path, string method) => UnityHost.Find(path).SendMessage(method);
-
     static int Guardians() => GameData.GetInstance().listManagerData.listManager.Count;
 
     [Fact]
@@ -24,12 +22,13 @@ public class GuardianTests
         Load();
         Constant.SetStringPref("timeNew", DateTime.Now.AddHours(-7).ToString());
         GameObject popup = UnityHost.Find("PopupCandidates");
-        popup.SendMessage("OnActive");
+        GameScene.Click("TabMINE");
+        GameScene.Click("ButtonCandidate");
         UnityHost.Run(1);
         Assert.Equal(3, popup.GetComponent<PopupCandidates>().grid.childCount);
-        Click("PopupCandidates/grid/Candidate", "OnHire");
+        GameScene.Click("PopupCandidates/grid/Candidate/btHire");
         Assert.Equal(1, Guardians());
-        popup.SendMessage("OnBack");
+        GameScene.Click("PopupCandidates/btBack");
         CandidateData expired = CandidateData.FromJson(Constant.GetStringPref("Slot0", ""));
         expired.startTime = DateTime.Now.AddMinutes(-1).ToString();
         Constant.SetStringPref("Slot0", expired.ToJson());
@@ -38,10 +37,11 @@ public class GuardianTests
         Transform icons = UnityHost.Find("ButtonCandidate/listRecuirt").transform;
         Assert.True(icons.GetChild(2).gameObject.activeSelf && !icons.GetChild(1).gameObject.activeSelf);
         popup = UnityHost.Find("PopupCandidates");
-        popup.SendMessage("OnActive");
+        GameScene.Click("TabMINE");
+        GameScene.Click("ButtonCandidate");
         UnityHost.Run(1);
         Assert.Equal(1, popup.GetComponent<PopupCandidates>().grid.childCount);
-        popup.SendMessage("OnRejectAllClick");
+        GameScene.Click("PopupCandidates/btRejectAll");
         Assert.Equal("", Constant.GetStringPref("Slot0", ""));
         Assert.Equal(1, Guardians());
     }
@@ -53,21 +53,21 @@ public class GuardianTests
         GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 3));
         RoomController room = GameManager.instance.listMine[0].listRoom[0];
         PopupManagerDetail detail = GameManager.instance.popupManagerDetail;
-        room.roomUI.OnGuardianClick();
-        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
-        detail.Assign();
+        GameScene.Click("Room0/RoomUI/btGuardian");
+        GameScene.Click("PopupChoseManager/grid/ButtonManager");
+        GameScene.Click("PopupManagerDetail/btAssign");
         ManagerData data = room.manager;
         Assert.Equal(0, data.roomIndex);
         Assert.Contains("\"roomIndex\":0", Constant.GetStringPref("list_manager", ""));
-        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
-        detail.Assign();
+        GameScene.Click("PopupChoseManager/grid/ButtonManager");
+        GameScene.Click("PopupManagerDetail/btRemove");
         Assert.Null(room.manager);
         Assert.Equal(-1, data.roomIndex);
-        GameManager.instance.popupManager.Active(-1);
-        Click("PopupManager/grid/ButtonManager", "OnClickDetail");
-        detail.OnFired();
+        GameScene.Click("TabMANAGER");
+        GameScene.Click("PopupManager/grid/ButtonManager");
+        GameScene.Click("PopupManagerDetail/btFire");
         Assert.Equal(1, Guardians());
-        GameManager.instance.popupConfirm.OnYes();
+        GameScene.Click("PopupConfirm/btYes");
         Assert.Equal(0, Guardians());
     }
 
@@ -77,22 +77,25 @@ public class GuardianTests
         Load();
         Constant.SetIntPref("free_slot", 2);
         Constant.SetIntPref("bonus_slot", 1);
-        Click("PopupMoreSlot", "OnActive");
-        Click("PopupMoreSlot", "OnBuyClick");
-        Click("PopupMoreCandidate", "Active");
-        Click("PopupMoreCandidate", "OnBuyClick");
+        GameScene.Click("ButtonCandidate");
+        GameScene.Click("PopupCandidates/newRecruit");
+        GameScene.Click("PopupMoreCandidate/btBuy");
+        GameScene.Click("TabMANAGER");
+        GameScene.Click("PopupManager/btMoreSlot");
+        GameScene.Click("PopupMoreSlot/btCash");
         Assert.Equal("Not enough cash", GameScene.Text("Game/textMessage"));
         Assert.Equal(0, Constant.GetIntPref("recuirt_slot", 0));
         VangManager.GetInstance().TotalTien = 150;
-        Click("PopupMoreSlot", "OnBuyClick");
+        GameScene.Click("PopupMoreSlot/btCash");
         Assert.Equal(Constant.MAX_MANAGER + 4, PopupManager.GetMaxManagerSlot());
         for (int i = 0; i < PopupManager.GetMaxManagerSlot(); i++)
         {
             GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.COMMON, 1));
         }
-        Click("PopupCandidates", "OnActive");
+        GameScene.Click("TabMINE");
+        GameScene.Click("ButtonCandidate");
         UnityHost.Run(1);
-        Click("PopupCandidates/grid/Candidate", "OnHire");
+        GameScene.Click("PopupCandidates/grid/Candidate/btHire");
         Assert.NotEqual("", Constant.GetStringPref("Slot0", ""));
         Assert.Equal(PopupManager.GetMaxManagerSlot(), Guardians());
     }

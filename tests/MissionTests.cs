@@ -47,33 +47,36 @@ public class MissionTests
 
         VangManager.GetInstance().AddVang(1e12);
         List<RoomController> rooms = GameManager.instance.listMine[0].listRoom;
-        rooms[1].roomUI.SendMessage("OnUnlockClick");
+        rooms[1].roomUI.OnUnlockClick();
         for (int i = 0; i < 24; i++)
         {
-            rooms[0].roomUI.SendMessage("OnUpgradeClick");
-            rooms[1].roomUI.SendMessage(i < 9 ? "OnUpgradeClick" : "Refresh");
+            rooms[0].roomUI.OnUpgradeClick();
+            if (i < 9)
+            {
+                rooms[1].roomUI.OnUpgradeClick();
+            }
         }
         Assert.False(GameManager.instance.listButtonView[0].iconTab.enabled);
-        rooms[2].roomUI.SendMessage("OnUnlockClick");
+        GameScene.Click("Room2/RoomUI/btUnlock");
         Assert.True(GameManager.instance.listButtonView[0].iconTab.enabled);
         for (int i = 0; i < 3; i++)
         {
             rooms[0].Feed();
         }
-        UnityHost.Find("Game").SendMessage("OnMonsterClick");
-        UnityHost.Find("PopupMonster").SendMessage("Fight");
+        GameScene.Click("Game/textCountDown");
+        GameScene.Click("PopupMonster/btFight");
         for (int i = 0; i < 100000 && GameManager.instance.MonsterEvent != null; i++)
         {
             rooms[2].RoomClick();
         }
-        GameManager.instance.popupChestOpen.SendMessage("OnClose");
+        GameManager.instance.popupChestOpen.OnClose();
 
         double coins = VangManager.GetInstance().GetVang();
         int cash = VangManager.GetInstance().TotalTien;
         for (int id = 101; id <= 106; id++)
         {
             Assert.True(Row(id).Data.IsComplete(), "mission " + id);
-            Row(id).OnClaim();
+            GameScene.Click("PopupMission/listMission/Mission/completeView");
         }
         UnityHost.Run(1);
         Assert.Equal(cash + 5 + 10 + 10, VangManager.GetInstance().TotalTien);
@@ -81,11 +84,27 @@ public class MissionTests
         Assert.Equal("6/6", GameScene.Text("PopupMission/textProcess"));
         Assert.True(Popup.btClaim.activeSelf);
 
-        Popup.OnClaim();
+        GameScene.Click("PopupMission/btClaim");
         Assert.True(GameManager.instance.popupChestOpen.gameObject.activeSelf);
         Assert.Equal(2, Constant.GetIntPref("CurrentMissionGroup", 1));
         Assert.Contains("MineView/PopupMission/listMission/Mission/textName: Recruit 1 guardian", UnityHost.ScreenTexts());
         Assert.Null(Row(101));
+    }
+
+    [Fact]
+    public void OnlyAFinishedRowIsClaimedAndTheMainClaimWaits()
+    {
+        Load();
+        for (int i = 0; i < 3; i++)
+        {
+            GameManager.instance.listMine[0].listRoom[0].Feed();
+        }
+        GameScene.Click("PopupMission/listMission/Mission/completeView");
+        UnityHost.Run(1);
+        Assert.Equal(5, VangManager.GetInstance().TotalTien);
+        Assert.False(Row(101).Data.IsClaim());
+        Assert.False(UnityHost.Press("PopupMission/listMission/Mission/completeView"));
+        Assert.False(UnityHost.Press("PopupMission/btClaim"));
     }
 
     [Fact]

@@ -19,10 +19,11 @@ public class MonsterTests
 
     static void Win()
     {
-        UnityHost.Find("PopupMonster").SendMessage("Fight");
+        GameScene.Click("Game/textCountDown");
+        GameScene.Click("PopupMonster/btFight");
         for (int i = 0; i < 100000 && Game.MonsterEvent != null; i++)
         {
-            UnityHost.Find("Room0").SendMessage("RoomClick");
+            GameScene.Click("Mine0/Room0");
         }
     }
 
@@ -33,7 +34,7 @@ public class MonsterTests
         Assert.StartsWith("0:00:1", GameScene.Text("Game/textCountDown"));
         LoadAt(1, -1);
         Assert.Equal("Fight!", GameScene.Text("Game/textCountDown"));
-        UnityHost.Find("Game").SendMessage("OnMonsterClick");
+        GameScene.Click("Game/textCountDown");
         Assert.Equal("Mummy - Level 01", GameScene.Text("PopupMonster/textTitle"));
         Win();
         PopupOpenChest chest = Game.popupChestOpen;
@@ -41,7 +42,7 @@ public class MonsterTests
         Assert.False(chest.rewardView.activeSelf);
         for (int i = 0; i < 5 && !chest.rewardView.activeSelf; i++)
         {
-            chest.SendMessage("OnClick");
+            GameScene.Click("PopupOpenChest");
             UnityHost.Run(2);
         }
         Assert.True(chest.rewardView.activeInHierarchy);
@@ -50,7 +51,7 @@ public class MonsterTests
         Assert.Equal(2, Game.Day);
         Assert.Equal("Day 2", GameScene.Text("AdBoost/textDay"));
         Assert.True(Game.tutorialView.isTutMonster);
-        chest.SendMessage("OnClose");
+        GameScene.Click("PopupOpenChest/rewardView/btClose");
         Assert.True(Constant.GetBoolPref("manager_tut", false));
         Assert.False(Game.canStartEvent);
     }
@@ -60,10 +61,11 @@ public class MonsterTests
     {
         LoadAt(2, 1500);
         VangManager.GetInstance().TotalTien = 4;
-        UnityHost.Find("Game").SendMessage("OnMonsterClick");
+        GameScene.Click("Game/textCountDown");
         Assert.Equal("3", GameScene.Text("PopupMonster/textSkipCash"));
-        UnityHost.Find("PopupMonster").SendMessage("SkipMonster");
+        GameScene.Click("PopupMonster/btkip");
         UnityHost.Run(0.2f);
+        Assert.False(UnityHost.Press("PopupMonster/btkip"));
         Assert.Equal(1, VangManager.GetInstance().TotalTien);
         Assert.True(Game.canStartEvent);
     }
@@ -77,7 +79,7 @@ public class MonsterTests
         Assert.Equal(guardians + 1, GameData.GetInstance().listManagerData.listManager.Count);
         Assert.Equal(5, VangManager.GetInstance().TotalTien);
         Assert.Equal(6, Game.Day);
-        Game.popupChestOpen.SendMessage("OnClose");
+        Game.popupChestOpen.OnClose();
         Assert.True(Game.popupRate.gameObject.activeSelf);
     }
 
@@ -85,9 +87,9 @@ public class MonsterTests
     public void AutoFightLostByWaiting()
     {
         LoadAt(3, 1);
-        UnityHost.Find("Game").SendMessage("OnMonsterClick");
-        UnityHost.Find("PopupMonster").SendMessage("OnClickCheckBox");
-        UnityHost.Find("PopupMonster").SendMessage("Deactive");
+        GameScene.Click("Game/textCountDown");
+        GameScene.Click("PopupMonster/btAutoFight");
+        GameScene.Click("PopupMonster/btClose");
         System.Threading.Thread.Sleep(1100);
         UnityHost.Run(0.2f);
         Assert.NotNull(Game.MonsterEvent);

@@ -24,7 +24,7 @@ public class PrisonTests
         Assert.False(request.IsGift);
         Assert.Contains(UnityHost.ScreenTexts(), t => t.Contains("PrisonerRequest") && t.EndsWith(request.textRequest.text));
         float before = room.TotalHappy;
-        request.gameObject.SendMessage("OnClick");
+        GameScene.Click("PrisonerRequest");
         UnityHost.Run(1);
         Assert.True(room.TotalHappy > before + 20);
         Assert.Empty(GameManager.instance.listRequest);
@@ -70,7 +70,7 @@ public class PrisonTests
         Assert.True(arrow2.activeInHierarchy);
         Assert.Equal(2, GameManager.instance.tutorialView.tutIndex);
         VangManager.GetInstance().AddVang(1e6);
-        UnityHost.Find("Room1/RoomUI").SendMessage("OnUnlockClick");
+        GameScene.Click("Room1/RoomUI/btUnlock");
         UnityHost.Run(0.5f);
         Assert.False(arrow2.activeSelf);
         Assert.True(GameManager.instance.tutorialView.isTutReset);
@@ -81,11 +81,11 @@ public class PrisonTests
     public void TabsLockedUntilManagerTutThenSwitchViews()
     {
         GameScene.Load();
-        UnityHost.Find("TabCHEST").SendMessage("OnClick");
+        GameScene.Click("TabCHEST");
         Assert.True(UnityHost.Find("MineView").activeSelf);
         Assert.False(UnityHost.Find("ChestView").activeSelf);
         GameManager.instance.StartManagerTut();
-        UnityHost.Find("TabMAP").SendMessage("OnClick");
+        GameScene.Click("TabMAP");
         Assert.True(UnityHost.Find("MapView").activeSelf);
         Assert.False(UnityHost.Find("MineView").activeSelf);
         GameObject label = UnityHost.Find("MapView/BuildingText");
@@ -100,7 +100,7 @@ public class PrisonTests
         GameManager.instance.FightNow();
         UnityHost.Run(0.2f);
         GameManager.instance.StartMonsterEvent();
-        UnityHost.Find("TabMINE").SendMessage("OnClick");
+        GameScene.Click("TabMINE");
         Assert.True(UnityHost.Find("MineView").activeSelf);
         Assert.True(mine.listRoom[GameManager.instance.MonsterEvent.roomID].IsShow);
     }

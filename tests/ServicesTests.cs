@@ -28,7 +28,7 @@ public class ServicesTests
     {
         GameScene.Load();
         Assert.Contains("Sound: victory", Output(() => UnityHost.Find("PlaySound").SendMessage("Play", "victory")));
-        UnityHost.Find("SoundManager").SendMessage("SwitchSound");
+        GameScene.Click("SoundManager/btSound");
         GameScene.Load(false);
         Assert.DoesNotContain("Sound:", Output(() => UnityHost.Find("PlaySound").SendMessage("Play", "victory")));
         SoundManager.SwitchMusic();
@@ -40,13 +40,13 @@ public class ServicesTests
     {
         GameScene.Load();
         NotificationManager.Scheduled.Clear();
-        UnityHost.Find("Game").SendMessage("OnApplicationPause", true);
+        UnityHost.Pause(true);
         Assert.Single(NotificationManager.Scheduled);
         Assert.Equal("offline", NotificationManager.Scheduled[0].CallbackData);
-        UnityHost.Find("Game").SendMessage("OnApplicationPause", false);
+        UnityHost.Pause(false);
         Assert.Empty(NotificationManager.Scheduled);
         NotificationManager.OpenedFrom = new Assets.SimpleAndroidNotifications.Data.NotificationCallback { Data = "offline" };
-        Assert.Contains("push_notification", Output(() => UnityHost.Find("NotificationControl").SendMessage("OnApplicationPause", false)));
+        Assert.Contains("push_notification", Output(() => UnityHost.Pause(false)));
     }
 
     [Fact]

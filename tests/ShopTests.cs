@@ -9,25 +9,19 @@ public class ShopTests
     static VangManager Wallet { get { return VangManager.GetInstance(); } }
     static int Guardians { get { return GameData.GetInstance().listManagerData.listManager.Count; } }
 
-    static void Click(string path, string method)
-    {
-        UnityHost.Find(path).SendMessage(method);
-        UnityHost.Frame();
-    }
-
     static void OpenShop(int cash)
     {
         GameScene.Load();
         Wallet.TotalTien = cash;
-        Click("PopupShop", "Active");
+        GameScene.Click("ShopButton");
     }
 
     [Fact]
     public void CoinPackIsBoughtWithCash()
     {
         OpenShop(600);
-        Click("COIN_PACK1", "OnClick");
-        Click("PopupConfirm", "OnYes");
+        GameScene.Click("COIN_PACK1");
+        GameScene.Click("PopupConfirm/btYes");
         Assert.Equal(550, Wallet.TotalTien);
         Assert.True(Wallet.GetVang() >= 9000 * Game.GetCurrentIncome());
     }
@@ -37,18 +31,20 @@ public class ShopTests
     {
         OpenShop(15);
         int before = Guardians;
-        Click("CHEST_PACK1", "OnClick");
-        Click("PopupChestInfo", "OnBuy");
+        GameScene.Click("CHEST_PACK1");
+        GameScene.Click("PopupChestInfo/buttonBuy");
         Assert.Equal(5, Wallet.TotalTien);
         Assert.Equal(before + 5, Guardians);
         GameObject rewards = UnityHost.Find("PopupOpenChest/rewardView");
         for (int i = 0; i < 10 && !rewards.activeInHierarchy; i++)
         {
-            Click("PopupOpenChest", "OnClick");
+            GameScene.Click("PopupOpenChest");
             UnityHost.Run(2);
         }
         Assert.True(rewards.activeInHierarchy);
-        Click("PopupChestInfo", "OnBuy");
+        GameScene.Click("PopupOpenChest/rewardView/btClose");
+        GameScene.Click("CHEST_PACK1");
+        GameScene.Click("PopupChestInfo/buttonBuy");
         Assert.Equal(before + 5, Guardians);
         Assert.Equal("Not enough cash!", Game.textMessage.text);
     }
@@ -76,22 +72,24 @@ public class ShopTests
     [Fact]
     public void PackRefusedByStoreThenGotByItsAds()
     {
-        OpenShop(0);
+        GameScene.Load();
+        Constant.SetIntPref("realDay", 2);
+        GameScene.Click("ShopButton");
         int before = Guardians;
-        Click("START_PACK", "OnClick");
+        GameScene.Click("START_PACK");
         Assert.False(Game.isStartPack);
         Assert.Equal(before, Guardians);
         Assert.StartsWith("Purchase failed", Game.textMessage.text);
         for (int i = 0; i < 3; i++)
         {
-            Click("START_PACK", "OnWatchAds");
+            GameScene.Click("START_PACK/btAds");
         }
-        Click("PopupShop", "Deactive");
-        Click("PopupShop", "Active");
+        GameScene.Click("PopupShop/btClose");
+        GameScene.Click("ShopButton");
         Assert.Equal("12", GameScene.Text("START_PACK/textAdsValue"));
         for (int i = 0; i < 13; i++)
         {
-            Click("START_PACK", "OnWatchAds");
+            GameScene.Click("START_PACK/btAds");
         }
         Assert.True(Game.isStartPack);
         Assert.Equal(150, Wallet.TotalTien);
@@ -112,15 +110,15 @@ public class ShopTests
     public void TrialGivesDogBoostFreeThenByAdsUpToTheLimit()
     {
         GameScene.Load();
-        Click("PopupTrial", "OnDogClick");
-        Click("PopupTrial", "OnFreeClick");
+        GameScene.Click("BtDogTrial");
+        GameScene.Click("PopupTrial/btFree");
         Assert.True(BoostManager.IsBoost(BoostManager.BoostType.DOG));
         int limit = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.TRY_DOG);
         Constant.SetIntPref("BoostTimeDog", limit - 1);
-        Click("PopupTrial", "OnDogClick");
+        GameScene.Click("BtDogTrial");
         Assert.True(Game.popupTrial.btTrial.activeSelf);
-        Click("PopupTrial", "OnTrialClick");
-        Click("PopupTrial", "OnDogClick");
+        GameScene.Click("PopupTrial/btTrial");
+        GameScene.Click("BtDogTrial");
         Assert.False(Game.popupTrial.btTrial.activeSelf);
     }
 
@@ -128,7 +126,7 @@ public class ShopTests
     public void ChristmasEventHasEnded()
     {
         GameScene.Load();
-        Click("PopupNoel", "OnActive");
+        GameScene.Click("NoelIcon");
         Assert.False(UnityHost.Find("PopupNoel").activeSelf);
         Assert.Equal("Event ended!", Game.textMessage.text);
     }
@@ -145,7 +143,7 @@ public class ShopTests
             GameScene.Load(false);
             RemoteConfigController.GetInstance()._VersionCode = version;
             Assert.True(Game.popupOffline.gameObject.activeSelf);
-            Click("PopupOffline", "OnBack");
+            GameScene.Click("PopupOffline/btCollect");
             Assert.Equal(version > 55, UnityHost.Find("PopupUpdate").activeSelf);
         }
     }

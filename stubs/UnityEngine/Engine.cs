@@ -61,6 +61,17 @@ namespace UnityEngine
             return any;
         }
 
+        // A button's press: the target's public method, with the argument as its parameter's type.
+        internal static void Press(Object target, string name, string argument)
+        {
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
+                .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == (argument == null ? 0 : 1));
+            if (m == null) { Debug.LogError("Button: no public method " + name + " on " + target.name); return; }
+            object[] args = argument == null ? new object[0] : new[] { ConvertArg(argument, m.GetParameters()[0].ParameterType) };
+            if (target is MonoBehaviour mb) Invoke(mb, m, args);
+            else m.Invoke(target, args);
+        }
+
         static object ConvertArg(object v, Type t)
         {
             if (v == null) return t.IsValueType ? Activator.CreateInstance(t) : null;

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI (UnityEngine.UI Graphic, Text, Image, RawImage; EventSystems.UIBehaviour) and UnityEngine.U2D.SpriteAtlas.
+// Stand-in for Unity UI (UnityEngine.UI Graphic, Text, Image, RawImage, Button; EventSystems.UIBehaviour) and UnityEngine.U2D.SpriteAtlas.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -47,6 +47,14 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
+    }
+
+    // A button with its OnClick as the scene saves it: the target, its public method and the argument.
+    public class Button : EventSystems.UIBehaviour
+    {
+        public Object target;
+        public string method;
+        public string argument;
     }
 }
 

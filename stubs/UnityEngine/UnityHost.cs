@@ -74,6 +74,22 @@ namespace UnityEngine
 
         public static GameObject Find(string path) => Engine.Tree(null, true).FirstOrDefault(g => Engine.PathMatches(g, path));
 
+        // A press on the n-th button (from 1) at that path that is active in the hierarchy; false when there is none.
+        public static bool Press(string path, int n = 1)
+        {
+            UI.Button button = Engine.Tree(null, false).Where(g => Engine.PathMatches(g, path))
+                .Select(g => g.GetComponent<UI.Button>()).Where(b => b != null && b.enabled).Skip(n - 1).FirstOrDefault();
+            if (button == null) return false;
+            Engine.Press(button.target, button.method, button.argument);
+            return true;
+        }
+
+        // The application is paused or resumed: OnApplicationPause on every behaviour.
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Engine.behaviours.ToArray()) if (mb.awoken && !mb.destroyed) Engine.Call(mb, "OnApplicationPause", paused);
+        }
+
         public static List<string> ScreenTexts()
         {
             var lines = new List<string>();
