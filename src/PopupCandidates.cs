@@ -352,9 +352,9 @@ public class PopupCandidates : MonoBehaviour
             Constant.SetStringPref("timeNew", timeSpawn.ToString());
         }
 
-        for (int i = 0; i < grid.childCount; i++)
+        for (int i = 0; i < listCan.Count; i++)
         {
-            MyPool.DespawnObj("UI", grid.GetChild(i));
+            MyPool.DespawnObj("UI", listCan[i].transform);
         }
 
         listData.Clear();
