@@ -213,6 +213,10 @@ public static class Scenes
         {
             ButtonManager card = Add<ButtonManager>(name, parent);
             Add<AvatarGen>("avatar", card.transform);
+            // The cell a card names shows with its status mark, only while the guardian is assigned.
+            card.status = new GameObject("status");
+            card.status.transform.SetParent(card.transform, false);
+            card.workingText = Add<Text>("workingText", card.status.transform);
             ui.Add(card.gameObject);
         }
         Mission row = Add<Mission>("Mission", parent);

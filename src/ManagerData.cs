@@ -165,6 +165,22 @@ public class ManagerData
         return string.Format(ABILITY_DES[(int)pType], rate);
     }
 
+    // A skill works while the guardian is assigned: 1 plus the rates of its skills of that type,
+    // e.g. 1.15 for "Increase cell revenue by 15%".
+    public float GetAbilityValue(AbilityType pType)
+    {
+        float value = 1f;
+        if (abilityType == pType)
+        {
+            value += abilityRate / 100f;
+        }
+        if (abilityType1 == pType)
+        {
+            value += abilityRate1 / 100f;
+        }
+        return value;
+    }
+
     // Picked rule: the hair shows the rank, one style a star (common models have fewer styles).
     public int GetHair()
     {

@@ -46,8 +46,8 @@ public class MonsterEvent
         guardian = FindGuardian(roomID);
         if (guardian != null)
         {
-            guardianHp = Mathf.RoundToInt(guardian.GetHealth() * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.MANAGER_HP));
-            float damage = Constant.ConvertControlToDamage(guardian.GetControl()) * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.MANAGER_DAMAGE);
+            guardianHp = Mathf.RoundToInt(guardian.GetHealth() * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.MANAGER_HP) * guardian.GetAbilityValue(ManagerData.AbilityType.HEALTH));
+            float damage = Constant.ConvertControlToDamage(guardian.GetControl()) * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.MANAGER_DAMAGE) * guardian.GetAbilityValue(ManagerData.AbilityType.DAMAGE);
             guardianDamage = Mathf.Max(1, Mathf.RoundToInt(damage));
             SendMinersToFight(enemy);
         }

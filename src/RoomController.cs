@@ -206,7 +206,7 @@ public class RoomController : MonoBehaviour
         }
         if (manager != null)
         {
-            income *= 1 + manager.manage * GUARDIAN_STAR_BONUS;
+            income *= (1 + manager.manage * GUARDIAN_STAR_BONUS) * manager.GetAbilityValue(ManagerData.AbilityType.INCOME);
         }
         return income;
     }
@@ -338,10 +338,16 @@ public class RoomController : MonoBehaviour
 
     public void Feed()
     {
-        totalHappy = Mathf.Min(MAX_HAPPY, totalHappy + FEED_HAPPY);
+        totalHappy = Mathf.Min(MAX_HAPPY, totalHappy + FEED_HAPPY * GetHappyValue());
         SaveHappy();
         Mission.FeedPrisoner(mineIndex);
         roomUI.Refresh();
+    }
+
+    // Picked: the guardian's HAPPY skill makes feeding raise happiness by its rate more, and slows the fall alike.
+    float GetHappyValue()
+    {
+        return manager != null ? manager.GetAbilityValue(ManagerData.AbilityType.HAPPY) : 1f;
     }
 
     public double GetGiftValue()
@@ -362,7 +368,7 @@ public class RoomController : MonoBehaviour
     {
         if (isInit && IsWorking() && totalHappy > 0)
         {
-            totalHappy = Mathf.Max(0, totalHappy - Constant.ROOM_DEANGRY[mineIndex] * Time.deltaTime);
+            totalHappy = Mathf.Max(0, totalHappy - Constant.ROOM_DEANGRY[mineIndex] * Time.deltaTime / GetHappyValue());
         }
     }
 
@@ -378,6 +384,11 @@ public class RoomController : MonoBehaviour
     {
         if (data.roomIndex == index)
         {
+            // The guardian this one replaces leaves the cell (PopupManagerDetail.Assign saves the list).
+            if (manager != null && manager != data)
+            {
+                manager.roomIndex = -1;
+            }
             manager = data;
             Mission.EquipGuardian(mineIndex);
         }

@@ -134,4 +134,58 @@ public class GuardianTests
         data.roomIndex = roomIndex;
         Assert.Equal(mine, data.CurrentMine());
     }
+
+    [Fact]
+    public void ReplacedGuardianLeavesTheCellAcrossRestarts()
+    {
+        Load();
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 4));
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.COMMON, 1) { roomIndex = 0 });
+        Load(false);
+        GameManager.instance.listMine[0].listRoom[0].roomUI.OnGuardianClick();
+        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
+        GameManager.instance.popupManagerDetail.Assign();
+        Load(false);
+        Assert.Equal(4, GameManager.instance.listMine[0].listRoom[0].manager.manage);
+        Assert.Equal(-1, GameData.GetInstance().listManagerData.listManager[1].roomIndex);
+    }
+
+    [Fact]
+    public void RejectAllLeavesNoCandidate()
+    {
+        Load();
+        Constant.SetStringPref("timeNew", DateTime.Now.AddHours(-7).ToString());
+        GameObject popup = UnityHost.Find("PopupCandidates");
+        popup.SendMessage("OnActive");
+        UnityHost.Run(1);
+        popup.SendMessage("OnRejectAllClick");
+        Assert.Equal(0, popup.GetComponent<PopupCandidates>().grid.childCount);
+    }
+
+    // Damage the room's guardian alone deals to a day-30 boss (attack 53) in that many seconds.
+    static int Fought(RoomController room, int seconds)
+    {
+        MonsterEvent fight = new MonsterEvent(room, 0, 30);
+        fight.DoUpdate(seconds);
+        return fight.listEnemy[0].maxHp - fight.listEnemy[0].hp;
+    }
+
+    [Fact]
+    public void SkillsWorkWhileAssigned()
+    {
+        Load();
+        Constant.SetFloatPref("RoomHappy_0", 60);
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.EPIC, 5) { roomIndex = 0, healthBase = 100,
+            abilityType = ManagerData.AbilityType.INCOME, abilityType1 = ManagerData.AbilityType.DAMAGE, abilityRate = 50, abilityRate1 = 50 });
+        Load(false);
+        RoomController room = GameManager.instance.listMine[0].listRoom[0];
+        int hit = room.manager.GetControl() * 4;
+        Assert.Equal(1.5 * 1.5 * DALVEREX_FormulaSystem.EconomyIncomeValue(0, 1), room.GetIncome(), 6);
+        Assert.Equal(hit * 3 / 2, Fought(room, 1));
+        room.manager.abilityType = ManagerData.AbilityType.HAPPY;
+        room.manager.abilityType1 = ManagerData.AbilityType.HEALTH;
+        room.Feed();
+        Assert.Equal(60 + 25 * 1.5, room.TotalHappy, 1);
+        Assert.Equal(hit * 3, Fought(room, 3));
+    }
 }
