@@ -145,9 +145,9 @@ public class GuardianTests
         GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 4));
         GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.COMMON, 1) { roomIndex = 0 });
         Load(false);
-        GameManager.instance.listMine[0].listRoom[0].roomUI.OnGuardianClick();
-        Click("PopupChoseManager/grid/ButtonManager", "OnClickDetail");
-        GameManager.instance.popupManagerDetail.Assign();
+        GameScene.Click("Room0/RoomUI/btGuardian");
+        GameScene.Click("PopupChoseManager/grid/ButtonManager");
+        GameScene.Click("PopupManagerDetail/btAssign");
         Load(false);
         Assert.Equal(4, GameManager.instance.listMine[0].listRoom[0].manager.manage);
         Assert.Equal(-1, GameData.GetInstance().listManagerData.listManager[1].roomIndex);
@@ -158,11 +158,10 @@ public class GuardianTests
     {
         Load();
         Constant.SetStringPref("timeNew", DateTime.Now.AddHours(-7).ToString());
-        GameObject popup = UnityHost.Find("PopupCandidates");
-        popup.SendMessage("OnActive");
+        GameScene.Click("ButtonCandidate");
         UnityHost.Run(1);
-        popup.SendMessage("OnRejectAllClick");
-        Assert.Equal(0, popup.GetComponent<PopupCandidates>().grid.childCount);
+        GameScene.Click("PopupCandidates/btRejectAll");
+        Assert.False(UnityHost.Press("PopupCandidates/grid/Candidate/btHire"));
     }
 
     // Damage the room's guardian alone deals to a day-30 boss (attack 53) in that many seconds.
