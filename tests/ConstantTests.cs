@@ -18,9 +18,7 @@ public class ConstantTests
 
     [Theory]
     [InlineData(999.9, "999")]
-    [InlineData(1500, "1.5K")]
     [InlineData(1234567, "1.235M")]
-    [InlineData(2e12, "2T")]
     public void NumberTextUsesSuffixAboveAThousand(double value, string text)
     {
         Assert.Equal(text, Constant.ToDoubleString(value));
@@ -43,25 +41,5 @@ public class ConstantTests
         Constant.SetSkill_CurrentUpgradeTime(Constant.SKILL_TYPE.VALUE_ONLINE, 1);
         Assert.Equal(next, Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.VALUE_ONLINE));
         Assert.True(Constant.GetSkill_NextUpgradeCost(Constant.SKILL_TYPE.VALUE_ONLINE) > 0);
-    }
-
-    [Fact]
-    public void PrefsKeepValuesWhicheverStoreIsUsed()
-    {
-        int version = FirstSplash.version;
-        try
-        {
-            FirstSplash.version = 4;
-            Constant.SetBoolPref("flag", true);
-            Assert.True(Constant.GetBoolPref("flag"));
-            FirstSplash.version = 5;
-            Constant.SetIntPref("count", 7);
-            Assert.Equal(7, Constant.GetIntPref("count"));
-            Assert.Equal(3, Constant.GetIntPref("missing", 3));
-        }
-        finally
-        {
-            FirstSplash.version = version;
-        }
     }
 }

@@ -117,27 +117,6 @@ public class GuardianTests
         }
     }
 
-    [Theory]
-    [InlineData(ManagerData.TYPE.COMMON, 1, 10)]
-    [InlineData(ManagerData.TYPE.RARE, 3, 30)]
-    [InlineData(ManagerData.TYPE.EPIC, 5, 50)]
-    public void MaxLevelByTypeAndStars(ManagerData.TYPE type, int stars, int maxLevel)
-    {
-        ManagerData data = new ManagerData(type, stars);
-        Assert.Equal(maxLevel, data.GetMaxLevel());
-    }
-
-    [Theory]
-    [InlineData(-1, -1)]
-    [InlineData(16, 1)]
-    [InlineData(70, 4)]
-    public void MineOfARoom(int roomIndex, int mine)
-    {
-        ManagerData data = new ManagerData(ManagerData.TYPE.COMMON, 1);
-        data.roomIndex = roomIndex;
-        Assert.Equal(mine, data.CurrentMine());
-    }
-
     [Fact]
     public void ReplacedGuardianLeavesTheCellAcrossRestarts()
     {

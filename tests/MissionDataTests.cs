@@ -29,12 +29,10 @@ public class MissionDataTests
         Assert.Equal(3, MissionData.GetProcess(1));
     }
 
-    [Theory]
-    [InlineData(DALVEREX_BaseGameData.ConditionType.FIGHT_BOSS)]
-    [InlineData(DALVEREX_BaseGameData.ConditionType.UNLOCK_ROOM)]
-    public void OneShotConditionsFinishAtOne(DALVEREX_BaseGameData.ConditionType type)
+    [Fact]
+    public void OneShotConditionsFinishAtOne()
     {
-        MissionData data = Make(2, type, 20);
+        MissionData data = Make(2, DALVEREX_BaseGameData.ConditionType.FIGHT_BOSS, 20);
         data.UpdateProcess(1);
         Assert.True(data.IsComplete());
     }

@@ -51,7 +51,7 @@ public class PrisonTests
         Assert.Empty(GameManager.instance.listRequest);
         LoadWithHappy(60);
         UnityHost.Run(120);
-        Assert.True(GameManager.instance.listRequest.Count(r => !r.IsGift) <= 1);
+        Assert.Single(GameManager.instance.listRequest, r => !r.IsGift);
         Assert.DoesNotContain(GameManager.instance.listRequest, r => r.IsGift);
     }
 
