@@ -14,7 +14,6 @@ namespace Firebase.Analytics
         public Parameter(string parameterName, string parameterValue) { Name = parameterName; Value = parameterValue; }
         public Parameter(string parameterName, long parameterValue) { Name = parameterName; Value = parameterValue; }
         public Parameter(string parameterName, int parameterValue) { Name = parameterName; Value = (long)parameterValue; }
-        public Parameter(string parameterName, double parameterValue) { Name = parameterName; Value = parameterValue; }
 
         public override string ToString() { return Name + "=" + Convert.ToString(Value, CultureInfo.InvariantCulture); }
     }

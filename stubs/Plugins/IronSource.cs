@@ -6,8 +6,6 @@ public class IronSource
 {
     public static IronSource Agent { get; } = new IronSource();
 
-
-    public void init(string appKey) { }
     public void init(string appKey, params string[] adUnits) { }
     public void validateIntegration() { }
     public void shouldTrackNetworkState(bool track) { }
@@ -21,7 +19,7 @@ public class IronSource
         Debug.Log("Ad: rewarded video " + placementName);
         IronSourceEvents.onRewardedVideoAdOpenedEvent?.Invoke();
         IronSourceEvents.onRewardedVideoAdStartedEvent?.Invoke();
-        IronSourceEvents.onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement(placementName, "Virtual Item", 1));
+        IronSourceEvents.onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement());
         IronSourceEvents.onRewardedVideoAdEndedEvent?.Invoke();
         IronSourceEvents.onRewardedVideoAdClosedEvent?.Invoke();
     }
@@ -65,24 +63,8 @@ public static class IronSourceAdUnits
 
 public class IronSourceError
 {
-    readonly int code;
-    readonly string description;
-
-    public IronSourceError(int errorCode, string errorDescription) { code = errorCode; description = errorDescription; }
-    public override string ToString() { return code + " : " + description; }
 }
 
 public class IronSourcePlacement
 {
-    readonly string placementName;
-    readonly string rewardName;
-    readonly int rewardAmount;
-
-    public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-    {
-        this.placementName = placementName;
-        this.rewardName = rewardName;
-        this.rewardAmount = rewardAmount;
-    }
-    public override string ToString() { return placementName + " : " + rewardName + " : " + rewardAmount; }
 }

@@ -31,7 +31,6 @@ namespace Assets.SimpleAndroidNotifications.Data
         public NotificationExecuteMode ExecuteMode;
         public NotificationImportance Importance;
         public string CallbackData;
-        public DateTime FireTime;   // set when scheduled: now + Delay
     }
 }
 
@@ -54,21 +53,9 @@ namespace Assets.SimpleAndroidNotifications
 
         public static int SendCustom(NotificationParams notificationParams)
         {
-            notificationParams.FireTime = DateTime.Now + notificationParams.Delay;
             Scheduled.Add(notificationParams);
             Debug.Log("Notification scheduled: #" + notificationParams.Id + " in " + (int)notificationParams.Delay.TotalSeconds + " s: " + notificationParams.Title + " - " + notificationParams.Message);
             return notificationParams.Id;
-        }
-
-        public static int Send(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = NotificationIcon.Bell)
-        {
-            return SendCustom(new NotificationParams { Id = NotificationIdHandler.GetNotificationId(), Delay = delay, Title = title, Message = message, Ticker = message, SmallIcon = smallIcon, SmallIconColor = smallIconColor, LargeIcon = "app_icon" });
-        }
-
-        public static void Cancel(int id)
-        {
-            Scheduled.RemoveAll(n => n.Id == id);
-            Debug.Log("Notification cancelled: #" + id);
         }
 
         public static void CancelAll()

@@ -40,17 +40,5 @@ namespace SimpleJSON
 
         public double AsDouble { get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0.0; } }
         public int AsInt { get { return (int)AsDouble; } }
-
-        public override string ToString() { return node == null ? "null" : node.ToJsonString(); }
-
-        public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static bool operator ==(JSONNode a, object b)
-        {
-            if (ReferenceEquals(a, null) || a.node == null) return b == null || (b is JSONNode n && n.node == null);
-            return b is JSONNode m ? ReferenceEquals(a.node, m.node) : Equals(a.Value, b);
-        }
-        public static bool operator !=(JSONNode a, object b) { return !(a == b); }
-        public override bool Equals(object obj) { return this == obj; }
-        public override int GetHashCode() { return node == null ? 0 : node.GetHashCode(); }
     }
 }

@@ -30,11 +30,9 @@ namespace Spine
 
     public class Slot
     {
-        public Slot(SlotData data, Skeleton skeleton) { Data = data; Skeleton = skeleton; }
+        public Slot(SlotData data) { Data = data; }
         public SlotData Data { get; }
-        public Skeleton Skeleton { get; }
         public Attachment Attachment { get; set; }
-        public float R = 1, G = 1, B = 1, A = 1;
     }
 
     public class Skin
@@ -55,7 +53,6 @@ namespace Spine
         public SkeletonData(string name) { Name = name; DefaultSkin = FindSkin("default"); }
         public string Name { get; }
         public Skin DefaultSkin { get; }
-        public IList<SlotData> Slots { get { return slots; } }
         public Skin FindSkin(string name) { return Find(skins, s => s.Name == name, () => new Skin(name)); }
         public SlotData FindSlot(string name) { return Find(slots, s => s.Name == name, () => new SlotData(slots.Count, name)); }
         public Animation FindAnimation(string name) { return Find(animations, a => a.Name == name, () => new Animation(name)); }
@@ -68,8 +65,6 @@ namespace Spine
         public Skeleton(SkeletonData data) { Data = data; }
         public SkeletonData Data { get; }
         public Skin Skin { get; private set; }
-        public IList<Slot> Slots { get { return slots; } }
-        public float R = 1, G = 1, B = 1, A = 1, ScaleX = 1, ScaleY = 1;
 
         public void SetSkin(string skinName) { SetSkin(Data.FindSkin(skinName)); }
         public void SetSkin(Skin newSkin) { Skin = newSkin; }
@@ -77,7 +72,7 @@ namespace Spine
         {
             var data = Data.FindSlot(slotName);
             var slot = slots.FirstOrDefault(s => s.Data == data);
-            if (slot == null) slots.Add(slot = new Slot(data, this));
+            if (slot == null) slots.Add(slot = new Slot(data));
             return slot;
         }
         // The skin's attachment of that name, else the default skin's, else a new one of that name.
@@ -92,46 +87,33 @@ namespace Spine
         {
             FindSlot(slotName).Attachment = attachmentName == null ? null : GetAttachment(slotName, attachmentName);
         }
-        public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
-        public void SetBonesToSetupPose() { }
-        public void SetSlotsToSetupPose() { foreach (var s in slots) { s.Attachment = null; s.R = s.G = s.B = s.A = 1; } }
+        public void SetToSetupPose() { SetSlotsToSetupPose(); }
+        public void SetSlotsToSetupPose() { foreach (var s in slots) s.Attachment = null; }
     }
 
     public class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
         public bool Loop { get; set; }
         public float TrackTime { get; set; }
-        public float TimeScale { get; set; } = 1;
         public float AnimationEnd { get { return Animation.Duration; } }
-        public bool IsComplete { get { return TrackTime >= AnimationEnd; } }
-        public event AnimationState.TrackEntryDelegate Start, Interrupt, End, Complete;
-        internal void OnStart() { Start?.Invoke(this); }
-        internal void OnInterrupt() { Interrupt?.Invoke(this); }
-        internal void OnEnd() { End?.Invoke(this); }
-        internal void OnComplete() { Complete?.Invoke(this); }
         public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
     }
 
     public class AnimationState
     {
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-        public event TrackEntryDelegate Start, Interrupt, End, Complete;
+        public event TrackEntryDelegate Complete;
 
         readonly SkeletonData data;
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
         public AnimationState(SkeletonData data) { this.data = data; }
-        public float TimeScale { get; set; } = 1;
-
-        public TrackEntry GetCurrent(int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var current = GetCurrent(trackIndex);
-            if (current != null) { current.OnInterrupt(); Interrupt?.Invoke(current); EndEntry(current); }
-            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = data.FindAnimation(animationName), Loop = loop };
-            StartEntry(trackIndex, entry);
+            var entry = new TrackEntry { Animation = data.FindAnimation(animationName), Loop = loop };
+            while (tracks.Count <= trackIndex) tracks.Add(null);
+            tracks[trackIndex] = entry;
             return entry;
         }
 
@@ -143,25 +125,12 @@ namespace Spine
                 var e = tracks[i];
                 if (e == null) continue;
                 float before = e.TrackTime;
-                e.TrackTime += delta * e.TimeScale * TimeScale;
+                e.TrackTime += delta;
                 float end = e.AnimationEnd;
                 if (end > 0 && (e.Loop ? Math.Floor(e.TrackTime / end) > Math.Floor(before / end) : before < end && e.TrackTime >= end))
-                {
-                    e.OnComplete();
                     Complete?.Invoke(e);
-                }
             }
         }
-
-        void StartEntry(int trackIndex, TrackEntry entry)
-        {
-            while (tracks.Count <= trackIndex) tracks.Add(null);
-            tracks[trackIndex] = entry;
-            entry.OnStart();
-            Start?.Invoke(entry);
-        }
-
-        void EndEntry(TrackEntry entry) { entry.OnEnd(); End?.Invoke(entry); }
     }
 }
 
@@ -198,13 +167,11 @@ namespace Spine.Unity
     {
         public SkeletonDataAsset skeletonDataAsset;
         public string initialSkinName;
-        public float timeScale = 1;
         internal readonly SkeletonInstance instance = new SkeletonInstance();
 
         public bool valid { get { return instance.skeleton != null; } }
         public Skeleton Skeleton { get { if (!valid) Initialize(false); return instance.skeleton; } }
         public virtual void Initialize(bool overwrite) { if (overwrite || !valid) instance.Build(ref skeletonDataAsset, initialSkinName, null, false); }
-        public void SetSkeletonDataAsset(SkeletonDataAsset asset) { skeletonDataAsset = asset; }
     }
 
     public class SkeletonAnimator : SkeletonRenderer { }
@@ -213,9 +180,8 @@ namespace Spine.Unity
     {
         public string startingAnimation;
         public bool loop;
-        public Spine.AnimationState AnimationState { get { if (!valid) Initialize(false); return instance.state; } }
         public override void Initialize(bool overwrite) { if (overwrite || !valid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, loop); }
-        public virtual void Update() { if (valid) instance.state.Update(Time.deltaTime * timeScale); }
+        public virtual void Update() { if (valid) instance.state.Update(Time.deltaTime); }
     }
 
     // The UI skeleton (a Graphic): its animation state ticks with game time while it is active.
@@ -225,16 +191,12 @@ namespace Spine.Unity
         public string initialSkinName;
         public string startingAnimation;
         public bool startingLoop;
-        public float timeScale = 1;
-        public bool freeze;
         readonly SkeletonInstance instance = new SkeletonInstance();
 
         public bool IsValid { get { return instance.skeleton != null; } }
-        public Skeleton Skeleton { get { if (!IsValid) Initialize(false); return instance.skeleton; } }
         public Spine.AnimationState AnimationState { get { if (!IsValid) Initialize(false); return instance.state; } }
-        public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
         public void Initialize(bool overwrite) { if (overwrite || !IsValid) instance.Build(ref skeletonDataAsset, initialSkinName, startingAnimation, startingLoop); }
         public void SetSkeletonDataAsset(SkeletonDataAsset asset) { skeletonDataAsset = asset; }
-        public virtual void Update() { if (IsValid && !freeze) instance.state.Update(Time.deltaTime * timeScale); }
+        public virtual void Update() { if (IsValid) instance.state.Update(Time.deltaTime); }
     }
 }

@@ -22,12 +22,9 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
-    public interface IStoreExtension { }
-    public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
+    public interface IExtensionProvider { }
 
     public interface IPurchasingModule { }
 
@@ -44,7 +41,6 @@ namespace UnityEngine.Purchasing
         public string id { get; }
         public string storeSpecificId { get; }
         public ProductType type { get; }
-        public bool enabled { get { return true; } }
     }
 
     public class ProductMetadata
@@ -78,7 +74,6 @@ namespace UnityEngine.Purchasing
         readonly List<Product> list;
         public ProductCollection(IEnumerable<Product> products) { list = products.ToList(); }
         public Product WithID(string id) { return list.FirstOrDefault(p => p.definition.id == id); }
-        public Product[] all { get { return list.ToArray(); } }
     }
 
     public class PurchaseEventArgs
@@ -91,7 +86,6 @@ namespace UnityEngine.Purchasing
     {
         readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(definitions); } }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             if (!definitions.Any(d => d.id == id)) definitions.Add(new ProductDefinition(id, type));
@@ -115,15 +109,12 @@ namespace UnityEngine.Purchasing
             public Store(IStoreListener listener, ProductCollection products) { this.listener = listener; this.products = products; }
             public ProductCollection products { get; }
 
-            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId) ?? new Product(productId)); }
             // No payment goes through here: every purchase is declined.
             public void InitiatePurchase(Product product)
             {
                 Debug.Log("Store: purchase of " + product.definition.id + " declined");
                 listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
-            public void ConfirmPendingPurchase(Product product) { }
-            public T GetExtension<T>() where T : IStoreExtension { return this is T t ? t : default(T); }
         }
     }
 }

@@ -5,24 +5,16 @@ namespace SignIn
 {
     public static class SignInService
     {
-        public static bool IsSignedIn;
-        public static string UserId;
-        public static string UserName;
-
         public static void LogIn(Action<string, string> onSignedIn, Action<string> onError)
         {
             var id = Environment.GetEnvironmentVariable("PLAYER_ID");
             if (string.IsNullOrEmpty(id))
             {
-                IsSignedIn = false;
                 if (onError != null) onError("no player");
                 return;
             }
             var name = Environment.GetEnvironmentVariable("PLAYER_NAME");
-            UserId = id;
-            UserName = string.IsNullOrEmpty(name) ? id : name;
-            IsSignedIn = true;
-            if (onSignedIn != null) onSignedIn(UserId, UserName);
+            if (onSignedIn != null) onSignedIn(id, string.IsNullOrEmpty(name) ? id : name);
         }
     }
 }

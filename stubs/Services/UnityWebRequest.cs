@@ -10,7 +10,6 @@ namespace UnityEngine
         readonly Dictionary<string, string> fields = new Dictionary<string, string>();
         public IDictionary<string, string> Fields { get { return fields; } }
         public void AddField(string fieldName, string value) { fields[fieldName] = value ?? ""; }
-        public void AddField(string fieldName, int i) { fields[fieldName] = i.ToString(); }
     }
 }
 
@@ -19,12 +18,10 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         public string text { get; internal set; } = "";
-        public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
         internal void Done() { Finish(); }
     }
 
@@ -32,27 +29,14 @@ namespace UnityEngine.Networking
     {
         readonly IDictionary<string, string> fields;
 
-        public UnityWebRequest(string url, string method, IDictionary<string, string> fields)
+        public UnityWebRequest(string url, IDictionary<string, string> fields)
         {
-            this.url = url; this.method = method; this.fields = fields ?? new Dictionary<string, string>();
+            this.url = url; this.fields = fields ?? new Dictionary<string, string>();
         }
 
-        public static UnityWebRequest Post(string uri, WWWForm formData) { return new UnityWebRequest(uri, "POST", new Dictionary<string, string>(formData.Fields)); }
-
-        // GET sends its fields in the query string.
-        public static UnityWebRequest Get(string uri)
-        {
-            var q = new Dictionary<string, string>();
-            int at = uri.IndexOf('?');
-            if (at >= 0)
-                foreach (var kv in uri.Substring(at + 1).Split('&').Where(s => s.Length > 0).Select(s => s.Split(new[] { '=' }, 2)))
-                    q[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
-            return new UnityWebRequest(uri, "GET", q);
-        }
+        public static UnityWebRequest Post(string uri, WWWForm formData) { return new UnityWebRequest(uri, new Dictionary<string, string>(formData.Fields)); }
 
         public string url { get; }
-        public string method { get; }
-        public bool isDone { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get { return responseCode >= 400; } }
         public long responseCode { get; private set; }
@@ -75,8 +59,7 @@ namespace UnityEngine.Networking
                 downloadHandler.text = body;
                 if (isHttpError) error = "HTTP/1.1 " + responseCode + " " + Reason(responseCode);
             }
-            isDone = true;
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             op.Done();
             return op;
         }

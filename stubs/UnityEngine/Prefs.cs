@@ -19,8 +19,6 @@ namespace UnityEngine
         static Dictionary<string, object> data;
         static string path;
 
-        public static string FilePath { get { lock (gate) { if (data == null) Reload(); return path; } } }
-
         public static void Reload()
         {
             lock (gate)
@@ -86,16 +84,10 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static int GetInt(string key) => Get(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-        public static float GetFloat(string key) => Get(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-        public static string GetString(string key) => Get(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
-        public static bool HasKey(string key) { lock (gate) { if (data == null) Reload(); return data.ContainsKey(key); } }
-        public static void DeleteKey(string key) { lock (gate) { if (data == null) Reload(); if (data.Remove(key)) Write(); } }
         public static void DeleteAll() { lock (gate) { if (data == null) Reload(); data.Clear(); Write(); } }
-        public static void Save() { lock (gate) { if (data == null) Reload(); Write(); } }
     }
 
     public static class JsonUtility

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         float? aspectSet;
@@ -50,39 +49,20 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; } = 1;
-        public virtual int height { get; set; } = 1;
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Shader shader { get; set; }
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
         T Get<T>(string key, T def) => props.TryGetValue(key, out object v) && v is T t ? t : def;
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public void SetTextureOffset(string name, Vector2 v) { props[name + "_ST_offset"] = v; }
         public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
-        public void SetColor(string name, Color c) { props[name] = c; }
-        public Color GetColor(string name) => Get(name, Color.white);
-        public void SetFloat(string name, float f) { props[name] = f; }
-        public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int i) { props[name] = i; }
-        public int GetInt(string name) => Get(name, 0);
     }
 
     public class Sprite : Object
@@ -98,80 +78,49 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material mat;
-        public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
-        public Material material
-        {
-            get { if (mat == null) mat = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); return mat; }
-            set { mat = value; sharedMaterial = value; }
-        }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
 
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-
     public struct AnimatorStateInfo
     {
         internal string state;
-        public float normalizedTime { get; internal set; }
-        public float length => 1f;
         public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
     }
 
     // Records the state played and the parameters set; no clips run.
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
         public string stateName { get; private set; }
         public void Play(string name) { Play(name, -1, 0f); }
-        public void Play(string name, int layer) { Play(name, layer, 0f); }
         public void Play(string name, int layer, float normalizedTime) { stateName = name; }
-        public void SetBool(string name, bool v) { parameters[name] = v; }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float v) { parameters[name] = v; }
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = stateName };
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
+    public abstract class PropertyAttribute : Attribute { }
     public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
     // Java calls answer the default: false, 0, "" or a new object.
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public string className { get; }
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         static T Answer<T>() => typeof(T) == typeof(string) ? (T)(object)"" : typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);
-        public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => Answer<T>();
-        public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
-        public T Get<T>(string fieldName) => Answer<T>();
-        public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) => Answer<T>();
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

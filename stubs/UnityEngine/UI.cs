@@ -1,4 +1,4 @@
-// Stand-in for Unity UI (UnityEngine.UI Graphic, Text, Image, RawImage, Button; EventSystems.UIBehaviour) and UnityEngine.U2D.SpriteAtlas.
+// Stand-in for Unity UI (UnityEngine.UI Graphic, Text, Image, Button; EventSystems.UIBehaviour) and UnityEngine.U2D.SpriteAtlas.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -32,9 +32,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         float fill = 1f;
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
         public float pixelsPerUnit => sprite != null ? sprite.pixelsPerUnit / 100f : 1f;
@@ -42,11 +40,6 @@ namespace UnityEngine.UI
         {
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height) / pixelsPerUnit;
         }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
     }
 
     // A button with its OnClick as the scene saves it: the target, its public method and the argument.

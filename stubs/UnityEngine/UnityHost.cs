@@ -132,16 +132,13 @@ namespace UnityEngine
         public static double timeAsDouble => t;
         public static float deltaTime { get; private set; } = UnityHost.FrameStep;
         public static double unscaledTimeAsDouble => ut;
-        public static float unscaledDeltaTime { get; private set; } = UnityHost.FrameStep;
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => (float)ut;
         public static double realtimeSinceStartupAsDouble => ut;
         public static int frameCount { get; private set; }
 
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = UnityHost.FrameStep;
             deltaTime = UnityHost.FrameStep * timeScale;
             t += deltaTime;
             ut += UnityHost.FrameStep;
@@ -152,7 +149,7 @@ namespace UnityEngine
             t = ut = 0;
             frameCount = 0;
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = UnityHost.FrameStep;
+            deltaTime = UnityHost.FrameStep;
         }
     }
 
@@ -175,12 +172,7 @@ namespace UnityEngine
         }
         internal static void EndFrame() { now.Clear(); mouseNow = false; }
 
-        public static bool GetKey(KeyCode key) => now.Contains(key);
         public static bool GetKeyDown(KeyCode key) => now.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => now.Contains(key);
-        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && now.Contains(k);
-        public static bool GetKeyDown(string name) => GetKey(name);
-        public static bool GetKeyUp(string name) => GetKey(name);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseNow;
     }
 
@@ -206,27 +198,15 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string version => "1.0";
-        public static string identifier => "com.idle.miner.inc.tycoon.prison.clicker.lantenia";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void Quit() { UnityHost.Quit(); }
     }
 
     public static class Debug
     {
         static string Str(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) { Console.Out.WriteLine(Str(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Str(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + Str(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); }
-        public static void LogException(Exception e, Object context) { LogException(e); }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 }
