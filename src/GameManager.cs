@@ -150,7 +150,6 @@ public class GameManager : MonoBehaviour
             eventEndTime = Convert.ToDateTime(saved);
         }
         UpdateCountDown();
-        CheckOffline();
     }
 
     void Update()

@@ -131,4 +131,18 @@ public class BoostTests
         reward.Init();
         Assert.Equal(expected, reward.rewardType);
     }
+
+    [Fact]
+    public void OneVideoPaysOnceAfterSceneReloads()
+    {
+        GameScene.Load();
+        for (int i = 0; i < 2; i++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("SampleScene");
+            UnityHost.Frame();
+        }
+        int paid = 0;
+        AdManager.ShowRewardVideo(() => paid++, null, "test");
+        Assert.Equal(1, paid);
+    }
 }

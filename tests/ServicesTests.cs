@@ -99,4 +99,14 @@ public class ServicesTests
         VangManager.GetInstance().AddVang(DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(0, 3, 16) * discount * 0.999);
         Assert.Equal(12, Constant.GetMaxUpgradeTime(0, 3));
     }
+
+    [Fact]
+    public void StartCancelsTheNotificationScheduledAtQuit()
+    {
+        GameScene.Load();
+        UnityHost.Quit();
+        Assert.Single(NotificationManager.Scheduled);
+        GameScene.Load(false);
+        Assert.Empty(NotificationManager.Scheduled);
+    }
 }

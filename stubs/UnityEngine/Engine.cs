@@ -86,6 +86,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
                 if (mb.destroyed) return;
+                if (Time.frameCount == 0) Call(mb, "OnApplicationPause", false); // as Unity on first entering play
                 active = mb.gameObject.activeInHierarchy;
             }
             bool want = active && mb.enabled;
@@ -351,6 +352,9 @@ namespace UnityEngine
         // ---- player loop ----
         internal static bool inFrame;
 
+        // One whose destruction is due (as one destroyed in its Awake) gets no Start, so no Update.
+        static bool Dying(MonoBehaviour mb) => pendingDestroy.Exists(p => p.Value <= Time.timeAsDouble + 1e-6 && (p.Key == mb || p.Key == mb.gameObject));
+
         internal static void Frame()
         {
             inFrame = true;
@@ -358,7 +362,7 @@ namespace UnityEngine
             Input.BeginFrame();
             SceneManagement.SceneManager.BeginFrame();
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.onEnabled && !mb.started && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
+                if (mb.onEnabled && !mb.started && !mb.destroyed && !Dying(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.onEnabled && mb.started && !mb.destroyed) Call(mb, "Update");
             foreach (Invocation inv in invokes.ToArray())
             {
