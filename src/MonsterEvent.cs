@@ -286,7 +286,7 @@ public class MonsterEvent
         int share = Mathf.Max(1, guardianDamage / Mathf.Max(1, fighters.Count));
         for (int i = 0; i < fighters.Count; i++)
         {
-            Vector3 des = new Vector3(enemy.fightPos.x - Random.Range(0f, 0.1f), Random.Range(-0.3f, -0.02f), 0f);
+            Vector3 des = new Vector3(enemy.fightPos.x, Random.Range(-0.3f, -0.02f), 0f);
             fighters[i].Fight(share, des);
             fighters[i].target = enemy;
         }

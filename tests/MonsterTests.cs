@@ -97,4 +97,17 @@ public class MonsterTests
         Assert.Equal(3, Game.Day);
         Assert.False(Game.canStartEvent);
     }
+
+    [Fact]
+    public void EveryPrisonerSentToTheFightStrikes()
+    {
+        LoadAt(3, -1);
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.COMMON, 1) { roomIndex = 0, healthBase = 100000, controlBase = 0 });
+        UnityHost.Find("PopupMonster").SendMessage("Fight");
+        Miner[] fighters = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Miner>(), m => m.target != null);
+        UnityHost.Run(8);
+        Assert.NotNull(Game.MonsterEvent);
+        Assert.True(fighters.Length > 1);
+        Assert.All(fighters, m => Assert.Equal("attack", m.anim.stateName));
+    }
 }
