@@ -80,7 +80,7 @@ public static class Scenes
             item.price = i == 0 ? 0 : System.Math.Pow(1000, i + 1);
             item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
         }
-        BuildingText label = Add<BuildingText>("BuildingText", game.mapView.transform);
+        Add<BuildingText>("BuildingText", game.mapView.transform);
         ButtonCandidate btCandidate = Add<ButtonCandidate>("ButtonCandidate", mineView);
         btCandidate.listRecuirt = new GameObject("listRecuirt").transform;
         btCandidate.listRecuirt.SetParent(btCandidate.transform, false);
@@ -162,7 +162,6 @@ public static class Scenes
             items[i].transform.SetParent(chest.listReward.transform, false);
             texts[i].transform.SetParent(items[i].transform, false);
         }
-        label.Init(game.mapView.transform.Find("MineItem0"), "Gold Mine");
         game.mapView.mapCamera.transform.position = new Vector3(0, 0, -10);
         BuildPrefabs(shop);
     }

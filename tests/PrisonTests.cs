@@ -104,4 +104,16 @@ public class PrisonTests
         Assert.True(UnityHost.Find("MineView").activeSelf);
         Assert.True(mine.listRoom[GameManager.instance.MonsterEvent.roomID].IsShow);
     }
+
+    [Fact]
+    public void MapLabelsTheCurrentMineByName()
+    {
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("manager_tut", true);
+        GameManager.CurrentMineIndex = 1;
+        GameScene.Load(false);
+        UnityHost.Find("TabMAP").SendMessage("OnClick");
+        UnityHost.Frame();
+        Assert.Equal("Crystal Mine", GameScene.Text("MapView/BuildingText/textMess"));
+    }
 }
