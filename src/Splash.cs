@@ -10,6 +10,13 @@ public class Splash : MonoBehaviour
     /// </summary>
     public static void CountLaunch()
     {
+        // "realDay" counts the days played: a start (or scene load) on another date than the last played one is one more.
+        string today = Constant.GetTimeNow().ToString("yyyy-MM-dd");
+        if (Constant.GetStringPref("last_play_day", string.Empty) != today)
+        {
+            Constant.SetStringPref("last_play_day", today);
+            Constant.SetIntPref("realDay", Constant.GetIntPref("realDay", 0) + 1);
+        }
         if (counted)
         {
             return;

@@ -149,4 +149,15 @@ public class ShopTests
             Assert.Equal(version > 55, UnityHost.Find("PopupUpdate").activeSelf);
         }
     }
+
+    [Fact]
+    public void PackAdButtonShowsFromTheSecondDayPlayed()
+    {
+        OpenShop(0);
+        Assert.False(UnityHost.Find("START_PACK/btAds").activeSelf);
+        Constant.SetStringPref("last_play_day", "2000-01-01");
+        GameScene.Load(false);
+        Click("PopupShop", "Active");
+        Assert.True(UnityHost.Find("START_PACK/btAds").activeSelf);
+    }
 }
