@@ -156,8 +156,9 @@ public static class DALVEREX_BaseGameDataMethodExtension
     }
 
     /// <summary>
-    /// Picked rule: interstitials are never forced (every force flag off); a forced ad would wait 5
-    /// minutes of play and 3 chances, stop after a purchase or a rewarded video.
+    /// Picked rule: interstitials are forced after the offline popup, a won fight, the chicken and
+    /// every mission claim, once the guardian tutorial is done: one a session, at the 4th chance
+    /// after 5 minutes of play; none after a purchase, nor in a session after a rewarded video.
     /// </summary>
     public static DALVEREX_ForceAdsConfig GetConfigForceAds()
     {
@@ -167,11 +168,11 @@ public static class DALVEREX_BaseGameDataMethodExtension
         config.limitedAdsForce = 3;
         config.isForceAdsFrequecy = 1;
         config.isAds = 0;
-        config.isForceAdsSubMission = 0;
-        config.isForceMission = 0;
-        config.isForceOfflineMode = 0;
-        config.isForceFightMonster = 0;
-        config.isForceBird = 0;
+        config.isForceAdsSubMission = 1;
+        config.isForceMission = 1;
+        config.isForceOfflineMode = 1;
+        config.isForceFightMonster = 1;
+        config.isForceBird = 1;
         return config;
     }
     #endregion

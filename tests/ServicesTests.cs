@@ -109,4 +109,22 @@ public class ServicesTests
         GameScene.Load(false);
         Assert.Empty(NotificationManager.Scheduled);
     }
+
+    [Fact]
+    public void InterstitialIsForcedAtTheFourthChanceAfterFiveMinutes()
+    {
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("manager_tut", true);
+        typeof(AdManager).GetField("canForceAds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+        GameScene.Load(false);
+        UnityHost.Run(300);
+        string log = Output(() =>
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                UnityHost.Find("PopupOffline").SendMessage("OnBack");
+            }
+        });
+        Assert.Contains("Ad: interstitial", log);
+    }
 }
