@@ -293,16 +293,22 @@ public class GameManager : MonoBehaviour
                 Constant.SetStringPref("vang_per_s_raw" + CurrentMineIndex, raw.ToString());
             }
         }
-        double income = raw * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.VALUE_ONLINE);
+        return raw * GetIncomeRate();
+    }
+
+    // What a coin of room income earns in the wallet (the rooms show their income by it).
+    public double GetIncomeRate()
+    {
+        double rate = Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.VALUE_ONLINE);
         if (BoostManager._instance != null && BoostManager._instance._isBoosts[(int)BoostManager.BoostType.COIN])
         {
-            income *= 40;
+            rate *= 40;
         }
         if (AdBoostController.instance != null && AdBoostController.instance.ActiveEventCount > 0)
         {
-            income *= 2;
+            rate *= 2;
         }
-        return income;
+        return rate;
     }
 
     public void ShowMessage(string message)

@@ -75,7 +75,7 @@ public class RoomUI : MonoBehaviour
             textUpgradePrice.text = Constant.ToDoubleString(upgradeCost);
             btUpgrade.sprite = vang >= upgradeCost ? upgradeSprite : GetGraySprite(upgradeSprite);
             textLevel.text = "Lv." + Controller.GetUpgradeTime();
-            textIncome.text = Constant.ToDoubleString(Controller.GetIncome()) + "/s";
+            textIncome.text = Constant.ToDoubleString(Controller.GetIncome() * GameManager.instance.GetIncomeRate()) + "/s";
             textGuardian.text = Controller.manager != null ? Controller.manager.name : "No guardian";
             textMood.text = "Mood " + Mathf.RoundToInt(Controller.TotalHappy) + "%";
         }

@@ -145,4 +145,13 @@ public class BoostTests
         AdManager.ShowRewardVideo(() => paid++, null, "test");
         Assert.Equal(1, paid);
     }
+
+    [Fact]
+    public void CellShowsTheIncomeTheBoostGives()
+    {
+        GameScene.Load();
+        Assert.Equal("1/s", GameScene.Text("Mine0/Room0/RoomUI/textIncome"));
+        BoostManager._instance.AddBoost(B.COIN);
+        Assert.Equal("40/s", GameScene.Text("Mine0/Room0/RoomUI/textIncome"));
+    }
 }
