@@ -79,7 +79,7 @@ public static class Scenes
             item.mineID = i;
             item.btMine = game.listButtonView[(int)BottomButton.TAB.MINE];
         }
-        BuildingText label = Add<BuildingText>("BuildingText", game.mapView.transform);
+        Add<BuildingText>("BuildingText", game.mapView.transform);
         ButtonCandidate btCandidate = Add<ButtonCandidate>("ButtonCandidate", mineView);
         btCandidate.listRecuirt = new GameObject("listRecuirt").transform;
         btCandidate.listRecuirt.SetParent(btCandidate.transform, false);
@@ -169,7 +169,6 @@ public static class Scenes
             texts[i].transform.SetParent(items[i].transform, false);
         }
         boost.textCoinTime.transform.SetParent(boost.boostCoin.transform, false);
-        label.Init(game.mapView.transform.Find("MineItem0"), "Gold Mine");
         game.mapView.mapCamera.transform.position = new Vector3(0, 0, -10);
         BuildButtons(game, boost, shop);
         BuildPrefabs(shop);

@@ -128,4 +128,27 @@ public class BoostTests
         reward.Init();
         Assert.Equal(expected, reward.rewardType);
     }
+
+    [Fact]
+    public void OneVideoPaysOnceAfterSceneReloads()
+    {
+        GameScene.Load();
+        for (int i = 0; i < 2; i++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("SampleScene");
+            UnityHost.Frame();
+        }
+        int paid = 0;
+        AdManager.ShowRewardVideo(() => paid++, null, "test");
+        Assert.Equal(1, paid);
+    }
+
+    [Fact]
+    public void CellShowsTheIncomeTheBoostGives()
+    {
+        GameScene.Load();
+        Assert.Equal("1/s", GameScene.Text("Mine0/Room0/RoomUI/textIncome"));
+        BoostManager._instance.AddBoost(B.COIN);
+        Assert.Equal("40/s", GameScene.Text("Mine0/Room0/RoomUI/textIncome"));
+    }
 }

@@ -104,4 +104,15 @@ public class PrisonTests
         Assert.True(UnityHost.Find("MineView").activeSelf);
         Assert.True(mine.listRoom[GameManager.instance.MonsterEvent.roomID].IsShow);
     }
+
+    [Fact]
+    public void MapLabelsTheCurrentMineByName()
+    {
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("manager_tut", true);
+        GameManager.CurrentMineIndex = 1;
+        GameScene.Load(false);
+        GameScene.Click("TabMAP");
+        Assert.Equal("Crystal Mine", GameScene.Text("MapView/BuildingText/textMess"));
+    }
 }

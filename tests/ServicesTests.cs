@@ -99,4 +99,32 @@ public class ServicesTests
         VangManager.GetInstance().AddVang(DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(0, 3, 16) * discount * 0.999);
         Assert.Equal(12, Constant.GetMaxUpgradeTime(0, 3));
     }
+
+    [Fact]
+    public void StartCancelsTheNotificationScheduledAtQuit()
+    {
+        GameScene.Load();
+        UnityHost.Quit();
+        Assert.Single(NotificationManager.Scheduled);
+        GameScene.Load(false);
+        Assert.Empty(NotificationManager.Scheduled);
+    }
+
+    [Fact]
+    public void InterstitialIsForcedAtTheFourthChanceAfterFiveMinutes()
+    {
+        TestPrefs.Fresh();
+        Constant.SetBoolPref("manager_tut", true);
+        typeof(AdManager).GetField("canForceAds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+        GameScene.Load(false);
+        UnityHost.Run(300);
+        string log = Output(() =>
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                GameManager.instance.popupOffline.OnBack();
+            }
+        });
+        Assert.Contains("Ad: interstitial", log);
+    }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
             else Load(sceneName);
         }
 
-        internal static void BeginFrame() { }
-
         internal static void EndFrame()
         {
             if (pending == null) return;
