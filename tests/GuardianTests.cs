@@ -52,7 +52,6 @@ public class GuardianTests
         Load();
         GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 3));
         RoomController room = GameManager.instance.listMine[0].listRoom[0];
-        PopupManagerDetail detail = GameManager.instance.popupManagerDetail;
         GameScene.Click("Room0/RoomUI/btGuardian");
         GameScene.Click("PopupChoseManager/grid/ButtonManager");
         GameScene.Click("PopupManagerDetail/btAssign");

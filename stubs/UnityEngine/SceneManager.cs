@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.SceneManagement: scenes are builders registered by UnityHost.AddScene.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
