@@ -41,8 +41,14 @@ public static class Scenes
         Add<AdManager>("AdManager");
         Add<IAPManager>("IAPManager");
         Add<FacebookManager>("FacebookManager");
-        Add<SoundManager>("SoundManager");
-        Add<NotificationControl>("NotificationControl");
+        // Both outlive scene loads (DontDestroyOnLoad): built once, as the first scene would.
+        if (Object.FindObjectOfType<SoundManager>(true) == null)
+        {
+            SoundManager sound = Add<SoundManager>("SoundManager");
+            NewButton(sound, "btSound", sound, "SwitchSound");
+            NewButton(sound, "btMusic", sound, "SwitchMusic");
+            Add<NotificationControl>("NotificationControl");
+        }
         Add<GameDesignTools>("GameDesignTools");
         Add<PlaySound>("PlaySound");
         Text intro = Add<Text>("IntroText");
@@ -231,7 +237,18 @@ public static class Scenes
         foreach (ShopItem item in shop.listItem.GetComponentsInChildren<ShopItem>(true))
         {
             OnClick(item, item, "OnClick");
-            OnClick(item.btAds, item, "OnWatchAds");
+            // Only the packs whose ads ShopItem.OnWatchAdsDone counts have a watch-ad button and count.
+            if (item.itemType < ShopItem.ItemType.FREE_CASH)
+            {
+                Object.Destroy(item.btAds);
+                Object.Destroy(item.textAdsValue.gameObject);
+                item.btAds = null;
+                item.textAdsValue = null;
+            }
+            else
+            {
+                OnClick(item.btAds, item, "OnWatchAds");
+            }
         }
         PopupChestInfo chestInfo = game.chestInfo;
         OnClick(chestInfo.buttonBuy, chestInfo, "OnBuy");
@@ -266,9 +283,6 @@ public static class Scenes
         NewButton(game.currentView.transform, "btScore", score, "Active");
         OnClick(score.loginView, score, "OnClickLogin");
         NewButton(score, "btClose", score, "OnBack");
-        SoundManager sound = Object.FindObjectOfType<SoundManager>(true);
-        NewButton(sound, "btSound", sound, "SwitchSound");
-        NewButton(sound, "btMusic", sound, "SwitchMusic");
     }
 
     static void OnClick(Object at, Object target, string method, string argument = null)

@@ -64,9 +64,11 @@ public class BoostManager : MonoBehaviour {
                 GameManager.instance.ShowMessage("You are hiring dogs in 5 minutes.");
                 StartCoroutine(CheckBoost(pType, 5 * 60));
                 boostDog.SetActive(true);
+                btDogTrial.gameObject.SetActive(false);
                 break;
             case BoostType.AUTO_TAP:
                 GameManager.instance.ShowMessage("You are hiring guns for the next fight.");
+                btGunTrial.gameObject.SetActive(false);
                 if (GameManager.OnBoostGunChange!=null)
                 {
                     GameManager.OnBoostGunChange();

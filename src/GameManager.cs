@@ -188,8 +188,7 @@ public class GameManager : MonoBehaviour
         textTien.text = VangManager.GetInstance().TotalTien.ToString();
         if (canStartEvent && MonsterEvent == null && Constant.GetBoolPref("auto_fight", false))
         {
-            StartMonsterEvent();
-            MoveToMonsterFight();
+            popupMonster.Fight();
         }
     }
 
@@ -202,7 +201,10 @@ public class GameManager : MonoBehaviour
         else
         {
             NotificationControl.GetInstance().CancelNoti();
-            CheckOffline();
+            if (!popupOffline.gameObject.activeSelf)
+            {
+                CheckOffline();
+            }
         }
     }
 

@@ -126,15 +126,7 @@ public class RoomController : MonoBehaviour
         requestIndex = 0;
         isInit = true;
 
-        manager = null;
-        List<ManagerData> managers = GameData.GetInstance().listManagerData.listManager;
-        for (int i = 0; i < managers.Count; i++)
-        {
-            if (managers[i].roomIndex == index)
-            {
-                manager = managers[i];
-            }
-        }
+        ReadManager();
 
         if (barrier != null)
         {
@@ -160,6 +152,20 @@ public class RoomController : MonoBehaviour
         {
             roomUI.Controller = this;
             roomUI.Refresh();
+        }
+    }
+
+    // The cell's guardian in the saved list; re-read on enable, as a hidden cell misses the events.
+    void ReadManager()
+    {
+        manager = null;
+        List<ManagerData> managers = GameData.GetInstance().listManagerData.listManager;
+        for (int i = 0; i < managers.Count; i++)
+        {
+            if (managers[i].roomIndex == index)
+            {
+                manager = managers[i];
+            }
         }
     }
 
@@ -437,6 +443,11 @@ public class RoomController : MonoBehaviour
         GameManager.OnRemoveManager += OnRemoveManager;
         GameManager.OnUpdateRoomValue += OnUpdateRoomValue;
         GameManager.OnUnlockRoom += OnUnlockRoom;
+        if (isInit)
+        {
+            ReadManager();
+            roomUI.Refresh();
+        }
     }
 
     void OnDisable()

@@ -107,6 +107,9 @@ public class EconomyTests
         int max = (int)(Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.TIME_OFFLINE) * 3600);
         double value = 2 * max * Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.VALUE_OFFLINE);
         Assert.True(UnityHost.Find("PopupOffline").activeSelf);
+        UnityHost.Pause(true);
+        UnityHost.Pause(false);
+        Assert.False(UnityHost.Find("PopupDailyReward").activeSelf);
         Assert.Equal(Constant.ToDoubleString(value), GameScene.Text("PopupOffline/textValue"));
         double before = Wallet.GetVang();
         GameScene.Click("PopupOffline/btX3");

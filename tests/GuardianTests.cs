@@ -71,6 +71,21 @@ public class GuardianTests
     }
 
     [Fact]
+    public void FiredGuardianLeavesHisCellWhenTheMineShowsAgain()
+    {
+        Load();
+        GameData.GetInstance().AddaManager(new ManagerData(ManagerData.TYPE.RARE, 3) { roomIndex = 0 });
+        Load(false);
+        GameScene.Click("TabMANAGER");
+        GameScene.Click("PopupManager/grid/ButtonManager");
+        GameScene.Click("PopupManagerDetail/btFire");
+        GameScene.Click("PopupConfirm/btYes");
+        GameScene.Click("TabMINE");
+        Assert.Null(GameManager.instance.listMine[0].listRoom[0].manager);
+        Assert.Equal("No guardian", GameScene.Text("Room0/RoomUI/textGuardian"));
+    }
+
+    [Fact]
     public void SlotsCountAndCostCash()
     {
         Load();

@@ -89,10 +89,10 @@ public class MonsterTests
         LoadAt(3, 1);
         GameScene.Click("Game/textCountDown");
         GameScene.Click("PopupMonster/btAutoFight");
-        GameScene.Click("PopupMonster/btClose");
         System.Threading.Thread.Sleep(1100);
         UnityHost.Run(0.2f);
         Assert.NotNull(Game.MonsterEvent);
+        Assert.False(UnityHost.Press("PopupMonster/btkip"));
         UnityHost.Run(MonsterEvent.TIME_LIMIT + 1);
         Assert.Null(Game.MonsterEvent);
         Assert.Equal(-1, Game.dayStatus);

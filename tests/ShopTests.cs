@@ -113,11 +113,14 @@ public class ShopTests
         GameScene.Click("BtDogTrial");
         GameScene.Click("PopupTrial/btFree");
         Assert.True(BoostManager.IsBoost(BoostManager.BoostType.DOG));
+        Assert.False(UnityHost.Press("BtDogTrial"));
+        UnityHost.Run(300);
         int limit = DALVEREX_BaseGameDataMethodExtension.GetLimitedAdsUse(DALVEREX_BaseGameData.TypeADSPosition.TRY_DOG);
         Constant.SetIntPref("BoostTimeDog", limit - 1);
         GameScene.Click("BtDogTrial");
         Assert.True(Game.popupTrial.btTrial.activeSelf);
         GameScene.Click("PopupTrial/btTrial");
+        UnityHost.Run(300);
         GameScene.Click("BtDogTrial");
         Assert.False(Game.popupTrial.btTrial.activeSelf);
     }
@@ -157,5 +160,6 @@ public class ShopTests
         GameScene.Load(false);
         GameScene.Click("ShopButton");
         Assert.True(UnityHost.Find("START_PACK/btAds").activeSelf);
+        Assert.False(UnityHost.Press("COIN_PACK1/btAds"));
     }
 }
