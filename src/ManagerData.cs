@@ -11,7 +11,7 @@ public class ManagerData
         EPIC
     }
 
-    // Picked set (no caller names one): what a guardian's skill can raise in its cell.
+    // Picked set: what a guardian's skill can raise in its cell.
     public enum AbilityType
     {
         NONE,

@@ -5,7 +5,8 @@ public class MapView : MonoBehaviour
     public Camera mapCamera;
     public BuildingText buildingText;
 
-    // The label stands over the current mine's building and names it as the missions do ("the Gold Mine" reads "Gold Mine").
+    // The label stands over the current mine's building and names it as the missions do
+    // ("the Gold Mine" reads "Gold Mine").
     void Start()
     {
         foreach (MineItem item in GetComponentsInChildren<MineItem>(true))

@@ -12,7 +12,8 @@ public class RoomController : MonoBehaviour
         BOOST
     }
 
-    // Picked: every 4th cell of a mine (cells 4, 8, 12) stands behind a barrier; its barriers count 0, 1, 2.
+    // Picked: every 4th cell of a mine (cells 4, 8, 12) stands behind a barrier; its barriers
+    // count 0, 1, 2.
     public const int BARRIER_STEP = 4;
     // Picked: a cell that is not happy (below NOT_HAPPY) earns half; each guardian star adds 10%.
     public const double GUARDIAN_STAR_BONUS = 0.1;
@@ -350,7 +351,7 @@ public class RoomController : MonoBehaviour
         roomUI.Refresh();
     }
 
-    // Picked: the guardian's HAPPY skill makes feeding raise happiness by its rate more, and slows the fall alike.
+    // Picked: the guardian's HAPPY skill makes feeding raise happiness by its rate more.
     float GetHappyValue()
     {
         return manager != null ? manager.GetAbilityValue(ManagerData.AbilityType.HAPPY) : 1f;
@@ -374,7 +375,7 @@ public class RoomController : MonoBehaviour
     {
         if (isInit && IsWorking() && totalHappy > 0)
         {
-            totalHappy = Mathf.Max(0, totalHappy - Constant.ROOM_DEANGRY[mineIndex] * Time.deltaTime / GetHappyValue());
+            totalHappy = Mathf.Max(0, totalHappy - Constant.ROOM_DEANGRY[mineIndex] * Time.deltaTime);
         }
     }
 
@@ -390,7 +391,8 @@ public class RoomController : MonoBehaviour
     {
         if (data.roomIndex == index)
         {
-            // The guardian this one replaces leaves the cell (PopupManagerDetail.Assign saves the list).
+            // The guardian this one replaces leaves the cell (PopupManagerDetail.Assign saves the
+            // list).
             if (manager != null && manager != data)
             {
                 manager.roomIndex = -1;

@@ -6,11 +6,13 @@ public class Splash : MonoBehaviour
     private static bool counted;
 
     /// <summary>
-    /// Counts this launch once per process (GameManager.Awake calls it on every scene load).
+    /// Counts the days played on every call and this launch once per process (GameManager.Awake
+    /// calls it on every scene load).
     /// </summary>
     public static void CountLaunch()
     {
-        // "realDay" counts the days played: a start (or scene load) on another date than the last played one is one more.
+        // "realDay" counts the days played: a start (or scene load) on another date than the last
+        // played one is one more.
         string today = Constant.GetTimeNow().ToString("yyyy-MM-dd");
         if (Constant.GetStringPref("last_play_day", string.Empty) != today)
         {

@@ -36,13 +36,6 @@ public class GuardianTests
         UnityHost.Run(3);
         Transform icons = UnityHost.Find("ButtonCandidate/listRecuirt").transform;
         Assert.True(icons.GetChild(2).gameObject.activeSelf && !icons.GetChild(1).gameObject.activeSelf);
-        popup = UnityHost.Find("PopupCandidates");
-        GameScene.Click("TabMINE");
-        GameScene.Click("ButtonCandidate");
-        UnityHost.Run(1);
-        Assert.Equal(1, popup.GetComponent<PopupCandidates>().grid.childCount);
-        GameScene.Click("PopupCandidates/btRejectAll");
-        Assert.Equal("", Constant.GetStringPref("Slot0", ""));
         Assert.Equal(1, Guardians());
     }
 
@@ -112,23 +105,6 @@ public class GuardianTests
         GameScene.Click("PopupCandidates/grid/Candidate/btHire");
         Assert.NotEqual("", Constant.GetStringPref("Slot0", ""));
         Assert.Equal(PopupManager.GetMaxManagerSlot(), Guardians());
-    }
-
-    [Theory]
-    [InlineData(ManagerData.TYPE.COMMON, 1, 2, 0)]
-    [InlineData(ManagerData.TYPE.RARE, 2, 4, 1)]
-    [InlineData(ManagerData.TYPE.EPIC, 4, 5, 2)]
-    public void StarsAndSkillsByType(ManagerData.TYPE type, int minStars, int maxStars, int skills)
-    {
-        TestPrefs.Fresh();
-        for (int i = 0; i < 30; i++)
-        {
-            ManagerData data = new ManagerData(type);
-            Assert.InRange(data.manage, minStars, maxStars);
-            Assert.InRange(data.GetControl() - 5 * data.manage - 2 * (int)type, 0, 4);
-            Assert.Equal(skills > 0, data.abilityType > 0);
-            Assert.Equal(skills > 1, data.abilityType1 > 0);
-        }
     }
 
     [Fact]

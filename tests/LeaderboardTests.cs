@@ -21,9 +21,8 @@ public class LeaderboardTests
         FacebookManager.player = null;
         VangManager.GetInstance().TotalHuyChuong = medals;
         PopupScore popup = UnityHost.Find("PopupScore").GetComponent<PopupScore>();
-        popup.Active();
-        Assert.True(popup.loginView.activeSelf);
-        popup.OnClickLogin();
+        GameScene.Click("btScore");
+        GameScene.Click("PopupScore/loginView");
         UnityHost.Run(1);
         return popup;
     }
@@ -49,9 +48,9 @@ public class LeaderboardTests
     public void ASecondReadReusesTheListItems()
     {
         PopupScore popup = Open("a", "Ann", 5);
-        popup.OnBack();
+        GameScene.Click("PopupScore/btClose");
         VangManager.GetInstance().TotalHuyChuong += 4;
-        popup.Active();
+        GameScene.Click("btScore");
         UnityHost.Run(1);
         Assert.Equal(new[] { "1 Ann 9" }, Lines(popup));
         Assert.Equal(1, popup.listScore.transform.childCount);

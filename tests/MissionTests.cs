@@ -47,13 +47,13 @@ public class MissionTests
 
         VangManager.GetInstance().AddVang(1e12);
         List<RoomController> rooms = GameManager.instance.listMine[0].listRoom;
-        rooms[1].roomUI.OnUnlockClick();
+        GameScene.Click("Room1/RoomUI/btUnlock");
         for (int i = 0; i < 24; i++)
         {
-            rooms[0].roomUI.OnUpgradeClick();
+            GameScene.Click("Room0/RoomUI/btUpgrade");
             if (i < 9)
             {
-                rooms[1].roomUI.OnUpgradeClick();
+                GameScene.Click("Room1/RoomUI/btUpgrade");
             }
         }
         Assert.False(GameManager.instance.listButtonView[0].iconTab.enabled);
@@ -67,9 +67,10 @@ public class MissionTests
         GameScene.Click("PopupMonster/btFight");
         for (int i = 0; i < 100000 && GameManager.instance.MonsterEvent != null; i++)
         {
-            rooms[2].RoomClick();
+            GameScene.Click("Mine0/Room2");
         }
-        GameManager.instance.popupChestOpen.OnClose();
+        MonsterTests.OpenChest();
+        GameScene.Click("PopupOpenChest/rewardView/btClose");
 
         double coins = VangManager.GetInstance().GetVang();
         int cash = VangManager.GetInstance().TotalTien;

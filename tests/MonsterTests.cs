@@ -27,6 +27,16 @@ public class MonsterTests
         }
     }
 
+    // The chest opened card by card, up to its reward list.
+    public static void OpenChest()
+    {
+        for (int i = 0; i < 10 && !Game.popupChestOpen.rewardView.activeSelf; i++)
+        {
+            GameScene.Click("PopupOpenChest");
+            UnityHost.Run(2);
+        }
+    }
+
     [Fact]
     public void CountdownFightWinChestDayTwo()
     {
@@ -40,11 +50,7 @@ public class MonsterTests
         PopupOpenChest chest = Game.popupChestOpen;
         Assert.True(chest.gameObject.activeSelf);
         Assert.False(chest.rewardView.activeSelf);
-        for (int i = 0; i < 5 && !chest.rewardView.activeSelf; i++)
-        {
-            GameScene.Click("PopupOpenChest");
-            UnityHost.Run(2);
-        }
+        OpenChest();
         Assert.True(chest.rewardView.activeInHierarchy);
         Assert.Equal("+1", GameScene.Text("itemCash/textCash"));
         Assert.Equal(1, VangManager.GetInstance().TotalTien);
@@ -79,7 +85,8 @@ public class MonsterTests
         Assert.Equal(guardians + 1, GameData.GetInstance().listManagerData.listManager.Count);
         Assert.Equal(5, VangManager.GetInstance().TotalTien);
         Assert.Equal(6, Game.Day);
-        Game.popupChestOpen.OnClose();
+        OpenChest();
+        GameScene.Click("PopupOpenChest/rewardView/btClose");
         Assert.True(Game.popupRate.gameObject.activeSelf);
     }
 

@@ -31,8 +31,8 @@ public class ServicesTests
         GameScene.Click("SoundManager/btSound");
         GameScene.Load(false);
         Assert.DoesNotContain("Sound:", Output(() => UnityHost.Find("PlaySound").SendMessage("Play", "victory")));
-        SoundManager.SwitchMusic();
-        Assert.Contains("Sound: Bg", Output(() => SoundManager.SwitchMusic()));
+        GameScene.Click("SoundManager/btMusic");
+        Assert.Contains("Sound: Bg", Output(() => GameScene.Click("SoundManager/btMusic")));
     }
 
     [Fact]
@@ -57,12 +57,12 @@ public class ServicesTests
         {
             Assert.False(PopupRate.IsRate());
             GameManager.instance.popupRate.Active();
-            GameManager.instance.popupRate.NotGood();
+            GameScene.Click("PopupRate/btNotGood");
         }
         Assert.True(PopupRate.IsRate());
         GameScene.Load();
         GameManager.instance.popupRate.Active();
-        Assert.Contains("OpenURL: market://", Output(() => GameManager.instance.popupRate.FiveStars()));
+        Assert.Contains("OpenURL: market://", Output(() => GameScene.Click("PopupRate/btFiveStars")));
         Assert.True(PopupRate.IsRate());
     }
 
@@ -115,16 +115,21 @@ public class ServicesTests
     {
         TestPrefs.Fresh();
         Constant.SetBoolPref("manager_tut", true);
+        Constant.SetStringPref("vang_per_s_raw0", "1");
         typeof(AdManager).GetField("canForceAds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
         GameScene.Load(false);
-        UnityHost.Run(300);
-        string log = Output(() =>
+        for (int i = 0; i < 6; i++)
         {
-            for (int i = 0; i < 4; i++)
+            // A return after an hour away shows the offline coins; collecting them is a chance.
+            UnityHost.Pause(true);
+            Constant.SetStringPref("offline_time", DateTime.Now.AddHours(-1).ToString());
+            UnityHost.Pause(false);
+            string log = Output(() => GameScene.Click("PopupOffline/btCollect"));
+            Assert.Equal(i == 4, log.Contains("Ad: interstitial"));
+            if (i == 0)
             {
-                GameManager.instance.popupOffline.OnBack();
+                UnityHost.Run(300);
             }
-        });
-        Assert.Contains("Ad: interstitial", log);
+        }
     }
 }
