@@ -12,11 +12,10 @@ public class IronSource
     public void onApplicationPause(bool isPaused) { }
 
     public bool isRewardedVideoAvailable() { return true; }
-    public void showRewardedVideo() { showRewardedVideo("DefaultRewardedVideo"); }
     // opened, started, rewarded, ended, closed: the order the SDK raises them for a watched video.
-    public void showRewardedVideo(string placementName)
+    public void showRewardedVideo()
     {
-        Debug.Log("Ad: rewarded video " + placementName);
+        Debug.Log("Ad: rewarded video DefaultRewardedVideo");
         IronSourceEvents.onRewardedVideoAdOpenedEvent?.Invoke();
         IronSourceEvents.onRewardedVideoAdStartedEvent?.Invoke();
         IronSourceEvents.onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement());
@@ -26,10 +25,9 @@ public class IronSource
 
     public void loadInterstitial() { IronSourceEvents.onInterstitialAdReadyEvent?.Invoke(); }
     public bool isInterstitialReady() { return true; }
-    public void showInterstitial() { showInterstitial("DefaultInterstitial"); }
-    public void showInterstitial(string placementName)
+    public void showInterstitial()
     {
-        Debug.Log("Ad: interstitial " + placementName);
+        Debug.Log("Ad: interstitial DefaultInterstitial");
         IronSourceEvents.onInterstitialAdOpenedEvent?.Invoke();
         IronSourceEvents.onInterstitialAdShowSucceededEvent?.Invoke();
         IronSourceEvents.onInterstitialAdClosedEvent?.Invoke();

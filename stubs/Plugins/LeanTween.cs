@@ -6,10 +6,7 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart,
-    easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc,
-    easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic,
-    easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve
+    easeInBack
 }
 
 public class LTDescr
@@ -37,14 +34,14 @@ public class LTDescr
         return t >= 1;
     }
 
-    internal void Finish(bool callComplete) { if (callComplete) onComplete?.Invoke(); }
+    internal void Finish() { onComplete?.Invoke(); }
 }
 
 public static class LeanTween
 {
     static readonly List<LTDescr> tweens = new List<LTDescr>();
 
-    // Hooked (again) on every new tween, so the runner survives a host reset clearing OnFrame.
+    // Hooked on UnityHost.OnFrame with each new tween; unhooked first, so it is hooked once.
     static LTDescr Add(LTDescr d)
     {
         UnityHost.OnFrame -= Update;
@@ -63,7 +60,7 @@ public static class LeanTween
             if (d.Step(Time.deltaTime))
             {
                 tweens.Remove(d);
-                d.Finish(true);
+                d.Finish();
             }
         }
     }

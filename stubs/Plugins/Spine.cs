@@ -18,7 +18,6 @@ namespace Spine
     {
         public Attachment(string name) { Name = name; }
         public string Name { get; }
-        public override string ToString() { return Name; }
     }
 
     public class SlotData
@@ -50,8 +49,7 @@ namespace Spine
         readonly List<Skin> skins = new List<Skin>();
         readonly List<SlotData> slots = new List<SlotData>();
         readonly List<Animation> animations = new List<Animation>();
-        public SkeletonData(string name) { Name = name; DefaultSkin = FindSkin("default"); }
-        public string Name { get; }
+        public SkeletonData() { DefaultSkin = FindSkin("default"); }
         public Skin DefaultSkin { get; }
         public Skin FindSkin(string name) { return Find(skins, s => s.Name == name, () => new Skin(name)); }
         public SlotData FindSlot(string name) { return Find(slots, s => s.Name == name, () => new SlotData(slots.Count, name)); }
@@ -97,7 +95,6 @@ namespace Spine
         public bool Loop { get; set; }
         public float TrackTime { get; set; }
         public float AnimationEnd { get { return Animation.Duration; } }
-        public override string ToString() { return Animation == null ? "<none>" : Animation.Name; }
     }
 
     public class AnimationState
@@ -140,8 +137,7 @@ namespace Spine.Unity
     public class SkeletonDataAsset
     {
         SkeletonData data;
-        public string name = "SkeletonData";
-        public SkeletonData GetSkeletonData(bool quiet) { return data ?? (data = new SkeletonData(name)); }
+        public SkeletonData GetSkeletonData(bool quiet) { return data ?? (data = new SkeletonData()); }
     }
 
     // Skeleton and animation state of a Spine component, built from its data asset.

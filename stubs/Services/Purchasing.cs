@@ -36,37 +36,25 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
+        public ProductDefinition(string id) { this.id = id; }
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
-        {
-            localizedPriceString = priceString; localizedTitle = title; localizedDescription = description; isoCurrencyCode = currencyCode; this.localizedPrice = localizedPrice;
-        }
-        public ProductMetadata() : this("", "", "", "", 0m) { }
-        public string localizedPriceString { get; }
-        public string localizedTitle { get; }
-        public string localizedDescription { get; }
-        public string isoCurrencyCode { get; }
-        public decimal localizedPrice { get; }
+        public string localizedPriceString { get; } = "";
     }
 
     public class Product
     {
-        public Product(ProductDefinition definition, ProductMetadata metadata, bool availableToPurchase = true)
+        public Product(ProductDefinition definition, ProductMetadata metadata)
         {
-            this.definition = definition; this.metadata = metadata; this.availableToPurchase = availableToPurchase;
+            this.definition = definition; this.metadata = metadata;
         }
-        public Product(string id, ProductType type = ProductType.Consumable) : this(new ProductDefinition(id, type), new ProductMetadata()) { }
+        public Product(string id) : this(new ProductDefinition(id), new ProductMetadata()) { }
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
-        public bool availableToPurchase { get; }
+        public bool availableToPurchase { get; } = true;
     }
 
     public class ProductCollection
@@ -88,7 +76,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            if (!definitions.Any(d => d.id == id)) definitions.Add(new ProductDefinition(id, type));
+            if (!definitions.Any(d => d.id == id)) definitions.Add(new ProductDefinition(id));
             return this;
         }
         internal IEnumerable<ProductDefinition> Definitions { get { return definitions; } }

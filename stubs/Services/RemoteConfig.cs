@@ -9,15 +9,12 @@ using System.Threading.Tasks;
 
 namespace Firebase.RemoteConfig
 {
-    public enum ValueSource { StaticValue, DefaultValue, RemoteValue }
-
     public struct ConfigValue
     {
         readonly string value;
 
-        public ConfigValue(string value, ValueSource source) { this.value = value; Source = source; }
+        public ConfigValue(string value) { this.value = value; }
 
-        public ValueSource Source { get; }
         public string StringValue { get { return value ?? ""; } }
         public long LongValue { get { double d; return long.TryParse(StringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var l) ? l : double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (long)d : 0L; } }
         public bool BooleanValue
@@ -69,9 +66,9 @@ namespace Firebase.RemoteConfig
         public ConfigValue GetValue(string key)
         {
             string v;
-            if (active.TryGetValue(key, out v)) return new ConfigValue(v, ValueSource.RemoteValue);
-            if (defaults.TryGetValue(key, out v)) return new ConfigValue(v, ValueSource.DefaultValue);
-            return new ConfigValue("", ValueSource.StaticValue);
+            if (active.TryGetValue(key, out v)) return new ConfigValue(v);
+            if (defaults.TryGetValue(key, out v)) return new ConfigValue(v);
+            return new ConfigValue("");
         }
 
     }

@@ -112,8 +112,7 @@ namespace UnityEngine
             if (type == typeof(RectTransform)) { MakeRect(go); return go.transform; }
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) { Debug.LogError("AddComponent: cannot add " + type.Name); return null; }
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (r != null && go.GetComponent(r) == null) AddComponent(go, r);
+                if (rc.m_Type0 != null && go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0);
             var comp = (Component)Activator.CreateInstance(type, true);
             comp.gameObject = go;
             go.comps.Add(comp);
@@ -344,20 +343,19 @@ namespace UnityEngine
             }
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        static bool Ready(Coroutine co)
         {
             if (co.done || co.owner.destroyed) return false;
-            if (co.wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || Time.frameCount <= co.waitFrame) return false;
+            if (Time.frameCount <= co.waitFrame) return false;
             if (co.wait is WaitForSeconds) return Time.timeAsDouble >= co.waitUntil - 1e-6;
             if (co.wait is Coroutine c) return c.done;
             if (co.wait is AsyncOperation op) return op.isDone;
             return true;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
-            foreach (Coroutine co in coroutines.ToArray()) if (Ready(co, endOfFrame)) Step(co);
+            foreach (Coroutine co in coroutines.ToArray()) if (Ready(co)) Step(co);
         }
 
         // ---- player loop ----
@@ -382,10 +380,9 @@ namespace UnityEngine
                 if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Invoke(inv.owner, m, new object[0]);
             }
-            RunCoroutines(false);
+            RunCoroutines();
             UnityHost.RaiseFrame();
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.onEnabled && mb.started && !mb.destroyed) Call(mb, "LateUpdate");
-            RunCoroutines(true);
             foreach (var p in pendingDestroy.ToArray())
                 if (p.Value <= Time.timeAsDouble + 1e-6) { pendingDestroy.Remove(p); DestroyNow(p.Key); }
             SceneManagement.SceneManager.EndFrame();

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     [Serializable]
@@ -64,19 +63,6 @@ namespace UnityEngine
             double h = angle * Mathf.Deg2Rad / 2, s = Math.Sin(h);
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(h));
         }
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double sx = 2 * (w * x - y * z);
-                double ax = Math.Asin(Math.Max(-1, Math.Min(1, sx)));
-                double ay = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-                double az = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-                return new Vector3(Norm(ax), Norm(ay), Norm(az));
-            }
-            set { this = Euler(value); }
-        }
-        static float Norm(double r) { double d = r * Mathf.Rad2Deg % 360; if (d < 0) d += 360; if (d > 359.9999) d = 0; return (float)d; }
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

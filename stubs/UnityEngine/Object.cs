@@ -1,4 +1,4 @@
-// Stand-in for Unity's Object, ScriptableObject, GameObject, Component and Behaviour: the scene graph.
+// Stand-in for Unity's Object, GameObject, Component and Behaviour: the scene graph.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,6 @@ namespace UnityEngine
         public virtual string name { get { return objName; } set { objName = value ?? ""; } }
         public int GetInstanceID() => id;
         internal Object ShallowCopy() { var c = (Object)MemberwiseClone(); c.id = ++nextId; c.destroyed = false; return c; }
-        public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && destroyed);
         public override int GetHashCode() => id;
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -39,12 +38,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
     }
-
-    public class ScriptableObject : Object
-    {
-    }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -95,10 +88,9 @@ namespace UnityEngine
             foreach (Transform c in go.transform.children.ToArray()) Collect(c.gameObject, inactive, list);
         }
 
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
-            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+            if (!Engine.Send(this, methodName, value))
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }

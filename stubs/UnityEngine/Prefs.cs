@@ -101,7 +101,7 @@ namespace UnityEngine
                 if (fieldCache.TryGetValue(type, out List<FieldInfo> list)) return list;
                 var types = new List<Type>();
                 for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType) && t != typeof(Object) && t != typeof(Component)
-                     && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType) types.Insert(0, t);
+                     && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType) types.Insert(0, t);
                 list = types.SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     .Where(f => Engine.Serialized(f) && Serializable(f.FieldType)).ToList();
                 return fieldCache[type] = list;

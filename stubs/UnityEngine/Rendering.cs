@@ -5,16 +5,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    // Plain perspective (or orthographic) math; the camera looks along its +z.
+    // Plain perspective math; the camera looks along its +z.
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        float? aspectSet;
-        public float aspect { get { return aspectSet ?? (float)pixelWidth / pixelHeight; } set { aspectSet = value; } }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
         public static Camera main
         {
@@ -25,7 +22,7 @@ namespace UnityEngine
             }
         }
 
-        float HalfH(float z) => orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        float HalfH(float z) => z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -109,15 +106,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
     // Java calls answer the default: false, 0, "" or a new object.
     public class AndroidJavaObject
     {
-        public string className { get; }
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
         static T Answer<T>() => typeof(T) == typeof(string) ? (T)(object)"" : typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);
         public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
         public T GetStatic<T>(string fieldName) => Answer<T>();

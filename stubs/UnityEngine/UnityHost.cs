@@ -104,7 +104,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.pending.Add(key); }
         public static void PressMouse() { Input.mousePending = true; }
 
-        // OnApplicationQuit on every behaviour, once (Application.Quit calls it too).
+        // OnApplicationQuit on every behaviour, once.
         public static void Quit()
         {
             if (quitDone) return;
