@@ -237,7 +237,7 @@ public static class Scenes
         foreach (ShopItem item in shop.listItem.GetComponentsInChildren<ShopItem>(true))
         {
             OnClick(item, item, "OnClick");
-            // Only the packs whose ads ShopItem.OnWatchAdsDone counts have a watch-ad button and count.
+            // Only the packs whose ads ShopItem.OnWatchAdsDone counts show a watch-ad button.
             if (item.itemType < ShopItem.ItemType.FREE_CASH)
             {
                 Object.Destroy(item.btAds);

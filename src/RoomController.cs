@@ -448,7 +448,6 @@ public class RoomController : MonoBehaviour
         if (isInit)
         {
             ReadManager();
-            roomUI.Refresh();
         }
     }
 
