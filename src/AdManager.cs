@@ -156,7 +156,9 @@ public class AdManager : MonoBehaviour
 
     void InterstitialAdShowSucceededEvent()
     {
-        isInterLoaded = true;
+        // A shown interstitial is used up, so the next one is loaded.
+        isInterLoaded = false;
+        InitInter();
     }
 
     void InterstitialAdShowFailedEvent(IronSourceError error)
@@ -176,7 +178,7 @@ public class AdManager : MonoBehaviour
 
     void InterstitialAdReadyEvent()
     {
-
+        isInterLoaded = true;
     }
     void InterstitialAdOpenedEvent()
     {

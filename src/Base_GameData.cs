@@ -333,6 +333,9 @@ public class Constant
         AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaClass pluginClass = new AndroidJavaClass("com.aaa.MoreGames");
         bool installed = pluginClass.CallStatic<bool>("isPackageInstalled", packageName, currentActivity);
+        pluginClass.Dispose();
+        currentActivity.Dispose();
+        up.Dispose();
         return installed;
     }
     public static int GetMaxUpgradeTime(int roomIndex, int currentUpgradeTime)
@@ -375,11 +378,11 @@ public class Constant
                         break;
                     }
                 }
-                //Nếu người chơi không lên được thì để là 1
+                // Nothing in this block is affordable: the last full block of MAX_MANAGER levels is (at least 1).
                 if (isOut == false)
                 {
                     isOut = true;
-                    maxUpgarde = 1;
+                    maxUpgarde = a - Constant.MAX_MANAGER;
                 }
             }
         }

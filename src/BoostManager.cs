@@ -184,10 +184,12 @@ public class BoostManager : MonoBehaviour {
                     textCoinTime.text = "00:" + pTime.ToString("00");
                     break;
                 case BoostType.DOG:
-                    // The time is shown as mm:ss; for example, 299 s gives "04:59".
+                    // The time is shown as mm:ss; for example, 299 s gives "04:59". An owned dog
+                    // pack keeps its infinity label.
                     int x = pTime / 60;
                     int y = pTime % 60;
-                    textDogTime.text = x.ToString("00") + ":" + y.ToString("00");
+                    if (!GameManager.instance.isDogPack)
+                        textDogTime.text = x.ToString("00") + ":" + y.ToString("00");
                     break;
             }
             if (pTime > 0)
@@ -205,9 +207,9 @@ public class BoostManager : MonoBehaviour {
                         if (GameManager.OnUpdateRoomValue != null) GameManager.OnUpdateRoomValue();
                         break;
                     case BoostType.DOG:
-                        boostDog.SetActive(false);
                         if (!GameManager.instance.isDogPack)
                         {
+                            boostDog.SetActive(false);
                             btDogTrial.gameObject.SetActive(true);
                         }
                         break;

@@ -22,13 +22,13 @@ public class GameDesignTools : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Alpha2))
         {
-            Time.timeScale = isSpeedUp ? speepUpTime : 1;
+            Time.timeScale = isSpeedUp ? 1 : speepUpTime;
             isSpeedUp = isSpeedUp ? false : true;
         }
 
         if (Input.GetKeyDown(KeyCode.Alpha1))
         {
-            Time.timeScale = isPause ? 0 : 1;
+            Time.timeScale = isPause ? 1 : 0;
             isPause = isPause ? false : true;
         }
         if (Input.GetKeyDown(KeyCode.A))
@@ -68,6 +68,6 @@ public class GameDesignTools : MonoBehaviour
             }
         }
         totalTime += Time.deltaTime;
-        textTime.text = Mathf.FloorToInt((totalTime / 60 / 60)).ToString("00") + ":" + Mathf.FloorToInt((totalTime / 60)).ToString("00") + ":" + (totalTime - (Mathf.FloorToInt((totalTime / 60)) * 60)).ToString("00");
+        textTime.text = Mathf.FloorToInt((totalTime / 60 / 60)).ToString("00") + ":" + (Mathf.FloorToInt((totalTime / 60)) % 60).ToString("00") + ":" + (totalTime - (Mathf.FloorToInt((totalTime / 60)) * 60)).ToString("00");
     }
 }

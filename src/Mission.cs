@@ -412,7 +412,8 @@ public class Mission : MonoBehaviour
                 {
                     instance += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                // The guardian boost key starts with the same prefix, so it is left out.
+                if (tmp.Contains(instance) && !tmp.Contains("ACTIVE_BOOST_GUARDIAN"))
                 {
                     // Count-style conditions add 1 per matching event and ignore the value.
                     data.UpdateProcess(data.GetCurrentProcess() + 1);

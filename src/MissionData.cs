@@ -195,7 +195,7 @@ public class MissionData
         switch (conditionType)
         {
             case DALVEREX_BaseGameData.ConditionType.ACTIVE_BOOST:
-                des = string.Format("Active {0}'s prisoners happy mode {1} times", Constant.mineTitle[conditionIndex - 1], require);
+                des = string.Format("Active {0}'s prisoners happy mode {1} times", conditionIndex == -1 ? "any cell" : Constant.mineTitle[conditionIndex - 1], require);
                 break;
             case DALVEREX_BaseGameData.ConditionType.ACTIVE_BOOST_GUARDIAN:
                 if (conditionIndex == -1)
@@ -342,7 +342,7 @@ public class MissionData
                 {
                     val = Constant.mineTitle[conditionIndex - 1];
                 }
-                des = string.Format("Remove barrier {0} in {1}", val, require);
+                des = string.Format("Remove barrier {1} in {0}", val, require);
                 break;
             case DALVEREX_BaseGameData.ConditionType.UNLOCK_MINE:
                 if (conditionIndex == -1)

@@ -81,6 +81,12 @@ public class PopupCandidates : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        // The countdown stops while the popup is closed, so it starts again when the popup shows.
+        CheckAds();
+    }
+
     IEnumerator CountDown()
     {
 

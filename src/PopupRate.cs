@@ -33,7 +33,8 @@ public class PopupRate : MonoBehaviour
         {
             Constant.SetBoolPref("IsRate", true);
         }
-        OnBack();
+        gameObject.SetActive(false);
+        GameManager.instance.RemovePopup(gameObject);
         Parameter[] parameters = {
             new Parameter("button_click", "1_4stars"),
            };
@@ -44,7 +45,8 @@ public class PopupRate : MonoBehaviour
     {
         Application.OpenURL("market://details?id=com.idle.miner.inc.tycoon.prison.clicker.lantenia");
         Constant.SetBoolPref("IsRate", true);
-        OnBack();
+        gameObject.SetActive(false);
+        GameManager.instance.RemovePopup(gameObject);
         Parameter[] parameters = {
             new Parameter("button_click", "5stars"),
            };

@@ -153,7 +153,11 @@ public class PopupReward : MonoBehaviour
 
         textCoinReward.text = Constant.ToDoubleString(coinValue * 10);
 
-        GameManager.instance.SetPopup(gameObject);
+        // With every boost running the popup hid itself above, so it is not registered.
+        if (gameObject.activeSelf)
+        {
+            GameManager.instance.SetPopup(gameObject);
+        }
     }
 
     public void OnWatchVideo()

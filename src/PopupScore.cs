@@ -83,6 +83,9 @@ public class PopupScore : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                // The login view comes back, so the player can try again.
+                loadingView.SetActive(false);
+                loginView.SetActive(true);
             }
             else
             {
@@ -106,6 +109,9 @@ public class PopupScore : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                // The login view comes back, so the player can try again.
+                loadingView.SetActive(false);
+                loginView.SetActive(true);
             }
             else
             {
@@ -137,6 +143,13 @@ public class PopupScore : MonoBehaviour
                 item.Init(temp[i]["userID"].Value, temp[i]["name"].Value, Constant.ToDoubleString(temp[i]["score"].AsDouble)
                     , temp[i]["position"].AsInt, temp[i]["country"].Value);
             }
+        }
+
+        // Rows left over from a longer list are put back.
+        while (listScoreItem.Count > temp.Count)
+        {
+            MyPool.DespawnObj("UI", listScoreItem[temp.Count].transform);
+            listScoreItem.RemoveAt(temp.Count);
         }
 
         var cur = n["current_player"];

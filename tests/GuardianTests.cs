@@ -123,6 +123,24 @@ public class GuardianTests
     }
 
     [Fact]
+    public void RecruitAdsStopAtTheLimitAndComeBackAfterTheCooldown()
+    {
+        Load();
+        GameScene.Click("ButtonCandidate");
+        for (int i = 0; i < 4; i++)
+        {
+            GameScene.Click("PopupCandidates/btAds");
+        }
+        Assert.Equal(3, Constant.GetIntPref("ads_count_recuirt"));
+        GameScene.Click("PopupCandidates/btBack");
+        Constant.SetStringPref("ads_time_recuirt", DateTime.Now.AddSeconds(-1).ToString());
+        GameScene.Click("ButtonCandidate");
+        UnityHost.Run(1);
+        Assert.Equal(0, Constant.GetIntPref("ads_count_recuirt"));
+        Assert.Equal("Skip Recruit", GameScene.Text("PopupCandidates/textAds"));
+    }
+
+    [Fact]
     public void RejectAllLeavesNoCandidate()
     {
         Load();

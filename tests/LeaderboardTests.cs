@@ -57,7 +57,7 @@ public class LeaderboardTests
     }
 
     [Fact]
-    public void AServerErrorLeavesTheLoadingViewAndLogsIt()
+    public void AServerErrorShowsTheLoginViewAgainAndLogsIt()
     {
         ScoreServer.Available = false;
         StringWriter log = new StringWriter();
@@ -66,7 +66,8 @@ public class LeaderboardTests
         try
         {
             PopupScore popup = Open("a", "Ann", 5);
-            Assert.True(popup.loadingView.activeSelf);
+            Assert.False(popup.loadingView.activeSelf);
+            Assert.True(popup.loginView.activeSelf);
             Assert.False(popup.scoreView.activeSelf);
         }
         finally

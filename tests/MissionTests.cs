@@ -93,6 +93,23 @@ public class MissionTests
     }
 
     [Fact]
+    public void TheLastGroupIsClaimedOnceAndLoadsAfterwards()
+    {
+        GameScene.Load();
+        Constant.SetIntPref("CurrentMissionGroup", 4);
+        for (int id = 401; id <= 406; id++)
+        {
+            Constant.SetBoolPref("isClaim_" + id, true);
+        }
+        MissionData.SetProcess(400, 6);
+        Load(false);
+        GameScene.Click("PopupMission/btClaim");
+        Assert.False(UnityHost.Press("PopupMission/btClaim"));
+        Load(false);
+        Assert.False(UnityHost.Press("PopupMission/btClaim"));
+    }
+
+    [Fact]
     public void OnlyAFinishedRowIsClaimedAndTheMainClaimWaits()
     {
         Load();
@@ -114,8 +131,12 @@ public class MissionTests
         Load();
         Mission any = Row(901, C.KILL_MONSTER, -1, 5);
         Mission second = Row(902, C.KILL_MONSTER, 2, 5);
+        Mission boost = Row(907, C.ACTIVE_BOOST, -1, 5);
         Mission.KillMonster(0);
         Mission.KillMonster(1);
+        Mission.ActiveBoost(0);
+        Mission.ActiveBoostGuardian(0);
+        Assert.Equal(1, boost.Data.GetCurrentProcess());
         Assert.Equal(2, any.Data.GetCurrentProcess());
         Assert.Equal(1, second.Data.GetCurrentProcess());
         Assert.Equal("1/5", second.textProcess.text);

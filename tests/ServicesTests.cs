@@ -98,6 +98,10 @@ public class ServicesTests
         float discount = Constant.GetSkill_CurrentUpgradeValue(Constant.SKILL_TYPE.UPGRADE_DISCOUNT);
         VangManager.GetInstance().AddVang(DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(0, 3, 16) * discount * 0.999);
         Assert.Equal(12, Constant.GetMaxUpgradeTime(0, 3));
+        // A whole block of ten levels but not the next level: the whole block.
+        VangManager.GetInstance().SpendVang(VangManager.GetInstance().GetVang());
+        VangManager.GetInstance().AddVang(DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(0, 3, 13) * discount * 1.001);
+        Assert.Equal(10, Constant.GetMaxUpgradeTime(0, 3));
     }
 
     [Fact]

@@ -111,9 +111,10 @@ namespace UnityEngine
     }
 
     // Java calls answer the default: false, 0, "" or a new object.
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
+        public void Dispose() { }
         static T Answer<T>() => typeof(T) == typeof(string) ? (T)(object)"" : typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T);
         public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
         public T GetStatic<T>(string fieldName) => Answer<T>();
