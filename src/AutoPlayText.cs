@@ -4,7 +4,7 @@ using System.Collections;
 
 public class AutoPlayText : MonoBehaviour {
     string content;
-    string tmp;
+    string shownText;
     Text textDes;
 
 	// Use this for initialization
@@ -12,16 +12,16 @@ public class AutoPlayText : MonoBehaviour {
         textDes = GetComponent<Text>();
         content = textDes.text;
         textDes.text = string.Empty;
-        tmp = string.Empty;
+        shownText = string.Empty;
         StartCoroutine(CountText());
     }
 
     IEnumerator CountText()
     {
-        while(tmp.Length < content.Length)
+        while(shownText.Length < content.Length)
         {
-            tmp += content[tmp.Length];
-            textDes.text = tmp;
+            shownText += content[shownText.Length];
+            textDes.text = shownText;
 
             yield return new WaitForSecondsRealtime(0.015f);
         }
@@ -32,7 +32,7 @@ public class AutoPlayText : MonoBehaviour {
 	    if(Input.GetMouseButtonDown(0))
         {
             textDes.text = content;
-            tmp = content;
+            shownText = content;
         }
 	}
 }

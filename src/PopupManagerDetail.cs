@@ -195,18 +195,18 @@ public class PopupManagerDetail : MonoBehaviour
 			{
 				btRemove.SetActive(value: false);
 			}
-			int num = 0;
-			int num2 = 0;
-			for (int num3 = Constant.START_ROOM.Length - 1; num3 >= 0; num3--)
+			int cellID = 0;
+			int mineID = 0;
+			for (int i = Constant.START_ROOM.Length - 1; i >= 0; i--)
 			{
-				if (data.roomIndex >= Constant.START_ROOM[num3])
+				if (data.roomIndex >= Constant.START_ROOM[i])
 				{
-					num2 = num3 + 1;
-					num = data.roomIndex - Constant.START_ROOM[num3] + 1;
+					mineID = i + 1;
+					cellID = data.roomIndex - Constant.START_ROOM[i] + 1;
 					break;
 				}
 			}
-			textPosition.text = "Mine " + num2 + " - Cell " + num;
+			textPosition.text = "Mine " + mineID + " - Cell " + cellID;
 		}
 		else
 		{
@@ -214,16 +214,17 @@ public class PopupManagerDetail : MonoBehaviour
 			textPosition.text = "Empty";
 		}
 		managePoints.sizeDelta = new Vector2(21 * aData.manage, 23f);
-		string name = "ui_title_common";
+		string spriteName = "ui_title_common";
 		if (data.type == ManagerData.TYPE.RARE)
 		{
-			name = "ui_title_rare";
+			spriteName = "ui_title_rare";
 		}
 		else if (data.type == ManagerData.TYPE.EPIC)
 		{
-			name = "ui_title_epic";
+			spriteName = "ui_title_epic";
 		}
-		Sprite sprite = (imgRarelity.sprite = GameManager.instance.gameAtlas.GetSprite(name));
+		Sprite sprite = GameManager.instance.gameAtlas.GetSprite(spriteName);
+		imgRarelity.sprite = sprite;
 		imgRarelity1.sprite = sprite;
 		LogGuardianInfo("view");
 		GameManager.instance.SetPopup(base.gameObject);

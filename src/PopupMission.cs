@@ -63,23 +63,23 @@ public class PopupMission : MonoBehaviour
 	{
 		listMissionPrefabs = new List<Transform>();
 		currentMissionGroup = Constant.GetIntPref("CurrentMissionGroup", 1);
-		bool flag = false;
+		bool anyComplete = false;
 		if (currentMissionGroup <= listGroup.Count)
 		{
 			currentGroup = listGroup[currentMissionGroup - 1];
 			for (int i = 0; i < currentGroup.listMission.Count; i++)
 			{
 				MissionData missionData = currentGroup.listMission[i];
-				if (!flag)
+				if (!anyComplete)
 				{
-					flag = missionData.IsComplete();
+					anyComplete = missionData.IsComplete();
 				}
 				if (missionData.misionType == DALVEREX_BaseGameData.MissionType.MAIN_SUB_STORY && !missionData.IsClaim())
 				{
-					Transform transform = MyPool.SpawnObj("UI", "Mission", listMission.transform);
-					transform.localPosition = Vector3.zero;
-					transform.GetComponent<Mission>().Init(missionData, this);
-					listMissionPrefabs.Add(transform);
+					Transform prefab = MyPool.SpawnObj("UI", "Mission", listMission.transform);
+					prefab.localPosition = Vector3.zero;
+					prefab.GetComponent<Mission>().Init(missionData, this);
+					listMissionPrefabs.Add(prefab);
 				}
 				else if (missionData.misionType == DALVEREX_BaseGameData.MissionType.MAIN_GROUP_6_STEPS)
 				{
@@ -94,7 +94,7 @@ public class PopupMission : MonoBehaviour
 			return;
 		}
 		isTutMonster = Constant.GetBoolPref("monster_tut", defaultValue: false);
-		noti.SetActive(flag && isTutMonster);
+		noti.SetActive(anyComplete && isTutMonster);
 		if (mainMission.IsComplete())
 		{
 			btClaim.SetActive(value: true);
@@ -181,10 +181,10 @@ public class PopupMission : MonoBehaviour
 	{
 		for (int i = 0; i < listMissionPrefabs.Count; i++)
 		{
-			Mission component = listMissionPrefabs[i].GetComponent<Mission>();
-			if (component.Data.conditionType == missionType && !component.Data.IsComplete())
+			Mission mission = listMissionPrefabs[i].GetComponent<Mission>();
+			if (mission.Data.conditionType == missionType && !mission.Data.IsComplete())
 			{
-				missionDetail = component;
+				missionDetail = mission;
 				Constant.SetIntPref("saveDetail", (int)missionDetail.Data.conditionType);
 				break;
 			}
@@ -252,12 +252,12 @@ public class PopupMission : MonoBehaviour
         if (missionDetail == aMission)
         {
 
-            int num = missionDetail.Data.mainID;
+            int mainID = missionDetail.Data.mainID;
             anim.Play("end_detail");
             missionDetail = null;
             Constant.SetIntPref("saveDetail", -1);
 
-            if (num == 106)
+            if (mainID == 106)
             {
                 for (int i = 0; i < GameManager.instance.listButtonView.Length; i++)
                 {
@@ -308,73 +308,73 @@ public class PopupMission : MonoBehaviour
 		{
 		case DALVEREX_BaseGameData.TypeReward.Box:
 		{
-			List<KeyValuePair<ManagerData.TYPE, int>> list = new List<KeyValuePair<ManagerData.TYPE, int>>();
-			list.Add(new KeyValuePair<ManagerData.TYPE, int>(ManagerData.TYPE.RARE, 2));
-			GameManager.instance.popupChestOpen.InitDayReward(GameManager.instance.GetCurrentIncome() * 500.0, 5, list);
+			List<KeyValuePair<ManagerData.TYPE, int>> bonusRateManager = new List<KeyValuePair<ManagerData.TYPE, int>>();
+			bonusRateManager.Add(new KeyValuePair<ManagerData.TYPE, int>(ManagerData.TYPE.RARE, 2));
+			GameManager.instance.popupChestOpen.InitDayReward(GameManager.instance.GetCurrentIncome() * 500.0, 5, bonusRateManager);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Coin:
 		{
 			for (int i = 0; i < 5; i++)
 			{
-				Transform transform2 = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
-				transform2.transform.position = base.transform.position;
-				transform2.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, mainMission.number / 5.0);
+				Transform effect = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
+				effect.transform.position = base.transform.position;
+				effect.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, mainMission.number / 5.0);
 			}
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Epic_guardian_4_star:
 		{
-			ManagerData managerData3 = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.EPIC, 4));
-			GameData.GetInstance().AddaManager(managerData3);
-			GameManager.instance.popupManagerDetail.Init(managerData3, -1, isReview: true, congrate: true);
+			ManagerData managerData = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.EPIC, 4));
+			GameData.GetInstance().AddaManager(managerData);
+			GameManager.instance.popupManagerDetail.Init(managerData, -1, isReview: true, congrate: true);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Epic_guardian_5_star:
 		{
-			ManagerData managerData2 = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.EPIC, 5));
-			GameData.GetInstance().AddaManager(managerData2);
-			GameManager.instance.popupManagerDetail.Init(managerData2, -1, isReview: true, congrate: true);
+			ManagerData managerData = new ManagerData(ManagerData.TYPE.EPIC, CardSetting.GenerateData(ManagerData.TYPE.EPIC, 5));
+			GameData.GetInstance().AddaManager(managerData);
+			GameManager.instance.popupManagerDetail.Init(managerData, -1, isReview: true, congrate: true);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Gem:
 		{
-			int num = (int)mainMission.number;
-			while (num >= 5)
+			int cash = (int)mainMission.number;
+			while (cash >= 5)
 			{
-				num -= 5;
-				Transform transform3 = MyPool.SpawnObj("UI", "CashEffectCollect", GameManager.instance.textView);
-				transform3.transform.position = base.transform.position;
-				transform3.GetComponent<TienEffectCollect>().Init(GameManager.instance.cashIcon.transform.position, 5);
+				cash -= 5;
+				Transform effect = MyPool.SpawnObj("UI", "CashEffectCollect", GameManager.instance.textView);
+				effect.transform.position = base.transform.position;
+				effect.GetComponent<TienEffectCollect>().Init(GameManager.instance.cashIcon.transform.position, 5);
 			}
-			if (num > 0)
+			if (cash > 0)
 			{
-				Transform transform4 = MyPool.SpawnObj("UI", "CashEffectCollect", GameManager.instance.textView);
-				transform4.transform.position = base.transform.position;
-				transform4.GetComponent<TienEffectCollect>().Init(GameManager.instance.cashIcon.transform.position, num);
+				Transform effect = MyPool.SpawnObj("UI", "CashEffectCollect", GameManager.instance.textView);
+				effect.transform.position = base.transform.position;
+				effect.GetComponent<TienEffectCollect>().Init(GameManager.instance.cashIcon.transform.position, cash);
 			}
 			GameManager.instance.ShowMessage("Your cash +" + mainMission.number);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Medal:
 		{
-			int totalHuyChuong2 = (int)mainMission.number;
+			int medal = (int)mainMission.number;
 			GameManager.instance.ShowMessage("Your medals +" + mainMission.number);
-			VangManager.GetInstance().TotalHuyChuong += totalHuyChuong2;
+			VangManager.GetInstance().TotalHuyChuong += medal;
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Rate_guardian_2_star:
 		{
-			ManagerData managerData5 = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 2));
-			GameData.GetInstance().AddaManager(managerData5);
-			GameManager.instance.popupManagerDetail.Init(managerData5, -1, isReview: true, congrate: true);
+			ManagerData managerData = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 2));
+			GameData.GetInstance().AddaManager(managerData);
+			GameManager.instance.popupManagerDetail.Init(managerData, -1, isReview: true, congrate: true);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Rate_guardian_3_star:
 		{
-			ManagerData managerData4 = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 3));
-			GameData.GetInstance().AddaManager(managerData4);
-			GameManager.instance.popupManagerDetail.Init(managerData4, -1, isReview: true, congrate: true);
+			ManagerData managerData = new ManagerData(ManagerData.TYPE.RARE, CardSetting.GenerateData(ManagerData.TYPE.RARE, 3));
+			GameData.GetInstance().AddaManager(managerData);
+			GameManager.instance.popupManagerDetail.Init(managerData, -1, isReview: true, congrate: true);
 			break;
 		}
 		case DALVEREX_BaseGameData.TypeReward.Rate_guardian_4_star:
@@ -386,9 +386,9 @@ public class PopupMission : MonoBehaviour
 		}
 		case DALVEREX_BaseGameData.TypeReward.Slot:
 		{
-			int num2 = (int)mainMission.number;
-			int intPref = Constant.GetIntPref("bonus_slot", 0);
-			Constant.SetIntPref("bonus_slot", intPref + num2);
+			int slot = (int)mainMission.number;
+			int bonusSlot = Constant.GetIntPref("bonus_slot", 0);
+			Constant.SetIntPref("bonus_slot", bonusSlot + slot);
 			break;
 		}
 		}

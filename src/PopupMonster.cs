@@ -60,30 +60,30 @@ public class PopupMonster : MonoBehaviour
 		cardView.SetActive(hasCard);
 		textExp.text = exp.ToString();
 		SkeletonDataAsset[] dataAssets = MineAsset.Instance.dataAssets;
-		string text = "Mummy";
+		string monsterName = "Mummy";
 		monsterAnim.transform.localScale = Vector3.one * 0.7f;
 		if (GameManager.CurrentMineIndex == 1)
 		{
-			text = "Rhino";
+			monsterName = "Rhino";
 		}
 		else if (GameManager.CurrentMineIndex == 2)
 		{
-			text = "Spider";
+			monsterName = "Spider";
 		}
 		else if (GameManager.CurrentMineIndex == 3)
 		{
-			text = "Golem";
+			monsterName = "Golem";
 		}
 		else if (GameManager.CurrentMineIndex == 4)
 		{
-			text = "Imp";
+			monsterName = "Imp";
 		}
 		if (GameManager.instance.Day % 5 == 0)
 		{
 			monsterAnim.SetSkeletonDataAsset(dataAssets[1]);
 			if (GameManager.CurrentMineIndex == 4)
 			{
-				text = "Dragon";
+				monsterName = "Dragon";
 			}
 		}
 		else
@@ -93,7 +93,7 @@ public class PopupMonster : MonoBehaviour
 		}
 		monsterAnim.Initialize(overwrite: true);
 		monsterAnim.AnimationState.SetAnimation(0, "attack", loop: true);
-		textTitle.text = text + " - Level " + GameManager.instance.Day.ToString("00");
+		textTitle.text = monsterName + " - Level " + GameManager.instance.Day.ToString("00");
 		skipCash = GameManager.instance.GetSkipEventCash();
 		textSkipCash.text = skipCash.ToString("N0");
 	}

@@ -277,7 +277,7 @@ public class PopupOpenChest : MonoBehaviour {
 
         gameObject.SetActive(true);
         chestAnim.rectTransform.anchoredPosition = Vector3.up * -384;
-        chestAnim.SetSkeletonDataAsset(dataAssets[(int)chestType - 9]);
+        chestAnim.SetSkeletonDataAsset(dataAssets[(int)chestType - (int)ShopItem.ItemType.CHEST_PACK1]);
         chestAnim.Initialize(true);
         chestAnim.AnimationState.Complete += AnimationState_Complete;
         cardInfo.gameObject.SetActive(false);

@@ -9,7 +9,7 @@ public class PopupUpdate : MonoBehaviour
 
 	public void Check()
     {
-		if(RemoteConfigController.GetInstance()._VersionCode > 55)
+		if(RemoteConfigController.GetInstance()._VersionCode > Constant.VERSION_CODE)
         {
 			this.gameObject.SetActive(true);
         }

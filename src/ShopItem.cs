@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
-// Token: 0x02000193 RID: 403
 public class ShopItem : MonoBehaviour
 {
-	// Token: 0x06000B7D RID: 2941
 	private void Start()
 	{
 		if (this.btAds != null)
@@ -25,14 +23,12 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B7E RID: 2942
 	public void OnShowReview(string name)
 	{
 		ManagerData aManager = new ManagerData(name);
 		GameManager.instance.popupManagerDetail.Init(aManager, -1, true, false);
 	}
 
-	// Token: 0x06000B7F RID: 2943
 	private void OnEnable()
 	{
 		switch (this.itemType)
@@ -73,10 +69,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isDogPack)
 			{
-				string productLocalizePrice2 = IAPManager.Instance.GetProductLocalizePrice("dog_pack");
-				if (!productLocalizePrice2.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("dog_pack");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice2;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -92,10 +88,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isStartPack)
 			{
-				string productLocalizePrice3 = IAPManager.Instance.GetProductLocalizePrice("start_pack");
-				if (!productLocalizePrice3.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("start_pack");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice3;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -111,10 +107,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isAdvancePack)
 			{
-				string productLocalizePrice4 = IAPManager.Instance.GetProductLocalizePrice("advance_pack");
-				if (!productLocalizePrice4.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("advance_pack");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice4;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -130,10 +126,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isGirlPack1)
 			{
-				string productLocalizePrice5 = IAPManager.Instance.GetProductLocalizePrice("girl1");
-				if (!productLocalizePrice5.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("girl1");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice5;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -149,10 +145,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isGirlPack2)
 			{
-				string productLocalizePrice6 = IAPManager.Instance.GetProductLocalizePrice("girl2");
-				if (!productLocalizePrice6.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("girl2");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice6;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -168,10 +164,10 @@ public class ShopItem : MonoBehaviour
 			IAPManager._OnPurchaseSuccessed += this.IAPManager__OnPurchaseSuccessed;
 			if (!GameManager.instance.isGirlPack3)
 			{
-				string productLocalizePrice7 = IAPManager.Instance.GetProductLocalizePrice("girl3");
-				if (!productLocalizePrice7.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("girl3");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice7;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -188,10 +184,10 @@ public class ShopItem : MonoBehaviour
 			this.textValue.text = "Dps: " + RemoteConfigController.GetInstance()._GunDamage + " taps/s.";
 			if (!GameManager.instance.isAutoPack)
 			{
-				string productLocalizePrice8 = IAPManager.Instance.GetProductLocalizePrice("auto_pack");
-				if (!productLocalizePrice8.Equals(string.Empty))
+				string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("auto_pack");
+				if (!productLocalizePrice.Equals(string.Empty))
 				{
-					this.textPrice.text = productLocalizePrice8;
+					this.textPrice.text = productLocalizePrice;
 				}
 			}
 			else
@@ -204,10 +200,10 @@ public class ShopItem : MonoBehaviour
 		}
 		case ShopItem.ItemType.CHEST_PACK3:
 		{
-			string productLocalizePrice9 = IAPManager.Instance.GetProductLocalizePrice("chest_pack3");
-			if (!productLocalizePrice9.Equals(string.Empty))
+			string productLocalizePrice = IAPManager.Instance.GetProductLocalizePrice("chest_pack3");
+			if (!productLocalizePrice.Equals(string.Empty))
 			{
-				this.textPrice.text = productLocalizePrice9;
+				this.textPrice.text = productLocalizePrice;
 			}
 			break;
 		}
@@ -225,7 +221,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B80 RID: 2944
 	public void OnWatchAds()
 	{
 		if (this.adsNumber > 0)
@@ -242,7 +237,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B81 RID: 2945
 	private void OnWatchAdsDone()
 	{
 		this.adsNumber--;
@@ -280,7 +274,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B82 RID: 2946
 	protected void IAPManager__OnPurchaseSuccessed(Product productID)
 	{
 		if (this.itemType == ShopItem.ItemType.START_PACK)
@@ -346,7 +339,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B83 RID: 2947
 	private void OnDisable()
 	{
 		switch (this.itemType)
@@ -369,7 +361,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B84 RID: 2948
 	private void OnDestroy()
 	{
 		switch (this.itemType)
@@ -392,12 +383,10 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B85 RID: 2949
 	private void OnTienChanged()
 	{
 	}
 
-	// Token: 0x06000B86 RID: 2950
 	public virtual void OnClick()
 	{
 		switch (this.itemType)
@@ -408,7 +397,7 @@ public class ShopItem : MonoBehaviour
 				GameManager.instance.ShowMessage("Not enough cash");
 				return;
 			}
-			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, new Action(this.OnBuy), null);
+			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, this.OnBuy, null);
 			return;
 		case ShopItem.ItemType.COIN_PACK2:
 			if (VangManager.GetInstance().TotalTien < 250)
@@ -416,7 +405,7 @@ public class ShopItem : MonoBehaviour
 				GameManager.instance.ShowMessage("Not enough cash");
 				return;
 			}
-			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, new Action(this.OnBuy), null);
+			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, this.OnBuy, null);
 			return;
 		case ShopItem.ItemType.COIN_PACK3:
 			if (VangManager.GetInstance().TotalTien < 500)
@@ -424,7 +413,7 @@ public class ShopItem : MonoBehaviour
 				GameManager.instance.ShowMessage("Not enough cash");
 				return;
 			}
-			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, new Action(this.OnBuy), null);
+			GameManager.instance.popupConfirm.Init("Confirmation", "Do you want to buy " + this.textName.text, this.OnBuy, null);
 			return;
 		case ShopItem.ItemType.CHEST_PACK1:
 		case ShopItem.ItemType.CHEST_PACK2:
@@ -491,7 +480,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B87 RID: 2951
 	public virtual void OnBuyAds()
 	{
 		switch (this.itemType)
@@ -609,7 +597,6 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000B88 RID: 2952
 	public virtual void OnBuy()
 	{
 		switch (this.itemType)
@@ -621,17 +608,17 @@ public class ShopItem : MonoBehaviour
 				VangManager.GetInstance().AddVang(this.value);
 				for (int i = 0; i < 5; i++)
 				{
-					Transform transform = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
-					transform.transform.position = base.transform.position;
-					transform.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
+					Transform effect = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
+					effect.transform.position = base.transform.position;
+					effect.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
 				}
-				Parameter[] array = new Parameter[]
+				Parameter[] parameters = new Parameter[]
 				{
 					new Parameter("cash_number", 50L),
 					new Parameter("type_items", this.itemType.ToString()),
 					new Parameter("action_type", "coin")
 				};
-				Constant.LogFirebaseEvent("cash_use", array);
+				Constant.LogFirebaseEvent("cash_use", parameters);
 				return;
 			}
 			break;
@@ -642,17 +629,17 @@ public class ShopItem : MonoBehaviour
 				VangManager.GetInstance().AddVang(this.value);
 				for (int j = 0; j < 10; j++)
 				{
-					Transform transform = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
-					transform.transform.position = base.transform.position;
-					transform.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
+					Transform effect = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
+					effect.transform.position = base.transform.position;
+					effect.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
 				}
-				Parameter[] array2 = new Parameter[]
+				Parameter[] parameters = new Parameter[]
 				{
 					new Parameter("cash_number", 250L),
 					new Parameter("type_items", this.itemType.ToString()),
 					new Parameter("action_type", "coin")
 				};
-				Constant.LogFirebaseEvent("cash_use", array2);
+				Constant.LogFirebaseEvent("cash_use", parameters);
 				return;
 			}
 			break;
@@ -663,17 +650,17 @@ public class ShopItem : MonoBehaviour
 				VangManager.GetInstance().AddVang(this.value);
 				for (int k = 0; k < 15; k++)
 				{
-					Transform transform = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
-					transform.transform.position = base.transform.position;
-					transform.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
+					Transform effect = MyPool.SpawnObj("UI", "CoinEffectCollect", GameManager.instance.textView);
+					effect.transform.position = base.transform.position;
+					effect.GetComponent<CoinEffectCollect>().Init(GameManager.instance.coinIcon.transform.position, 0.0);
 				}
-				Parameter[] array3 = new Parameter[]
+				Parameter[] parameters = new Parameter[]
 				{
 					new Parameter("cash_number", 500L),
 					new Parameter("type_items", this.itemType.ToString()),
 					new Parameter("action_type", "coin")
 				};
-				Constant.LogFirebaseEvent("cash_use", array3);
+				Constant.LogFirebaseEvent("cash_use", parameters);
 				return;
 			}
 			break;
@@ -827,79 +814,47 @@ public class ShopItem : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000B82 RID: 2946
 	public ShopItem.ItemType itemType;
 
-	// Token: 0x04000B83 RID: 2947
 	public int purchaseValue;
 
-	// Token: 0x04000B84 RID: 2948
 	public Text textPrice;
 
-	// Token: 0x04000B85 RID: 2949
 	public Text textName;
 
-	// Token: 0x04000B86 RID: 2950
 	public Text textValue;
 
-	// Token: 0x04000B87 RID: 2951
 	public Text textAdsValue;
 
-	// Token: 0x04000B88 RID: 2952
 	public GameObject btAds;
 
-	// Token: 0x04000B89 RID: 2953
 	private double value;
 
-	// Token: 0x04000B8A RID: 2954
 	private int adsNumber = 10;
 
-	// Token: 0x0200019A RID: 410
 	public enum ItemType
 	{
-		// Token: 0x04000C44 RID: 3140
 		CASH_PACK1,
-		// Token: 0x04000C45 RID: 3141
 		CASH_PACK2,
-		// Token: 0x04000C46 RID: 3142
 		CASH_PACK3,
-		// Token: 0x04000C47 RID: 3143
 		CASH_PACK4,
-		// Token: 0x04000C48 RID: 3144
 		CASH_PACK5,
-		// Token: 0x04000C49 RID: 3145
 		CASH_PACK6,
-		// Token: 0x04000C4A RID: 3146
 		COIN_PACK1,
-		// Token: 0x04000C4B RID: 3147
 		COIN_PACK2,
-		// Token: 0x04000C4C RID: 3148
 		COIN_PACK3,
-		// Token: 0x04000C4D RID: 3149
 		CHEST_PACK1,
-		// Token: 0x04000C4E RID: 3150
 		CHEST_PACK2,
-		// Token: 0x04000C4F RID: 3151
 		CHEST_PACK3,
-		// Token: 0x04000C50 RID: 3152
 		FREE_CASH = 12,
-		// Token: 0x04000C51 RID: 3153
 		DOG_PACK = 13,
-		// Token: 0x04000C52 RID: 3154
 		START_PACK,
-		// Token: 0x04000C53 RID: 3155
 		ADVANCE_PACK,
-		// Token: 0x04000C54 RID: 3156
 		AUTO_PACK = 16,
-		// Token: 0x04000C55 RID: 3157
 		AUTO_PACK1,
-		// Token: 0x04000C56 RID: 3158
 		AUTO_PACK2,
-		// Token: 0x04000C57 RID: 3159
 		GIRL_PACK1 = 19,
-		// Token: 0x04000C58 RID: 3160
 		GIRL_PACK2 = 20,
-		// Token: 0x04000C59 RID: 3161
 		GIRL_PACK3 = 21
 	}
 }
