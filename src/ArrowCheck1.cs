@@ -8,7 +8,7 @@ public class ArrowCheck1 : MonoBehaviour {
     public RoomUI controller;
 
     int tutIndex;
-    bool tmp;
+    bool canShow;
 
     // Use this for initialization
     void Start () {
@@ -28,12 +28,12 @@ public class ArrowCheck1 : MonoBehaviour {
 
     void EnableShow()
     {
-        tmp = true;
+        canShow = true;
     }
 
     // Update is called once per frame
     void Update () {
-        if (tmp)
+        if (canShow)
         {
             if(controller.Controller.GetUpgradeTime() >= 10 && GameManager.instance.UpgradeType == UpgradeType.Weapon)
             {

@@ -167,17 +167,17 @@ public class Barrier : MonoBehaviour
             // "1h30m". Leftover seconds are dropped, and under 60 s the text is empty.
             int h = (timeUnlock) / 60 / 60;
             int m = (timeUnlock) / 60 % 60;
-            string text = string.Empty;
+            string timeText = string.Empty;
             if (h > 0)
             {
-                text = text + h + "h";
+                timeText = timeText + h + "h";
             }
 
             if (m > 0)
             {
-                text = text + m + "m";
+                timeText = timeText + m + "m";
             }
-            textTime.text = text;
+            textTime.text = timeText;
             if (target != null && target.roomUI != null)
             {
                 target.roomUI.lockView.SetActive(false);

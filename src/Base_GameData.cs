@@ -291,10 +291,9 @@ public class Constant
 
     public static int GetTotalPrison()
     {
-        int num = 0;
-        num = GetIntPref("total_prison" + GameManager.CurrentMineIndex, 0);
+        int totalPrison = GetIntPref("total_prison" + GameManager.CurrentMineIndex, 0);
         float mut = GetSkill_CurrentUpgradeValue(SKILL_TYPE.PRISONER_NUMBER);
-        return (int)(num * mut);
+        return (int)(totalPrison * mut);
     }
 
     #endregion
@@ -354,8 +353,8 @@ public class Constant
         int maxUpgarde = 1;
         while (!isOut)
         {
-            int a = i * Constant.MAX_MANAGER;
-            int level = currentUpgradeTime + a;
+            int blockLevels = i * Constant.MAX_MANAGER;
+            int level = currentUpgradeTime + blockLevels;
             double cost = DALVEREX_FormulaSystem.EconomyMutipleUpgradeCost(roomIndex, currentUpgradeTime, level);
 
             if (cost < totalVang)
@@ -374,7 +373,7 @@ public class Constant
                     {
                         isOut = true;
                         //Trả kết qua là Số Level cuối cùng mà người chơi lên là bao nhiêu
-                        maxUpgarde = a - j;
+                        maxUpgarde = blockLevels - j;
                         break;
                     }
                 }
@@ -382,7 +381,7 @@ public class Constant
                 if (isOut == false)
                 {
                     isOut = true;
-                    maxUpgarde = a - Constant.MAX_MANAGER;
+                    maxUpgarde = blockLevels - Constant.MAX_MANAGER;
                 }
             }
         }
@@ -546,7 +545,6 @@ public class Constant
     }
     public static string GetSkill_UpgradeDes(Constant.SKILL_TYPE pType, float value)
     {
-        string result = string.Empty;
         int int_value = 0;
         switch (pType)
         {
@@ -578,8 +576,7 @@ public class Constant
                 int_value = (int)(value * 100) - 100;
                 break;
         }
-        result = string.Format(SkillDes[(int)pType], int_value);
-        return result;
+        return string.Format(SkillDes[(int)pType], int_value);
     }
     #endregion
 

@@ -186,10 +186,10 @@ public class BoostManager : MonoBehaviour {
                 case BoostType.DOG:
                     // The time is shown as mm:ss; for example, 299 s gives "04:59". An owned dog
                     // pack keeps its infinity label.
-                    int x = pTime / 60;
-                    int y = pTime % 60;
+                    int min = pTime / 60;
+                    int sec = pTime % 60;
                     if (!GameManager.instance.isDogPack)
-                        textDogTime.text = x.ToString("00") + ":" + y.ToString("00");
+                        textDogTime.text = min.ToString("00") + ":" + sec.ToString("00");
                     break;
             }
             if (pTime > 0)

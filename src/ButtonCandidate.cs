@@ -15,7 +15,7 @@ public class CandidateData
     /// </summary>
     public static CandidateData NewCandidate()
     {
-        CandidateData a = new CandidateData();
+        CandidateData candidate = new CandidateData();
 
         int maxDay = Constant.GetIntPref("MaxDay", 0);
         if (maxDay < GameManager.instance.Day)
@@ -23,10 +23,10 @@ public class CandidateData
             maxDay = GameManager.instance.Day;
         }
         KeyValuePair<ManagerData.TYPE, int> guardian = DALVEREX_BaseGameDataMethodExtension.GuardianApplyRandomGuardian(maxDay);
-        a.aManager = new ManagerData(guardian.Key, guardian.Value);
+        candidate.aManager = new ManagerData(guardian.Key, guardian.Value);
 
-        a.startTime = Constant.GetTimeNow().AddSeconds(30 * 60).ToString();
-        return a;
+        candidate.startTime = Constant.GetTimeNow().AddSeconds(Constant.CANDIDATE_LEAVE_TIME).ToString();
+        return candidate;
     }
 
     public string ToJson()
@@ -54,7 +54,7 @@ public class ButtonCandidate : MonoBehaviour {
     public Transform listRecuirt;
 
     DateTime timeSpawn;
-    int maxSlot = 3;
+    int maxSlot = Constant.MAX_RECUIRT;
     List<CandidateData> listData;
 
     void Start()
@@ -91,7 +91,7 @@ public class ButtonCandidate : MonoBehaviour {
     /// </summary>
     public void Read()
     {
-        maxSlot = 3;
+        maxSlot = Constant.MAX_RECUIRT;
         int count = Constant.GetIntPref("recuirt_slot", 0);
         maxSlot += count;
         for (int i = 0; i < maxSlot; i++)
@@ -138,7 +138,7 @@ public class ButtonCandidate : MonoBehaviour {
              timeSpawn = Convert.ToDateTime(timeData);
         }
         TimeSpan ts = Constant.GetTimeNow() - timeSpawn;
-        float time = (float)ts.TotalSeconds / (3 * 60 * 60);
+        float time = (float)ts.TotalSeconds / Constant.CANDIDATE_TIME;
         time += (float)listData.Count;
         noti.SetActive(time > 0);
         listRecuirt.gameObject.SetActive(time > 0);

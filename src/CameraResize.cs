@@ -15,9 +15,9 @@ public class CameraResize : MonoBehaviour {
         //The distance between the vertical edge of the screen and the camera height
         float defaultCameraAmount = _unitsSize / ratio;
         //The distance between the vertical edge of the screen and the camera height would be divided by twice
-        float temp = defaultCameraAmount / ( _unitsWidth * 2);
+        float tanHalfFov = defaultCameraAmount / ( _unitsWidth * 2);
         //fov(Using ordinary triangle)
-        float newFov = Mathf.Atan(temp) * 2 / Mathf.Deg2Rad;
+        float newFov = Mathf.Atan(tanHalfFov) * 2 / Mathf.Deg2Rad;
         thisCam.fieldOfView = newFov;
     }
 }

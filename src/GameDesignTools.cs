@@ -55,8 +55,8 @@ public class GameDesignTools : MonoBehaviour
         if (timer > 1)
         {
             timer = 0;
-            RoomController[] arrNumber = FindObjectsOfType<RoomController>();
-            foreach (RoomController room in arrNumber)
+            RoomController[] rooms = FindObjectsOfType<RoomController>();
+            foreach (RoomController room in rooms)
             {
                 room.RoomClick();
                 room.RoomClick();

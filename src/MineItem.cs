@@ -29,7 +29,7 @@ public class MineItem : MonoBehaviour
         {
             isUnlock = true;
         }
-        else if(mineID > 4)
+        else if(mineID > Constant.MAX_MINE)
         {
             commingSoon.SetActive(true);
             btBuy.SetActive(false);

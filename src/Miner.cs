@@ -41,7 +41,7 @@ public class Miner : MonoBehaviour
     protected float angelBase = 30;
     protected float rotation = 1;
 
-    float tmpTime;
+    float attackTime;
     int damage;
 
     [System.NonSerialized]
@@ -162,9 +162,7 @@ public class Miner : MonoBehaviour
 
         float delta_y = Mathf.Tan((angelBase * Mathf.PI / 180)) * pitagory;
 
-        float final = yBase + delta_y;
-
-        return final;
+        return yBase + delta_y;
     }
 
     public virtual void OnMoveUpdate()
@@ -375,7 +373,7 @@ public class Miner : MonoBehaviour
                 return;
             }
 
-            if (tmpTime <= 0)
+            if (attackTime <= 0)
             {
                 rotation = 1;
                 if (model != null)
@@ -386,11 +384,11 @@ public class Miner : MonoBehaviour
                 Vector3 pos = transform.position + Vector3.right * 1 + Vector3.up * 1;
                 pos = Camera.main.WorldToScreenPoint(pos);
                 GameManager.instance.ShowText(damage.ToString(), pos, Color.white);
-                tmpTime = 1;
+                attackTime = 1;
             }
             else
             {
-                tmpTime -= Time.deltaTime;
+                attackTime -= Time.deltaTime;
             }
         }
         else

@@ -104,15 +104,15 @@ public class Mission : MonoBehaviour
             {
                 case DALVEREX_BaseGameData.ConditionType.BUILD_CITY:
                     // Counts how many of the first 9 skill types have at least one upgrade.
-                    int result2 = 0;
-                    for (int i = 0; i < 9; i++)
+                    int builtCount = 0;
+                    for (int i = 0; i < (int)Constant.SKILL_TYPE.MAX; i++)
                     {
                         if (Constant.GetSkill_CurrentUpgradeTime((Constant.SKILL_TYPE)i) > 0)
                         {
-                            result2++;
+                            builtCount++;
                         }
                     }
-                    data.UpdateProcess(result2);
+                    data.UpdateProcess(builtCount);
                     break;
                 case DALVEREX_BaseGameData.ConditionType.BUILD_HOUSE:
                     // For "any" house, progress jumps straight to require as soon as one of the 9
@@ -120,7 +120,7 @@ public class Mission : MonoBehaviour
                     if(data.conditionIndex==-1)
                     {
                         bool found = false;
-                        for (int i = 0; i < 9; i++)
+                        for (int i = 0; i < (int)Constant.SKILL_TYPE.MAX; i++)
                         {
                             if (Constant.GetSkill_CurrentUpgradeTime((Constant.SKILL_TYPE)i) >= data.require)
                             {
@@ -208,19 +208,19 @@ public class Mission : MonoBehaviour
     /// </summary>
     public static void ActiveBoost(int mineID)
     {
-        string instance = "ACTIVE_BOOST_" + (mineID + 1);
+        string key = "ACTIVE_BOOST_" + (mineID + 1);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void ActiveBoostGuardian(int mineID)
     {
-        string instance = "ACTIVE_BOOST_GUARDIAN_" + (mineID + 1);
+        string key = "ACTIVE_BOOST_GUARDIAN_" + (mineID + 1);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
     
@@ -229,11 +229,11 @@ public class Mission : MonoBehaviour
     /// </summary>
     public static void BuildHouse(Constant.SKILL_TYPE houseID)
     {
-        string instance = "BUILD_" + houseID.ToString();
+        string key = "BUILD_" + houseID.ToString();
         int currentlevel = Constant.GetSkill_CurrentUpgradeTime(houseID);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, currentlevel);
+            GameManager.OnActionTrigger(key, currentlevel);
         }
     }
 
@@ -292,73 +292,73 @@ public class Mission : MonoBehaviour
     /// </summary>
     public static void FightBoss(int mineID, int bossLevel)
     {
-        string instance = "FIGHT_BOSS_lv" + (mineID + 1);
+        string key = "FIGHT_BOSS_lv" + (mineID + 1);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, bossLevel);
+            GameManager.OnActionTrigger(key, bossLevel);
         }
     }
 
     public static void FightMonster(int level)
     {
-        string instance = "FIGHT_MONSTER";
+        string key = "FIGHT_MONSTER";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, level);
+            GameManager.OnActionTrigger(key, level);
         }
     }
 
     public static void GuardianLevelUp()
     {
-        string instance = "GUARDIAN_LEVEL";
+        string key = "GUARDIAN_LEVEL";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void HelpGuardian()
     {
-        string instance = "HELP_GUARDIAN";
+        string key = "HELP_GUARDIAN";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void KillMonster(int mineID)
     {
-        string instance = "KILL_MONSTER" + (mineID + 1);
+        string key = "KILL_MONSTER" + (mineID + 1);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void RecruitGuardian()
     {
-        string instance = "RECRUIT";
+        string key = "RECRUIT";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void ResetMine(int mineID)
     {
-        string instance = "RESET_MINE" + (mineID + 1);
+        string key = "RESET_MINE" + (mineID + 1);
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
     public static void UnlockBarrier(int barrierID)
     {
-        string instance = "UNLOCK_BARRIER" + barrierID;
+        string key = "UNLOCK_BARRIER" + barrierID;
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, 1);
+            GameManager.OnActionTrigger(key, 1);
         }
     }
 
@@ -367,28 +367,28 @@ public class Mission : MonoBehaviour
     /// </summary>
     public static void UnlockMine(int mineID)
     {
-        string instance = "UNLOCK_MINE";
+        string key = "UNLOCK_MINE";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, mineID);
+            GameManager.OnActionTrigger(key, mineID);
         }
     }
 
     public static void UnlockRoom(int roomID)
     {
-        string instance = "UNLOCK_ROOM";
+        string key = "UNLOCK_ROOM";
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, roomID);
+            GameManager.OnActionTrigger(key, roomID);
         }
     }
 
     public static void UpgradeRoom(int roomID, int currentLevel)
     {
-        string instance = "UPGRADE_ROOM" + roomID;
+        string key = "UPGRADE_ROOM" + roomID;
         if (GameManager.OnActionTrigger != null)
         {
-            GameManager.OnActionTrigger(instance, currentLevel);
+            GameManager.OnActionTrigger(key, currentLevel);
         }
     }
 
@@ -397,50 +397,50 @@ public class Mission : MonoBehaviour
     /// finished mission never changes again. Keys are matched with Contains, so with conditionIndex
     /// -1 the bare prefix matches events from every mine.
     /// </summary>
-    private void ActiveEvent(string tmp, double value)
+    private void ActiveEvent(string eventKey, double value)
     {
         if(data.IsComplete() || data.IsClaim())
         {
             return;
         }
-        string instance = string.Empty;
+        string key = string.Empty;
         switch (data.conditionType)
         {
             case DALVEREX_BaseGameData.ConditionType.ACTIVE_BOOST:
-                instance = "ACTIVE_BOOST_";
+                key = "ACTIVE_BOOST_";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
                 // The guardian boost key starts with the same prefix, so it is left out.
-                if (tmp.Contains(instance) && !tmp.Contains("ACTIVE_BOOST_GUARDIAN"))
+                if (eventKey.Contains(key) && !eventKey.Contains("ACTIVE_BOOST_GUARDIAN"))
                 {
                     // Count-style conditions add 1 per matching event and ignore the value.
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.ACTIVE_BOOST_GUARDIAN:
-                instance = "ACTIVE_BOOST_GUARDIAN_";
+                key = "ACTIVE_BOOST_GUARDIAN_";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             // Recounts the built houses from saved state instead of trusting the event value.
             case DALVEREX_BaseGameData.ConditionType.BUILD_CITY:
-                instance = "BUILD_";
+                key = "BUILD_";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     int result = 0;
-                    for (int i = 0; i < 9; i++)
+                    for (int i = 0; i < (int)Constant.SKILL_TYPE.MAX; i++)
                     {
                         if (Constant.GetSkill_CurrentUpgradeTime((Constant.SKILL_TYPE)i) > 0)
                         {
@@ -451,33 +451,33 @@ public class Mission : MonoBehaviour
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.BUILD_HOUSE:
-                instance = "BUILD_";
+                key = "BUILD_";
                 if (data.conditionIndex != -1)
                 {
-                    instance += (Constant.SKILL_TYPE)data.conditionIndex;
+                    key += (Constant.SKILL_TYPE)data.conditionIndex;
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     // The value is the house level, so progress is replaced, not summed.
                     data.UpdateProcess(value);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.COIN_VELOCITY:
-                instance = "COIN_VELOCITY";
-                if (tmp.Contains(instance))
+                key = "COIN_VELOCITY";
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(value);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.COLLECT_HAPPY_COIN:
-                instance = "COLLECT_HAPPY_COIN_";
+                key = "COLLECT_HAPPY_COIN_";
                 if (data.conditionIndex != -1)
                 {
                     // Happy-coin keys carry the 0-based mine, hence conditionIndex - 1. The
                     // collected amount is added to stored progress.
-                    instance += (data.conditionIndex - 1);
+                    key += (data.conditionIndex - 1);
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     double currentProcess = data.GetCurrentProcess();
                     currentProcess += value;
@@ -485,12 +485,12 @@ public class Mission : MonoBehaviour
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.COLLECT_MINE_COIN:
-                instance = "COLLECT_MINE_COIN_";
+                key = "COLLECT_MINE_COIN_";
                 if (data.conditionIndex != -1)
                 {
-                    instance += (data.conditionIndex);
+                    key += (data.conditionIndex);
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     double currentProcess = data.GetCurrentProcess();
                     currentProcess += value;
@@ -498,7 +498,7 @@ public class Mission : MonoBehaviour
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.EQUIP_GUARDIAN:
-                instance = "EQUIP_GUARDIAN";
+                key = "EQUIP_GUARDIAN";
                 // Matches on the 0-based mine value rather than the key. Progress becomes a fresh
                 // count of guardians whose CurrentMine equals that mine, not an increment.
                 if (value == data.conditionIndex - 1)
@@ -516,9 +516,9 @@ public class Mission : MonoBehaviour
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.FEED_PRISONER:
-                instance = "FEED_PRISONER";
+                key = "FEED_PRISONER";
                 // Matches the key and the 1-based mine value.
-                if (tmp.Contains(instance) && value == data.conditionIndex)
+                if (eventKey.Contains(key) && value == data.conditionIndex)
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
@@ -526,22 +526,22 @@ public class Mission : MonoBehaviour
             case DALVEREX_BaseGameData.ConditionType.FIGHT_BOSS:
                 // The key uses require (the 1-based mine), and the reported boss level must be at
                 // least conditionIndex.
-                instance = "FIGHT_BOSS_lv" + (int)data.require;
-                if (tmp.Contains(instance) && data.conditionIndex <= value)
+                key = "FIGHT_BOSS_lv" + (int)data.require;
+                if (eventKey.Contains(key) && data.conditionIndex <= value)
                 {
                     data.UpdateProcess(1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.FIGHT_MONSTER:
-                instance = "FIGHT_MONSTER";
-                if (tmp.Contains(instance) && data.conditionIndex <= value)
+                key = "FIGHT_MONSTER";
+                if (eventKey.Contains(key) && data.conditionIndex <= value)
                 {
                     data.UpdateProcess(1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.GUARDIAN_LEVEL:
-                instance = "GUARDIAN_LEVEL";
-                if (tmp.Contains(instance))
+                key = "GUARDIAN_LEVEL";
+                if (eventKey.Contains(key))
                 {
                     // Progress is the highest level among all guardians.
                     int result = 0;
@@ -557,74 +557,74 @@ public class Mission : MonoBehaviour
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.HELP_GUARDIAN:
-                instance = "HELP_GUARDIAN";
-                if (tmp.Contains(instance))
+                key = "HELP_GUARDIAN";
+                if (eventKey.Contains(key))
                 {
                     // Adds the event value instead of a fixed 1.
                     data.UpdateProcess(data.GetCurrentProcess() + value);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.KILL_MONSTER:
-                instance = "KILL_MONSTER";
+                key = "KILL_MONSTER";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.RECRUIT:
-                instance = "RECRUIT";
-                if (tmp.Contains(instance))
+                key = "RECRUIT";
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.RESET_MINE:
-                instance = "RESET_MINE";
+                key = "RESET_MINE";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + value);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.UNLOCK_BARRIER:
-                instance = "UNLOCK_BARRIER";
+                key = "UNLOCK_BARRIER";
                 if (data.conditionIndex != -1)
                 {
-                    instance += (data.conditionIndex - 1);
+                    key += (data.conditionIndex - 1);
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.UNLOCK_MINE:
-                instance = "UNLOCK_MINE";
-                if (tmp.Contains(instance) && value == data.conditionIndex - 1)
+                key = "UNLOCK_MINE";
+                if (eventKey.Contains(key) && value == data.conditionIndex - 1)
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.UNLOCK_ROOM:
-                instance = "UNLOCK_ROOM";
-                if (tmp.Contains(instance) && value == data.conditionIndex)
+                key = "UNLOCK_ROOM";
+                if (eventKey.Contains(key) && value == data.conditionIndex)
                 {
                     data.UpdateProcess(data.GetCurrentProcess() + 1);
                 }
                 break;
             case DALVEREX_BaseGameData.ConditionType.UPGRADE_ROOM:
-                instance = "UPGRADE_ROOM";
+                key = "UPGRADE_ROOM";
                 if (data.conditionIndex != -1)
                 {
-                    instance += data.conditionIndex.ToString();
+                    key += data.conditionIndex.ToString();
                 }
-                if (tmp.Contains(instance))
+                if (eventKey.Contains(key))
                 {
                     data.UpdateProcess(value);
                 }

@@ -66,8 +66,7 @@ public class MissionData
     public static double GetProcess(int id)
     {
         string currentProcessString = Constant.GetStringPref("mission_process_" + id, "0");
-        double currentProcess = Convert.ToDouble(currentProcessString);
-        return currentProcess;
+        return Convert.ToDouble(currentProcessString);
     }
 
     /// <summary>
@@ -132,8 +131,7 @@ public class MissionData
     /// </summary>
     public void UpdateProcess(double newProcess)
     {
-        bool status = IsComplete();
-        if (!status)
+        if (!IsComplete())
         {
             currentProcess = newProcess;
             Constant.SetStringPref("mission_process_" + mainID, currentProcess.ToString());
@@ -363,7 +361,7 @@ public class MissionData
                 {
                     val = "any mines";
                 }
-                else if (conditionIndex < 16)
+                else if (conditionIndex < Constant.MAX_ROOM)
                 {
                     val = "Gold Mine";
                 }
@@ -375,11 +373,11 @@ public class MissionData
                 {
                     val = "Emerald Mine";
                 }
-                des = string.Format("Unlock {0}'s cell {1}", val, conditionIndex % 16 + 1);
+                des = string.Format("Unlock {0}'s cell {1}", val, conditionIndex % Constant.MAX_ROOM + 1);
                 break;
             case DALVEREX_BaseGameData.ConditionType.UPGRADE_ROOM:
                 // Always names the first mine, whatever the room index.
-                des = string.Format("Upgrade {0}'s cell {1} to level {2}", Constant.mineTitle[0], conditionIndex % 16 + 1, require);
+                des = string.Format("Upgrade {0}'s cell {1} to level {2}", Constant.mineTitle[0], conditionIndex % Constant.MAX_ROOM + 1, require);
                 break;
         }
         return des;

@@ -23,8 +23,8 @@ public class NotiShop : MonoBehaviour {
 	}
     private void Check()
     {
-        DateTime timeSkin = GetTimeAds();
-        if ((timeSkin - DateTime.Now).TotalSeconds <= 0)
+        DateTime timeAds = GetTimeAds();
+        if ((timeAds - DateTime.Now).TotalSeconds <= 0)
         {
             noty.SetActive(true);
         }

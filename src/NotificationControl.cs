@@ -22,8 +22,8 @@ public class NotificationControl : MonoBehaviour
     {
         if (_instance == null)
         {
-            GameObject n = new GameObject();
-            _instance = n.AddComponent<NotificationControl>();
+            GameObject go = new GameObject();
+            _instance = go.AddComponent<NotificationControl>();
         }
         return _instance;
     }

@@ -185,7 +185,7 @@ public class PopupCandidates : MonoBehaviour
     public void Read()
     {
         // 3 base slots plus any bought with "recuirt_slot". For example, 2 bought gives 5.
-        maxSlot = 3;
+        maxSlot = Constant.MAX_RECUIRT;
         maxSlot += Constant.GetIntPref("recuirt_slot", 0);
         for (int i = 0; i < maxSlot; i++)
         {
@@ -231,7 +231,7 @@ public class PopupCandidates : MonoBehaviour
         // Advances from the previous spawn time, not from now, so time away is caught up one spawn
         // per frame. Being 7 hours overdue spawns at −7 h, −4 h and −1 h, then the timer reads +2
         // h.
-        timeSpawn = timeSpawn.AddSeconds(10800);
+        timeSpawn = timeSpawn.AddSeconds(Constant.CANDIDATE_TIME);
 
         Constant.SetStringPref("timeNew", timeSpawn.ToString());
 
@@ -241,7 +241,7 @@ public class PopupCandidates : MonoBehaviour
 
     public void ResetSlot()
     {
-        maxSlot = 3;
+        maxSlot = Constant.MAX_RECUIRT;
         maxSlot += Constant.GetIntPref("recuirt_slot", 0);
         slot.text = "Slot: " + listCan.Count + "/" + maxSlot;
     }
@@ -268,10 +268,10 @@ public class PopupCandidates : MonoBehaviour
     void Update()
     {
         // Loops over a copy, so listCan can change while candidates update.
-        Candidate[] feedbacks = listCan.ToArray();
-        for (var i = 0; i < feedbacks.Length; i++)
+        Candidate[] candidates = listCan.ToArray();
+        for (var i = 0; i < candidates.Length; i++)
         {
-            feedbacks[i].DoUpdate();
+            candidates[i].DoUpdate();
         }
         // The spawn timer and the ad button are active only while a slot is free.
         if (listData.Count < maxSlot)
@@ -354,7 +354,7 @@ public class PopupCandidates : MonoBehaviour
         // freeing a slot would spawn at once from a stale time.
         if (listData.Count >= maxSlot)
         {
-            timeSpawn = Constant.GetTimeNow().AddSeconds(10800);
+            timeSpawn = Constant.GetTimeNow().AddSeconds(Constant.CANDIDATE_TIME);
             Constant.SetStringPref("timeNew", timeSpawn.ToString());
         }
 
@@ -372,7 +372,7 @@ public class PopupCandidates : MonoBehaviour
     {
         if (listData.Count >= maxSlot)
         {
-            timeSpawn = Constant.GetTimeNow().AddSeconds(10800);
+            timeSpawn = Constant.GetTimeNow().AddSeconds(Constant.CANDIDATE_TIME);
             Constant.SetStringPref("timeNew", timeSpawn.ToString());
         }
         // Removed by reference. Save then rewrites the slots from the remaining list.

@@ -47,9 +47,9 @@ public class PopupChestInfo : MonoBehaviour
         chestType = pchestType;
         gameObject.SetActive(true);
 
-        // The chest type's enum value minus 9 indexes dataAsset. For example, a type with value 9
+        // The chest type's enum value minus CHEST_PACK1 indexes dataAsset. For example, CHEST_PACK1
         // uses index 0.
-        chestModel.SetSkeletonDataAsset(dataAsset[((int)chestType) - 9]);
+        chestModel.SetSkeletonDataAsset(dataAsset[(int)chestType - (int)ShopItem.ItemType.CHEST_PACK1]);
         chestModel.Initialize(true);
 
         // The reward scales with current income. With income 50 it is 15,000 for Silver (×300),

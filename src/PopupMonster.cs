@@ -78,7 +78,7 @@ public class PopupMonster : MonoBehaviour
 		{
 			monsterName = "Imp";
 		}
-		if (GameManager.instance.Day % 5 == 0)
+		if (GameManager.instance.Day % MonsterEvent.BOSS_DAY == 0)
 		{
 			monsterAnim.SetSkeletonDataAsset(dataAssets[1]);
 			if (GameManager.CurrentMineIndex == 4)

@@ -26,7 +26,7 @@ public class PopupMoreCandidate : MonoBehaviour
             Constant.SetIntPref("recuirt_slot", buyTime);
             popupCandidate.ResetSlot();
             gameObject.SetActive(false);
-            Constant.LogFirebaseEvent("cash_use", new Parameter("cash_number", price), new Parameter("type_items", buyTime + 3), new Parameter("action_type", "more_recruit"));
+            Constant.LogFirebaseEvent("cash_use", new Parameter("cash_number", price), new Parameter("type_items", buyTime + Constant.MAX_RECUIRT), new Parameter("action_type", "more_recruit"));
         }
         else
         {

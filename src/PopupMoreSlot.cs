@@ -13,7 +13,7 @@ public class PopupMoreSlot : MonoBehaviour
         gameObject.SetActive(true);
         freeSlot = Constant.GetIntPref("free_slot", 0);
         buySlot = Constant.GetIntPref("buy_slot", 0);
-        if (freeSlot > 6 || !AdManager.IsReady())
+        if (freeSlot > Constant.MAX_FREE_SLOT|| !AdManager.IsReady())
         {
             btVideo.SetActive(false);
             btCash.transform.localPosition = new Vector3(0, btCash.transform.localPosition.y, 0);

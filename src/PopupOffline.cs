@@ -15,8 +15,7 @@ public class PopupOffline : MonoBehaviour
         this.value = value;
         iapView.SetActive(false);
         gameObject.SetActive(true);
-        string st = string.Format("{0}:{1:D2}:{2:D2}", second / 3600, (second % 3600) / 60, second % 60);
-        textTime.text = st;
+        textTime.text = string.Format("{0}:{1:D2}:{2:D2}", second / 3600, (second % 3600) / 60, second % 60);
         string max = string.Format("{0}:{1:D2}:{2:D2}", timeMax / 3600, (timeMax % 3600) / 60, timeMax % 60);
         textMax.text = "Max reward: " + max;
         float rate = (float)second / timeMax;

@@ -28,7 +28,7 @@ public class PopupReward : MonoBehaviour
            
             if (randOffset < 500)
             {              
-                if (!BoostManager._instance._isBoosts[0])
+                if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.COIN])
                 {
                     if (Random.Range(0, 2) == 0)
                     {
@@ -41,11 +41,11 @@ public class PopupReward : MonoBehaviour
 
 
                 }
-                else if (!BoostManager._instance._isBoosts[1])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.CASH])
                 {
                     rewardType = BoostManager.BoostType.CASH;
                 }
-                else if (!BoostManager._instance._isBoosts[2])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.DAMAGE])
                 {
                     rewardType = BoostManager.BoostType.DAMAGE;
                 }
@@ -56,15 +56,15 @@ public class PopupReward : MonoBehaviour
             else
             {
                 
-                if (!BoostManager._instance._isBoosts[2])
+                if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.DAMAGE])
                 {
                     rewardType = BoostManager.BoostType.DAMAGE;
                 }
-                else if (!BoostManager._instance._isBoosts[1])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.CASH])
                 {
                     rewardType = BoostManager.BoostType.CASH;
                 }
-                else if (!BoostManager._instance._isBoosts[0])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.COIN])
                 {
                     if (Random.Range(0, 2) == 0)
                     {
@@ -87,14 +87,14 @@ public class PopupReward : MonoBehaviour
         }
         else
         {
-            if ((GameManager.instance.Day % 5 == 0) && !BoostManager._instance._isBoosts[2])
+            if ((GameManager.instance.Day % MonsterEvent.BOSS_DAY == 0) && !BoostManager._instance._isBoosts[(int)BoostManager.BoostType.DAMAGE])
             {
                 rewardType = BoostManager.BoostType.DAMAGE;
             }
             else
             {
 
-                if (!BoostManager._instance._isBoosts[0])
+                if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.COIN])
                 {
                     if (Random.Range(0, 2) == 0)
                     {
@@ -107,11 +107,11 @@ public class PopupReward : MonoBehaviour
 
 
                 }
-                else if (!BoostManager._instance._isBoosts[1])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.CASH])
                 {
                     rewardType = BoostManager.BoostType.CASH;
                 }
-                else if (!BoostManager._instance._isBoosts[2])
+                else if (!BoostManager._instance._isBoosts[(int)BoostManager.BoostType.DAMAGE])
                 {
                     rewardType = BoostManager.BoostType.DAMAGE;
                 }

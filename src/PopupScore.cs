@@ -124,35 +124,35 @@ public class PopupScore : MonoBehaviour
 
     void ReadData(string data)
     {
-        SimpleJSON.JSONNode n = SimpleJSON.JSON.Parse(data);
+        SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(data);
 
-        var temp = n["list_player"];
+        var players = root["list_player"];
 
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
             if (listScoreItem.Count > i)
             {
-                listScoreItem[i].Init(temp[i]["userID"].Value, temp[i]["name"].Value, Constant.ToDoubleString(temp[i]["score"].AsDouble)
-                    , temp[i]["position"].AsInt, temp[i]["country"].Value);
+                listScoreItem[i].Init(players[i]["userID"].Value, players[i]["name"].Value, Constant.ToDoubleString(players[i]["score"].AsDouble)
+                    , players[i]["position"].AsInt, players[i]["country"].Value);
             }
             else
             {
                 ScoreItem item = MyPool.SpawnObj("UI", "ScoreItem", listScore.transform).GetComponent<ScoreItem>();
                 item.transform.localPosition = Vector3.zero;
                 listScoreItem.Add(item);
-                item.Init(temp[i]["userID"].Value, temp[i]["name"].Value, Constant.ToDoubleString(temp[i]["score"].AsDouble)
-                    , temp[i]["position"].AsInt, temp[i]["country"].Value);
+                item.Init(players[i]["userID"].Value, players[i]["name"].Value, Constant.ToDoubleString(players[i]["score"].AsDouble)
+                    , players[i]["position"].AsInt, players[i]["country"].Value);
             }
         }
 
         // Rows left over from a longer list are put back.
-        while (listScoreItem.Count > temp.Count)
+        while (listScoreItem.Count > players.Count)
         {
-            MyPool.DespawnObj("UI", listScoreItem[temp.Count].transform);
-            listScoreItem.RemoveAt(temp.Count);
+            MyPool.DespawnObj("UI", listScoreItem[players.Count].transform);
+            listScoreItem.RemoveAt(players.Count);
         }
 
-        var cur = n["current_player"];
+        var cur = root["current_player"];
 
         playerScore.Init(FacebookManager.player.userID, FacebookManager.player.userName, Constant.ToDoubleString(cur["score"].AsDouble)
             , cur["position"].AsInt, cur["country"].Value);
