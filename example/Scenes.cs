@@ -304,43 +304,43 @@ public static class Scenes
         GameObject root = new GameObject("Prefabs");
         root.SetActive(false);
         Transform parent = root.transform;
-        List<GameObject> game = new List<GameObject>();
-        List<GameObject> ui = new List<GameObject>();
+        List<GameObject> gamePrefabs = new List<GameObject>();
+        List<GameObject> uiPrefabs = new List<GameObject>();
 
         RoomController room = Add<RoomController>("Room", parent);
         room.roomUI = Add<RoomUI>("RoomUI", room.transform);
         room.roomUI.Controller = room;
         room.barrier = Add<Barrier>("Barrier", room.transform);
         room.barrier.target = room;
-        game.Add(room.gameObject);
-        game.Add(Add<MinerWorker>("MinerWorker", parent).gameObject);
-        game.Add(Add<MinerMoving>("MinerMoving", parent).gameObject);
-        game.Add(Add<MinerExploder>("MinerExploder", parent).gameObject);
-        game.Add(Add<MovingObj>("Xe", parent).gameObject);
-        game.Add(Add<Enemy>("Enemy", parent).gameObject);
-        game.Add(Add<AutoRecycle>("Explosion", parent).gameObject);
+        gamePrefabs.Add(room.gameObject);
+        gamePrefabs.Add(Add<MinerWorker>("MinerWorker", parent).gameObject);
+        gamePrefabs.Add(Add<MinerMoving>("MinerMoving", parent).gameObject);
+        gamePrefabs.Add(Add<MinerExploder>("MinerExploder", parent).gameObject);
+        gamePrefabs.Add(Add<MovingObj>("Xe", parent).gameObject);
+        gamePrefabs.Add(Add<Enemy>("Enemy", parent).gameObject);
+        gamePrefabs.Add(Add<AutoRecycle>("Explosion", parent).gameObject);
         for (int i = 0; i < 2; i++)
         {
             GameObject model = new GameObject("miner_model" + i);
             model.transform.SetParent(parent, false);
             Add<SkeletonAnimator>("Skeleton", model.transform).gameObject.AddComponent<Animator>();
-            game.Add(model);
+            gamePrefabs.Add(model);
         }
         foreach (string name in new[] { "ModelCommon", "ModelNormal", "ModelCaptain", "ModelThunder", "ModelGirl1", "ModelGirl2", "ModelGirl3", "ModelSanta", "DogModel", "GunModel1", "GunModel2", "GunModel3" })
         {
             GameObject model = Add<SpineAttackmentChange>(name, parent).gameObject;
             model.AddComponent<SkeletonAnimation>();
             model.AddComponent<MeshRenderer>();
-            game.Add(model);
+            gamePrefabs.Add(model);
         }
-        ui.Add(Add<CoinEffectCollect>("CoinEffectCollect", parent).gameObject);
-        ui.Add(Add<TienEffectCollect>("CashEffectCollect", parent).gameObject);
+        uiPrefabs.Add(Add<CoinEffectCollect>("CoinEffectCollect", parent).gameObject);
+        uiPrefabs.Add(Add<TienEffectCollect>("CashEffectCollect", parent).gameObject);
         PrisonerRequest request = Add<PrisonerRequest>("PrisonerRequest", parent);
-        ui.Add(request.gameObject);
+        uiPrefabs.Add(request.gameObject);
         Candidate candidate = Add<Candidate>("Candidate", parent);
         Add<AvatarGen>("avatar", Add<ButtonManager>("managerCard", candidate.transform).transform);
-        ui.Add(candidate.gameObject);
-        ui.Add(Add<ScoreItem>("ScoreItem", parent).gameObject);
+        uiPrefabs.Add(candidate.gameObject);
+        uiPrefabs.Add(Add<ScoreItem>("ScoreItem", parent).gameObject);
         foreach (string name in new[] { "ButtonManager", "ManagerPrefab" })
         {
             ButtonManager card = Add<ButtonManager>(name, parent);
@@ -349,10 +349,10 @@ public static class Scenes
             card.status = new GameObject("status");
             card.status.transform.SetParent(card.transform, false);
             card.workingText = Add<Text>("workingText", card.status.transform);
-            ui.Add(card.gameObject);
+            uiPrefabs.Add(card.gameObject);
         }
         Mission row = Add<Mission>("Mission", parent);
-        ui.Add(row.gameObject);
+        uiPrefabs.Add(row.gameObject);
         ShopItem[] packs = new ShopItem[4];
         ShopItem.ItemType[] types = { ShopItem.ItemType.ADVANCE_PACK, ShopItem.ItemType.GIRL_PACK1, ShopItem.ItemType.GIRL_PACK2, ShopItem.ItemType.GIRL_PACK3 };
         for (int i = 0; i < packs.Length; i++)
@@ -377,11 +377,11 @@ public static class Scenes
         OnClick(room.roomUI.btGuardian, room.roomUI, "OnGuardianClick");
         OnClick(request, request, "OnClick");
         NewButton(candidate, "btHire", candidate, "OnHire");
-        foreach (GameObject card in ui)
+        foreach (GameObject prefab in uiPrefabs)
         {
-            if (card.name == "ButtonManager" || card.name == "ManagerPrefab")
+            if (prefab.name == "ButtonManager" || prefab.name == "ManagerPrefab")
             {
-                OnClick(card, card.GetComponent<ButtonManager>(), "OnClickDetail");
+                OnClick(prefab, prefab.GetComponent<ButtonManager>(), "OnClickDetail");
             }
         }
         foreach (ShopItem pack in packs)
@@ -422,8 +422,8 @@ public static class Scenes
         arrow2.btUnlock = room.roomUI.btUnlock;
         arrow2.imgButton = room.roomUI.btUnlock.sprite;
         MyPool pool = Object.FindObjectOfType<MyPool>(true);
-        pool.pools.Add(new MyPool.Pool { name = "GamePool", prefabs = game.ToArray() });
-        pool.pools.Add(new MyPool.Pool { name = "UI", prefabs = ui.ToArray() });
+        pool.pools.Add(new MyPool.Pool { name = "GamePool", prefabs = gamePrefabs.ToArray() });
+        pool.pools.Add(new MyPool.Pool { name = "UI", prefabs = uiPrefabs.ToArray() });
     }
 
     // Fills every project behaviour of the scene, and those that filling adds, until none is left.
@@ -440,7 +440,7 @@ public static class Scenes
                 {
                     more = true;
                     UnityHost.Fill(behaviour);
-                    Arrays(behaviour);
+                    FillArrays(behaviour);
                 }
             }
         }
@@ -463,11 +463,11 @@ public static class Scenes
             }
         }
         UnityHost.Fill(behaviour);
-        Arrays(behaviour);
+        FillArrays(behaviour);
     }
 
-    // Array sizes: sprites and spine data by the largest index the scripts use.
-    static void Arrays(MonoBehaviour behaviour)
+    // Unset sprite and spine data arrays get ten blank entries, past the largest index used.
+    static void FillArrays(MonoBehaviour behaviour)
     {
         foreach (FieldInfo field in behaviour.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {

@@ -152,7 +152,7 @@ public class GuardianTests
     }
 
     // Damage the room's guardian alone deals to a day-30 boss (attack 53) in that many seconds.
-    static int Fought(RoomController room, int seconds)
+    static int DamageDealt(RoomController room, int seconds)
     {
         MonsterEvent fight = new MonsterEvent(room, 0, 30);
         fight.DoUpdate(seconds);
@@ -170,11 +170,11 @@ public class GuardianTests
         RoomController room = GameManager.instance.listMine[0].listRoom[0];
         int hit = room.manager.GetControl() * 4;
         Assert.Equal(1.5 * 1.5 * DALVEREX_FormulaSystem.EconomyIncomeValue(0, 1), room.GetIncome(), 6);
-        Assert.Equal(hit * 3 / 2, Fought(room, 1));
+        Assert.Equal(hit * 3 / 2, DamageDealt(room, 1));
         room.manager.abilityType = ManagerData.AbilityType.HAPPY;
         room.manager.abilityType1 = ManagerData.AbilityType.HEALTH;
         room.Feed();
         Assert.Equal(60 + 25 * 1.5, room.TotalHappy, 1);
-        Assert.Equal(hit * 3, Fought(room, 3));
+        Assert.Equal(hit * 3, DamageDealt(room, 3));
     }
 }

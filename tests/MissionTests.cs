@@ -27,7 +27,7 @@ public class MissionTests
     }
 
     // A pool row under the popup's list.
-    static Mission Row(int id, C type, int index, double require)
+    static Mission NewRow(int id, C type, int index, double require)
     {
         MissionData data = new MissionData { mainID = id, conditionType = type, conditionIndex = index, require = require };
         Mission row = MyPool.SpawnObj("UI", "Mission", Popup.listMission.transform).GetComponent<Mission>();
@@ -129,9 +129,9 @@ public class MissionTests
     public void AnyMineKeyHearsEveryMineAndAMineKeyOnlyItsOwn()
     {
         Load();
-        Mission any = Row(901, C.KILL_MONSTER, -1, 5);
-        Mission second = Row(902, C.KILL_MONSTER, 2, 5);
-        Mission boost = Row(907, C.ACTIVE_BOOST, -1, 5);
+        Mission any = NewRow(901, C.KILL_MONSTER, -1, 5);
+        Mission second = NewRow(902, C.KILL_MONSTER, 2, 5);
+        Mission boost = NewRow(907, C.ACTIVE_BOOST, -1, 5);
         Mission.KillMonster(0);
         Mission.KillMonster(1);
         Mission.ActiveBoost(0);
@@ -146,9 +146,9 @@ public class MissionTests
     public void LevelsReplaceProgressAndCountsAddUp()
     {
         Load();
-        Mission level = Row(903, C.UPGRADE_ROOM, 5, 10);
-        Mission feed = Row(904, C.FEED_PRISONER, 1, 10);
-        Mission coin = Row(905, C.COLLECT_MINE_COIN, 1, 100);
+        Mission level = NewRow(903, C.UPGRADE_ROOM, 5, 10);
+        Mission feed = NewRow(904, C.FEED_PRISONER, 1, 10);
+        Mission coin = NewRow(905, C.COLLECT_MINE_COIN, 1, 100);
         Mission.UpgradeRoom(5, 7);
         Mission.UpgradeRoom(5, 4);
         Mission.FeedPrisoner(0);
@@ -165,7 +165,7 @@ public class MissionTests
     public void ClaimedRowHearsNoMore()
     {
         Load();
-        Mission row = Row(906, C.RECRUIT, -1, 3);
+        Mission row = NewRow(906, C.RECRUIT, -1, 3);
         Mission.RecruitGuardian();
         row.Data.Claim();
         Mission.RecruitGuardian();

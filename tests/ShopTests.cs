@@ -137,7 +137,7 @@ public class ShopTests
     [Fact]
     public void UpdatePromptShowsAfterOfflineWhenRemoteVersionIsNewer()
     {
-        foreach (int version in new[] { 55, 56 })
+        foreach (int version in new[] { Constant.VERSION_CODE, Constant.VERSION_CODE + 1 })
         {
             TestPrefs.Fresh();
             UnityHost.Reset();
@@ -147,7 +147,7 @@ public class ShopTests
             RemoteConfigController.GetInstance()._VersionCode = version;
             Assert.True(Game.popupOffline.gameObject.activeSelf);
             GameScene.Click("PopupOffline/btCollect");
-            Assert.Equal(version > 55, UnityHost.Find("PopupUpdate").activeSelf);
+            Assert.Equal(version > Constant.VERSION_CODE, UnityHost.Find("PopupUpdate").activeSelf);
         }
     }
 

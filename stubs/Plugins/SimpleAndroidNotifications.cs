@@ -48,7 +48,7 @@ namespace Assets.SimpleAndroidNotifications
     public static class NotificationManager
     {
         public static readonly List<NotificationParams> Scheduled = new List<NotificationParams>();
-        // The notification the app was opened from, if any (set by the host or a test); handed out once.
+        // The notification the app was opened from, if any (set by a test); handed out once.
         public static NotificationCallback OpenedFrom;
 
         public static int SendCustom(NotificationParams notificationParams)

@@ -265,7 +265,7 @@ namespace UnityEngine
             return go;
         }
 
-        static bool Stub(Type t) => t.Assembly == typeof(Object).Assembly;
+        static bool IsStub(Type t) => t.Assembly == typeof(Object).Assembly;
 
         internal static bool Serialized(FieldInfo f) =>
             !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
@@ -275,7 +275,7 @@ namespace UnityEngine
         {
             for (Type t = src.GetType(); t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(All))
-                    if (Stub(t) ? !f.IsInitOnly && !f.IsStatic : Serialized(f))
+                    if (IsStub(t) ? !f.IsInitOnly && !f.IsStatic : Serialized(f))
                         if (CopyValue(f.GetValue(src), map, out object v)) f.SetValue(dst, v);
         }
 

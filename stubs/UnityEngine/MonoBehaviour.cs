@@ -57,7 +57,7 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    // Real time here is the unscaled frame clock (Time.realtimeSinceStartup).
+    // Real time here is the unscaled frame clock (Time.realtimeSinceStartupAsDouble).
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         public float waitTime { get; set; }

@@ -87,7 +87,7 @@ namespace UnityEngine
         public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
     }
 
-    // Records the state played and the parameters set; no clips run.
+    // Records the state played; no clips run.
     public class Animator : Behaviour
     {
         public float speed { get; set; } = 1f;
