@@ -27,7 +27,7 @@ public static class DALVEREX_BaseGameDataMethodExtension
         return control * HP_PER_CONTROL + Random.Range(0, HP_RANDOM_PER_STAR * Mathf.Max(star, 1) + 1);
     }
 
-    // Picked rule: the candidate's rank and stars rise with the best day reached.
+    // The candidate's rank and stars rise with the best day reached.
     // EPIC chance: EPIC_BASE_CHANCE + EPIC_CHANCE_PER_DAY a day, at most EPIC_MAX_CHANCE (per mille);
     // RARE likewise; else COMMON. One star more than the rank's lowest with STAR_UP_CHANCE_PER_DAY
     // a day (per cent), at most STAR_UP_MAX_CHANCE, once more for RARE with half that chance.
@@ -156,7 +156,7 @@ public static class DALVEREX_BaseGameDataMethodExtension
     }
 
     /// <summary>
-    /// Picked rule: interstitials are forced after the offline popup, a won fight, the chicken and
+    /// Interstitials are forced after the offline popup, a won fight, the chicken and
     /// every mission claim, once the guardian tutorial is done: one a session, at the 4th chance
     /// after 5 minutes of play; none after a purchase, nor in a session after a rewarded video.
     /// </summary>

@@ -15,7 +15,7 @@ public class FacebookManager : MonoBehaviour
     public static event Action onGetPlayerData;
 
     /// <summary>
-    /// Picked rule: true once the player has signed in before (saved), so the leaderboard signs in
+    /// True once the player has signed in before (saved), so the leaderboard signs in
     /// by itself; else it shows the login button.
     /// </summary>
     public bool canLogin

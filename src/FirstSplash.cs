@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class FirstSplash : MonoBehaviour
 {
-    // Picked 4: saved state stays in plain PlayerPrefs, so the prefs file holds readable keys and values.
+    // Version 4: saved state stays in plain PlayerPrefs, so the prefs file holds readable keys and values.
     public static int version = 4;
 }

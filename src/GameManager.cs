@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
     public static Action<int> OnUnlockRoom;
     public static Action OnUpdateRoomValue;
 
-    // Picked: no offline reward under a minute away.
+    // No offline reward under a minute away.
     private const int MIN_OFFLINE_SECONDS = 60;
 
     public static int CurrentMineIndex
@@ -277,7 +277,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Coins a second of the current mine: its working rooms' income times the VALUE_ONLINE skill,
-    /// x40 while the COIN boost runs and x2 (picked) while the ad boost runs.
+    /// x40 while the COIN boost runs and x2 while the ad boost runs.
     /// </summary>
     public double GetCurrentIncome()
     {
@@ -422,7 +422,7 @@ public class GameManager : MonoBehaviour
         MineController mine = listMine[CurrentMineIndex];
         for (int i = 0; i < mine.listRoom.Count; i++)
         {
-            if (RoomController.GetRoomState(mine.listRoom[i].index) > 2)
+            if (RoomController.GetRoomState(mine.listRoom[i].index) > (int)RoomController.ROOM_STATE.CLOSE)
             {
                 room = mine.listRoom[i];
             }
@@ -461,7 +461,7 @@ public class GameManager : MonoBehaviour
         UpdateCountDown();
     }
 
-    // Picked: 1 cash for each started 10 minutes left of the countdown.
+    // 1 cash for each started 10 minutes left of the countdown.
     public int GetSkipEventCash()
     {
         double left = (eventEndTime - Constant.GetTimeNow()).TotalSeconds;

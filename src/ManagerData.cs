@@ -11,7 +11,7 @@ public class ManagerData
         EPIC
     }
 
-    // Picked set: what a guardian's skill can raise in its cell.
+    // What a guardian's skill can raise in its cell.
     public enum AbilityType
     {
         NONE,
@@ -70,7 +70,7 @@ public class ManagerData
         name = NAMES[UnityEngine.Random.Range(0, NAMES.Length)];
         eyes = UnityEngine.Random.Range(0, Constant.COMMON_EYES.Length);
         nose = UnityEngine.Random.Range(0, Constant.COMMON_NOSE.Length);
-        // Picked rule: COMMON has no skill, RARE one, EPIC two; a skill's rate is 5% a star.
+        // COMMON has no skill, RARE one, EPIC two; a skill's rate is 5% a star.
         if (type != TYPE.COMMON)
         {
             abilityType = RandomAbility(AbilityType.NONE);
@@ -83,7 +83,7 @@ public class ManagerData
         }
     }
 
-    // Picked rule: the shop's named guardians are EPIC; Captain Z (the start pack) has 4 stars,
+    // The shop's named guardians are EPIC; Captain Z (the start pack) has 4 stars,
     // the others 5; "girl1"-"girl3" go by the names their avatars are drawn under.
     public ManagerData(string pName) : this(TYPE.EPIC, CardSetting.GenerateData(TYPE.EPIC, pName.Contains("Captain") ? 4 : 5))
     {
@@ -181,7 +181,7 @@ public class ManagerData
         return value;
     }
 
-    // Picked rule: the hair shows the rank, one style a star (common models have fewer styles).
+    // The hair shows the rank, one style a star (common models have fewer styles).
     public int GetHair()
     {
         if (type == TYPE.COMMON)

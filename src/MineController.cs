@@ -5,7 +5,7 @@ public class MineController : MonoBehaviour
 {
     public int mineIndex;
     public float roomHeight = 3f;
-    // Picked: the room in view and this many cells above and below it are shown.
+    // The room in view and this many cells above and below it are shown.
     public int showRange = 2;
 
     [System.NonSerialized]
@@ -24,7 +24,7 @@ public class MineController : MonoBehaviour
             position++;
         }
 
-        // Picked: only the current mine builds its cells (barrier prefs are keyed by the current mine).
+        // Only the current mine builds its cells (barrier prefs are keyed by the current mine).
         if (mineIndex != GameManager.CurrentMineIndex)
         {
             gameObject.SetActive(false);

@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class MonsterEvent
 {
-    // Picked: a fight lasts at most 30 s of game time; then the monster escapes and the fight is lost.
+    // A fight lasts at most 30 s of game time; then the monster escapes and the fight is lost.
     public const float TIME_LIMIT = 30f;
-    // Picked: a boss comes every 5th day.
+    // A boss comes every 5th day.
     public const int BOSS_DAY = 5;
 
     public int roomID;
@@ -59,7 +59,7 @@ public class MonsterEvent
         return day % BOSS_DAY == 0;
     }
 
-    // Picked rewards: 5 minutes of income, 1 cash (5 on a boss day), a guardian card on a boss day,
+    // Rewards: 5 minutes of income, 1 cash (5 on a boss day), a guardian card on a boss day,
     // and 10 exp a day for the guardian who helped.
     public static double GetCoinReward()
     {
@@ -238,7 +238,7 @@ public class MonsterEvent
         SoundManager.PlaySound("victory");
         gm.ShowMessage("Victory! Day " + day + " is won.");
         gm.currentView.SetActive(false);
-        // Picked: a boss gives as many medals as its day.
+        // A boss gives as many medals as its day.
         gm.popupChestOpen.InitDayReward(coins, gems, cards, isBoss ? day : 0, isBoss);
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PopupDailyReward : MonoBehaviour
 {
-    // Picked: the days are the DayItems in list order; each claim moves to the next day, once a
+    // The days are the DayItems in list order; each claim moves to the next day, once a
     // calendar day, and after the last one the streak starts again at day 1.
     public DayItem[] listDay;
     public GameObject btClaim;

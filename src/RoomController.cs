@@ -12,20 +12,20 @@ public class RoomController : MonoBehaviour
         BOOST
     }
 
-    // Picked: every 4th cell of a mine (cells 4, 8, 12) stands behind a barrier; its barriers
+    // Every 4th cell of a mine (cells 4, 8, 12) stands behind a barrier; its barriers
     // count 0, 1, 2.
     public const int BARRIER_STEP = 4;
-    // Picked: a cell that is not happy (below NOT_HAPPY) earns half; each guardian star adds 10%.
+    // A cell that is not happy (below NOT_HAPPY) earns half; each guardian star adds 10%.
     public const double GUARDIAN_STAR_BONUS = 0.1;
     public const float MAX_HAPPY = 100;
     public const float FEED_HAPPY = 25;
-    // Picked: a cell asks for food below 75 happiness (one open food request at a time) and
+    // A cell asks for food below 75 happiness (one open food request at a time) and
     // counts as not happy below 50; a gift is worth a minute of the cell's income.
     public const float REQUEST_HAPPY = 75;
     public const float NOT_HAPPY = 50;
     public const int REQUEST_KINDS = 3;
     public const double GIFT_SECONDS = 60;
-    // Picked: a working cell holds one prisoner of each kind, pool "GamePool".
+    // A working cell holds one prisoner of each kind, pool "GamePool".
     public static readonly string[] PRISONER_PREFABS = { "MinerWorker", "MinerMoving", "MinerExploder" };
 
     public int index;
@@ -351,7 +351,7 @@ public class RoomController : MonoBehaviour
         roomUI.Refresh();
     }
 
-    // Picked: the guardian's HAPPY skill makes feeding raise happiness by its rate more.
+    // The guardian's HAPPY skill makes feeding raise happiness by its rate more.
     float GetHappyValue()
     {
         return manager != null ? manager.GetAbilityValue(ManagerData.AbilityType.HAPPY) : 1f;

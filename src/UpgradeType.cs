@@ -1,4 +1,4 @@
-// Picked set: only Weapon is named by a caller; Cell is the default mode.
+// Only Weapon is named by a caller; Cell is the default mode.
 public enum UpgradeType
 {
     Cell,
