@@ -270,13 +270,13 @@ public class PopupManagerDetail : MonoBehaviour
 			new Parameter("skill02", data.abilityType1.ToString())
 		};
 		Constant.LogFirebaseEvent("guardian", parameters);
-		Parameter[] parameters2 = new Parameter[3]
+		Parameter[] sessionParameters = new Parameter[3]
 		{
 			new Parameter("screen", (roomID != -1) ? "mine" : "manager"),
 			new Parameter("ui", "manager_detail"),
 			new Parameter("first_seasion", (Splash.session < 2) ? 1 : 0)
 		};
-		Constant.LogFirebaseEvent("seasion_action", parameters2);
+		Constant.LogFirebaseEvent("seasion_action", sessionParameters);
 	}
 
 	public void Deactive()
